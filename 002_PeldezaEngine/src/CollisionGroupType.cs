@@ -1,0 +1,15 @@
+namespace Peldeza.Engine
+{
+    public enum CollisionGroupType
+    {
+        DetectorGroup,
+        BoatGroup,
+        LocalThrownObjectGroup,
+        LocalCharControllerGroup,
+        RemoteAvatarGroup,
+        RemoteAvatarGroupHead,
+        CreatureAttackPartGroup,
+        CreaturePartGroup,
+        CreatureCoreGroup
+    }
+}

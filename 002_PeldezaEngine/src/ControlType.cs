@@ -1,0 +1,9 @@
+namespace Peldeza.Engine
+{
+    public enum ControlType
+    {
+        Tilt = 0,
+        VirtualThumbs,
+        MAX_TYPES
+    }
+}

@@ -1,0 +1,10 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum FogQuality : byte
+    {
+        Off,
+        Low,
+        High,
+    }
+}

@@ -1,0 +1,40 @@
+ 
+using Microsoft.Xna.Framework.Input;
+ 
+using Peldeza.Input;
+ 
+namespace Peldeza.Engine
+{
+    public enum GameInputType : byte
+    {
+        MenuUp,
+        MenuDown,
+        MenuLeft,
+        MenuRight,
+ 
+        Accept,
+        Cancel,
+        Pause,
+        Screenshot,
+ 
+        Primary,
+        Secondary,
+        Melee,
+        Reload,
+        Fire,
+        AimDownSight,
+ 
+        PickupItem,
+        Modifier,
+ 
+ 
+ 
+        MAX_INPUTS,
+ 
+        Back,
+    }
+ 
+ 
+ 
+ 
+}

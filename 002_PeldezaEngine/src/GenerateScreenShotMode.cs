@@ -1,0 +1,12 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum GenerateScreenShotMode
+    {
+        None,
+        SaveToSaveDir,
+        SaveToExeDir,
+        SaveToPaintings,
+        SaveAndOverrideLevelScreenshot,
+    }
+}

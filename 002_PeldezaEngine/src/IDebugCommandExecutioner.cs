@@ -1,0 +1,7 @@
+namespace Peldeza.Engine
+{
+    public interface IDebugCommandExecutioner
+    {
+        void ExecuteCommand( string command, bool LogCommand );
+    }
+}

@@ -1,0 +1,7 @@
+namespace Peldeza.Engine
+{
+    public interface IDebugEchoListner
+    {
+        void Echo( DebugCommandMessage messageType, string text );
+    }
+}

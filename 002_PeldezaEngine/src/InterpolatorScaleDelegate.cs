@@ -1,0 +1,4 @@
+namespace Peldeza.Engine
+{
+    public delegate float InterpolatorScaleDelegate(float progress);
+}

@@ -1,0 +1,16 @@
+ 
+using System.Xml.Serialization;
+ 
+using Microsoft.Xna.Framework.GamerServices;
+ 
+ 
+namespace Peldeza.Engine
+{
+    public enum Languages
+    {
+        English = 0,
+        French = 1,
+        German = 2,
+        Pirate = 3,
+    }
+}

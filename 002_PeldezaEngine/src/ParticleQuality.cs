@@ -1,0 +1,10 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum ParticleQuality : int
+    {
+        Off,
+        Low,
+        High,
+    }
+}

@@ -1,0 +1,13 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum ParticleTypes : byte
+    {
+        Fire,
+        Smoke,
+        Snow,
+        Sparks,
+        Leaves,
+        Clouds,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Peldeza.Engine
+{
+    public enum PerfViewMode
+    {
+        Other,
+        UpdateAndDraw,
+        Physics,
+        All
+    }
+}

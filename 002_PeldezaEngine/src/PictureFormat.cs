@@ -1,0 +1,9 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum PictureFormat
+    {
+        JPEG,
+        PNG,
+    }
+}

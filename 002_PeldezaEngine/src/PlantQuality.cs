@@ -1,0 +1,9 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum PlantQuality : byte
+    {
+        Low,
+        High,
+    }
+}

@@ -1,0 +1,10 @@
+ 
+namespace Peldeza.Engine
+{
+    public enum SkyQuality : byte
+    {
+        Low,
+        Medium,
+        High,
+    }
+}

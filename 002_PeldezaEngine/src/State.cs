@@ -1,0 +1,10 @@
+namespace Peldeza.Engine
+{
+    public enum State : byte
+    {
+        Closed,
+        Opening,
+        Opened,
+        Closing,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Peldeza.Engine
+{
+    public enum WaterRefractionQuality : byte
+    {
+        Off,
+        On,
+    }
+}

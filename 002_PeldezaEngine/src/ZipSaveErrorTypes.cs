@@ -1,0 +1,12 @@
+namespace Peldeza.Engine
+{
+    public enum ZipSaveErrorTypes
+    {
+        NullOnBegin,
+        NullOnEnd,
+        DeviceFull,
+        DeviceLost,
+        Unknown,
+        ExceptionOnEvaluateDevice
+    }
+}

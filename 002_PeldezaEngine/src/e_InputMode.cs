@@ -1,0 +1,9 @@
+namespace Peldeza.Engine
+{
+   public enum e_InputMode
+    {
+        Normal,
+        Record,
+        Playback,
+    }
+}
