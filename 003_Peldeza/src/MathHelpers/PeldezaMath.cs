@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using Peldeza;
-using Peldeza.LogicHelpers;
 using Microsoft.Xna.Framework;
 
 namespace Peldeza.MathHelpers
