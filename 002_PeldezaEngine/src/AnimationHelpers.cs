@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework.Avatar;
 
 using Peldeza.MathHelpers;
 

@@ -1,7 +1,6 @@
  
 using Microsoft.Xna.Framework.Input;
  
-using Peldeza.Input;
  
 namespace Peldeza.Engine
 {

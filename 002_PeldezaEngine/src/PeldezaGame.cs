@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using Peldeza;
 using Peldeza.MathHelpers;
-using Peldeza.NoiseFunctions;
 using Peldeza.Parallels;
 using Peldeza.Helpers;
-using Peldeza.Assets;
 using Peldeza.Content;
 
 

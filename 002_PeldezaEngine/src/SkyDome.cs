@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Peldeza.Helpers;
-using Peldeza.Manipulators;
-using Peldeza.Noise;
-using Peldeza.Particles;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Storage;

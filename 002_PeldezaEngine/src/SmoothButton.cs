@@ -1,5 +1,4 @@
  
-using Peldeza.Input;
  
 namespace Peldeza.Engine
 {

@@ -4,7 +4,6 @@
  */
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework;
-using Peldeza.Assets;
 
 public class StaticAudioEmitter : IAudioEmitter, Peldeza.Parallels.IPoolable
 {

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Peldeza.Parallels;
-using Peldeza.ContentManager;
 using Peldeza.Helpers;
 
 namespace Peldeza.Engine

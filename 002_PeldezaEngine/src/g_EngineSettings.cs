@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Peldeza.Audio;
 using Peldeza.Engine;
 using Peldeza.Helpers;
 using Peldeza.MathHelpers;

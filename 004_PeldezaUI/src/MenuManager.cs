@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Peldeza;
-using Peldeza.Pathfinding;
 using Peldeza.MathHelpers;
 
 namespace Peldeza.UI
