@@ -296,7 +296,7 @@ namespace Peldeza.MathHelpers
             else if (deltaPhi < 0)
             {
                 radians = Wrap(deltaPhi, -Perigon, 0);
-                if (path == TangentialPath.Negative)
+                if (path == TangentialPath.Positive)
                     radians += Perigon; // i.e. if equal to -2PI, return 0.
             }
             else
@@ -1119,7 +1119,7 @@ namespace Peldeza.MathHelpers
         /// <returns></returns>
         public static double NearestMultiple(double value, double factor)
         {
-            return factor*Math.Round(value/factor);
+            return factor*Math.Round(value/factor, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
