@@ -343,7 +343,7 @@ namespace Peldeza.UI
                     TimeSinceFirstClick > 0 &&
                     HoldTimeLeftMouse == 0 &&// So user doesn't double click on dragging a window
                     TimeSinceFirstClick < MaxDoubleClickTime &&
-                    g_Controller.GET.IsButtonDown(MouseButton.LeftButton))
+                    g_Controller.GET.IsButtonDown(MouseButton.LEFTMOUSE))
                 {
                     // If the user double clicked. Call OnMouseLeftDoubleClick();
                     if (CanUseControl(this))
@@ -361,7 +361,7 @@ namespace Peldeza.UI
                     TimeSinceFirstClick = 0;
                 }
 
-                if(OnMouseLeftHold != null && DestRectangle.Contains(FirstClick) && g_Controller.GET.IsButtonHeld(MouseButton.LeftButton, 2) && CanUseControl(this))
+                if(OnMouseLeftHold != null && DestRectangle.Contains(FirstClick) && g_Controller.GET.IsButtonHeld(MouseButton.LEFTMOUSE, 2) && CanUseControl(this))
                 {
                     HoldTimeLeftMouse += (float)in_GameTime.ElapsedGameTime.Milliseconds;
 
@@ -390,7 +390,7 @@ namespace Peldeza.UI
                 // Call OnMouseMiddleClick();
                 if (OnMouseMiddleClick != null)
                 {
-                    if (g_Controller.GET.IsButtonDown(MouseButton.MiddleButton) || g_Controller.GET.IsButtonDown(Button.X))
+                    if (g_Controller.GET.IsButtonDown(MouseButton.MIDDLEMOUSE) || g_Controller.GET.IsButtonDown(Button.X))
                     {
                         if (CanUseControl(this))
                         {
@@ -448,7 +448,7 @@ namespace Peldeza.UI
                     }
                 }
 
-                if (OnMiddleClickRelease != null && g_Controller.GET.IsButtonReleased(Peldeza.Engine.MouseButton.MiddleButton))
+                if (OnMiddleClickRelease != null && g_Controller.GET.IsButtonReleased(Peldeza.Engine.MouseButton.MIDDLEMOUSE))
                 {
                     if (CanUseControl(this))
                     {
@@ -462,7 +462,7 @@ namespace Peldeza.UI
                 HoldTimeLeftMouse = 0;
             }
 
-            if (!g_Controller.GET.IsButtonHeld(MouseButton.LeftButton, 1))
+            if (!g_Controller.GET.IsButtonHeld(MouseButton.LEFTMOUSE, 1))
             {
                 HoldTimeLeftMouse = 0;
                 FirstClick = new Vector2(-1, -1);
@@ -495,7 +495,7 @@ namespace Peldeza.UI
 
             if (IsDragging == false)
             {
-                if (g_Controller.GET.IsLeftMouseDown == false && g_Controller.GET.IsButtonHeld(MouseButton.LeftButton, 2) &&
+                if (g_Controller.GET.IsLeftMouseDown == false && g_Controller.GET.IsButtonHeld(MouseButton.LEFTMOUSE, 2) &&
                     DestRectangle.Contains(FirstClick) &&
                     Vector2.Distance(FirstClick, g_Controller.GET.MouseStates[0].GetPosition()) > DragDist)
                 {
@@ -504,7 +504,7 @@ namespace Peldeza.UI
             }
             else
             {
-                if (!g_Controller.GET.IsButtonHeld(MouseButton.LeftButton, 2))
+                if (!g_Controller.GET.IsButtonHeld(MouseButton.LEFTMOUSE, 2))
                 {
                     IsDragging = HasDragged = false;
                 }

@@ -12,6 +12,7 @@ namespace Peldeza.UI
         ERROR,
         Button,
         Window,
+        Generic,
     }
     public enum RenderingLayer
     {

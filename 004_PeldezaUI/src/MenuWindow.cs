@@ -476,20 +476,20 @@ namespace Peldeza.UI
                     MoveRight = 0;
                 }
 
-                if (g_Controller.GET.IsButtonDown(Button.DPadUp))
+                if (g_Controller.GET.IsButtonDown(Button.DUP))
                 {
                     g_Controller.GET.MousePositionOnScreen.Y -= ChildButtonSize.Y * MoveUp;
                 }
-                if (g_Controller.GET.IsButtonDown(Button.DPadDown))
+                if (g_Controller.GET.IsButtonDown(Button.DDOWN))
                 {
                     g_Controller.GET.MousePositionOnScreen.Y += ChildButtonSize.Y * MoveDown;
                 }
 
-                if (g_Controller.GET.IsButtonDown(Button.DPadLeft))
+                if (g_Controller.GET.IsButtonDown(Button.DLEFT))
                 {
                     g_Controller.GET.MousePositionOnScreen.X -= ChildButtonSize.X * MoveLeft;
                 }
-                if (g_Controller.GET.IsButtonDown(Button.DPadRight))
+                if (g_Controller.GET.IsButtonDown(Button.DRIGHT))
                 {
                     g_Controller.GET.MousePositionOnScreen.X += ChildButtonSize.X * MoveRight;
                 }
