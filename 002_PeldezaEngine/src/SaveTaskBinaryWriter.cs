@@ -1,0 +1,9 @@
+/*
+ * Writes a file being saved through a BinaryWriter.
+ */
+using System.IO;
+
+namespace Peldeza.Storage
+{
+    public delegate void SaveTaskBinaryWriter(BinaryWriter in_Writer);
+}
