@@ -298,7 +298,7 @@ namespace Peldeza.Engine
 
                 if (MouseBoardEnabled)
                 {
-                    g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, RenderLo, new Color(0, 0, 0, 100));
+                    g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, RenderLo, new Color(0, 0, 0, 100), 0f);
 
                     for (int iKeyPos = 0; iKeyPos < MouseKeys.Count; iKeyPos++)
                     {
@@ -337,14 +337,14 @@ namespace Peldeza.Engine
                                 combinedkey = Rectangle.Union(combinedkey, MouseKeys[iKeyPos + 1].RenderLoc);
                                 if (combinedkey.Contains(g_Controller.GET.MousePositionOnScreen))
                                 {
-                                    g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, combinedkey, new Color(255, 255, 255, 100));
+                                    g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, combinedkey, new Color(255, 255, 255, 100), 0f);
                                 }
                             }
                             else
                             {
                                 if (renderLoc.Contains(g_Controller.GET.MousePositionOnScreen))
                                 {
-                                    g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, renderLoc, new Color(255, 255, 255, 100));
+                                    g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, renderLoc, new Color(255, 255, 255, 100), 0f);
                                 }
                             }
                         }

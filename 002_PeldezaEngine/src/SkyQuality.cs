@@ -6,5 +6,6 @@ namespace Peldeza.Engine
         Low,
         Medium,
         High,
+        Off,
     }
 }

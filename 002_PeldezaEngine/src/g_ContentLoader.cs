@@ -296,7 +296,7 @@ namespace Peldeza.Engine
                 g_Camera2D.BeginHudRender();
 
                 g_Camera2D.RenderSpriteRect(BlockTexture, new Rectangle(0,0,
-                    Source.Width, Source.Height), Source, Color.White);
+                    Source.Width, Source.Height), Source, Color.White, 0f);
                 
                 g_Camera2D.EndRender();
                 g_Camera2D.Device.SetRenderTarget(null);
