@@ -13,10 +13,15 @@ namespace PeldezaStart
         {
             using (StartGame Game = new StartGame())
             {
-                PeldezaGame.StartupGraphics(Game, e_InputMode.Normal, string.Empty, true);
-                Game.Constructor(true, true, true, 1280, 720, false, 60);
+                Setup(Game, e_InputMode.Normal, string.Empty);
                 Game.Run();
             }
+        }
+
+        public static void Setup(StartGame in_Game, e_InputMode in_InputMode, string in_NameOfRecording)
+        {
+            PeldezaGame.StartupGraphics(in_Game, in_InputMode, in_NameOfRecording, true);
+            in_Game.Constructor(true, true, true, 1280, 720, false, 60);
         }
     }
 }
