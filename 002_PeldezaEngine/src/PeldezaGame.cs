@@ -337,6 +337,8 @@ namespace Peldeza.Engine
 
         protected void PostUpdate(GameTime in_GameTime)
         {
+            GameTimers.Update(in_GameTime);
+            GameInterpolators.Update(in_GameTime);
         }
 
 

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Peldeza.Engine;
+using Peldeza.Helpers;
+using PeldezaStart;
+using Xunit;
+
+namespace PeldezaTests
+{
+    public class DebugTests
+    {
+        /// <summary>
+        /// Keeps every line the console echoes, as "Type text".
+        /// </summary>
+        internal class EchoLog : IDebugEchoListner
+        {
+            public readonly List<string> Lines = new List<string>();
+
+            public void Echo(DebugCommandMessage in_Type, string in_Text)
+            {
+                Lines.Add(in_Type + " " + in_Text);
+            }
+        }
+
+        /// <summary>
+        /// Updates before the other components and puts one scripted keyboard state per frame in
+        /// place of the one the controller has just read, as if those keys were pressed.
+        /// </summary>
+        private class Typist : GameComponent
+        {
+            private readonly List<Keys[]> Script;
+            private int Frame;
+
+            public Typist(Game in_Game, List<Keys[]> in_Script)
+                : base(in_Game)
+            {
+                Script = in_Script;
+                UpdateOrder = int.MinValue;
+            }
+
+            public override void Update(GameTime in_GameTime)
+            {
+                g_Controller.GET.KeyboardStates[0] = new KeyboardState(Frame < Script.Count ? Script[Frame] : new Keys[0]);
+                Frame++;
+            }
+        }
+
+        /// <summary>
+        /// The console key, a pause while it slides open, the command one key at a time, Enter.
+        /// </summary>
+        private static List<Keys[]> TypeCommand(string in_Command)
+        {
+            var Script = new List<Keys[]> { new[] { Keys.OemTilde } };
+            for (int i = 0; i < 15; i++)
+                Script.Add(new Keys[0]);
+            foreach (char c in in_Command)
+            {
+                if (c == '_')
+                {
+                    Script.Add(new[] { Keys.LeftShift });
+                    Script.Add(new[] { Keys.LeftShift, Keys.OemMinus });
+                }
+                else
+                    Script.Add(new[] { (Keys)char.ToUpperInvariant(c) });
+                Script.Add(new Keys[0]);
+            }
+            Script.Add(new[] { Keys.Enter });
+            return Script;
+        }
+
+        private static int Samples(MarkArea in_Area)
+        {
+            object Data = typeof(TimeRuler).GetField("Data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TimeRuler.GET);
+            return ((Dictionary<byte, History<float>>)Data)[(byte)in_Area].Count;
+        }
+
+        [Fact]
+        public void CommandTypedInTheOpenConsoleRunsOnEnterAndThenTheProgramsMarksRecord()
+        {
+            var Log = new EchoLog();
+            List<Keys[]> Script = TypeCommand("perfhud_togglelogrecording");
+            int Last = Script.Count + 10;
+            bool Recording = false;
+            int UpdateSamples = 0, DrawSamples = 0;
+            State Console = State.Closed;
+            try
+            {
+                GameRunner.Run(Last + 1, (g, f) =>
+                {
+                    DebugCommandUI UI = PeldezaGame.GameDebug.DebugCommandUI;
+                    if (f == 0)
+                    {
+                        g.Components.Add(new Typist(g, Script));
+                        UI.RegisterEchoListner(Log);
+                    }
+                    if (f == Last)
+                    {
+                        Console = DebugCommandUI.state;
+                        Recording = TimeRuler.GET.LogRecordingEnabled;
+                        UpdateSamples = Samples(MarkArea.Update);
+                        DrawSamples = Samples(MarkArea.Draw);
+                        UI.ExecuteCommand("help", true);
+                        UI.ExecuteCommand("nosuch 1", true);
+                        UI.ExecuteCommand("perfhud_settimescale", true);
+                    }
+                });
+            }
+            finally
+            {
+                DebugCommandUI.state = State.Closed;
+            }
+
+            Assert.Equal(State.Opened, Console);
+            Assert.Equal("Standard > perfhud_togglelogrecording", Log.Lines[0]);
+            Assert.True(Recording);
+            Assert.InRange(UpdateSamples, 5, 10);
+            Assert.InRange(DrawSamples, 1, 10);
+            Assert.Contains("Standard help - Lists the commands", Log.Lines);
+            Assert.Contains("Standard perfhud_togglelogrendering - Toggles log rendering", Log.Lines);
+            Assert.Contains("Error Unknown command : nosuch", Log.Lines);
+            Assert.StartsWith("Error perfhud_settimescale failed : ", Log.Lines[Log.Lines.Count - 1]);
+        }
+
+        [Fact]
+        public void TimeRulerRecordsMarksOnlyWhileOnAndDrawsItsPanelWhileRenderingIsOn()
+        {
+            int Unrecorded = -1, Recorded = -1, AfterStrayEnd = -1;
+            Exception Duplicate = null, Twice = null;
+            Color Off = Color.Transparent, On = Color.Transparent;
+            GameRunner.Run(60, (g, f) =>
+            {
+                TimeRuler Ruler = TimeRuler.GET;
+                if (f == 0)
+                {
+                    Duplicate = Record.Exception(() => Ruler.RegisterMarkArea(MarkArea.Update, Color.Red, "Again"));
+                    Ruler.BeginMark(MarkArea.PhysicsUpdate);
+                    Ruler.BeginMark(MarkArea.PhysicsUpdate);
+                    Ruler.EndMark(MarkArea.PhysicsUpdate);
+                    Unrecorded = Samples(MarkArea.PhysicsUpdate);
+
+                    Ruler.LogRecordingEnabled = true;
+                    Ruler.BeginMark(MarkArea.PhysicsUpdate);
+                    Twice = Record.Exception(() => Ruler.BeginMark(MarkArea.PhysicsUpdate));
+                    Ruler.EndMark(MarkArea.PhysicsUpdate);
+                    Recorded = Samples(MarkArea.PhysicsUpdate);
+                    Ruler.EndMark(MarkArea.PhysicsUpdate);
+                    AfterStrayEnd = Samples(MarkArea.PhysicsUpdate);
+                    Ruler.LogRecordingEnabled = false;
+                }
+                if (f == 30)
+                    PeldezaGame.GameDebug.DebugCommandUI.ExecuteCommand("perfhud_togglelogrendering", false);
+            }, (g, f) =>
+            {
+                // A point of the panel, clear of the text; the game clears to cornflower blue. The
+                // first frame's back buffer reads back empty here, so it is skipped.
+                var Pixel = new Color[1];
+                g.GraphicsDevice.GetBackBufferData(new Rectangle(300, 200, 1, 1), Pixel, 0, 1);
+                if (f == 0)
+                    return;
+                if (TimeRuler.GET.LogRenderingEnabled)
+                    On = Pixel[0];
+                else
+                    Off = Pixel[0];
+            });
+
+            Assert.Equal("Marker already used by : Update", Duplicate.Message);
+            Assert.Equal(0, Unrecorded);
+            Assert.Equal("Marker already BeginMark", Twice.Message);
+            Assert.Equal(1, Recorded);
+            Assert.Equal(1, AfterStrayEnd);
+            Assert.Equal(Color.CornflowerBlue, Off);
+            Assert.True(On.B < 200 && On.B > 0, "panel over the background: " + On);
+        }
+    }
+}
