@@ -1,6 +1,6 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the controller and content loader each frame, drawing, quitting on Escape).
+ * content, the controller and content loader each frame, the main menu, drawing, quitting on Escape).
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -11,6 +11,8 @@ namespace PeldezaStart
 {
     public class StartGame : PeldezaGame
     {
+        private MainMenu Menu;
+
         protected override void LoadContent()
         {
             base.LoadContent();
@@ -20,6 +22,8 @@ namespace PeldezaStart
 
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
             g_ContentLoader.GET.LoadContent();
+
+            Menu = new MainMenu(this);
         }
 
         protected override void Update(GameTime in_GameTime)
@@ -27,6 +31,7 @@ namespace PeldezaStart
             UpdateFrameCount++;
             g_Controller.GET.Update(in_GameTime, false, UpdateFrameCount, IsActive);
             g_ContentLoader.GET.Update(in_GameTime);
+            Menu.Update(in_GameTime);
 
             if (g_Controller.GET.IsKeyDown(Keys.Escape))
             {
@@ -43,6 +48,8 @@ namespace PeldezaStart
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);
             g_Camera2D.EndRender();
+
+            Menu.Draw(in_GameTime);
 
             base.Draw(in_GameTime);
         }

@@ -112,7 +112,10 @@ namespace Peldeza.Engine
 				outputState = GetNewStateFromDataOrLive(in_RecordableDataToUse, CurrentUpdateFrame);
 			}
 
-			MouseStates.Push(outputState_Game);
+			if (outputState.X != MouseStatesFull[0].X || outputState.Y != MouseStatesFull[0].Y)
+				MousePositionOnScreen = outputState.GetPosition();
+
+			MouseStates.Push(outputState);
 			MouseStatesFull.Push(outputState);
 			MouseStatesMenus.Push(outputState_Menus);
 		}

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Peldeza.Engine;
+using Peldeza.UI;
 using PeldezaStart;
 
 namespace PeldezaTests
@@ -62,6 +63,12 @@ namespace PeldezaTests
         {
             // StartupGraphics replaces the engine's recording data (with null for a normal start).
             RecordableData StartingData = PeldezaGame.DataToUseOrRecord;
+            // The game registers its main menu with the menu manager, and clicks fill the controls'
+            // shared interaction list: each run gets its own of both.
+            MenuManager StartingMenus = MenuManager.GET;
+            List<IDWITHTIME> StartingInteractions = Control.RecentlyInteractedIDs;
+            MenuManager.GET = new MenuManager();
+            Control.RecentlyInteractedIDs = new List<IDWITHTIME>();
             StartGame Game = new StartGame();
             FinishedGames.Add(Game);
             try
@@ -73,6 +80,8 @@ namespace PeldezaTests
             finally
             {
                 PeldezaGame.DataToUseOrRecord = StartingData;
+                MenuManager.GET = StartingMenus;
+                Control.RecentlyInteractedIDs = StartingInteractions;
             }
             return Game;
         }
