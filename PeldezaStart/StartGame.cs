@@ -1,6 +1,7 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the controller and content loader each frame, drawing, quitting on Escape).
+ * content, the controller and content loader each frame, drawing, quitting on Escape). Its screen
+ * is cleared with the sky dome's colour of the time of day, with a debug box and ball in 3D.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -11,6 +12,13 @@ namespace PeldezaStart
 {
     public class StartGame : PeldezaGame
     {
+        private SkyDome Sky;
+
+        public StartGame()
+        {
+            Camera3D = true;
+        }
+
         protected override void LoadContent()
         {
             base.LoadContent();
@@ -20,6 +28,15 @@ namespace PeldezaStart
 
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
             g_ContentLoader.GET.LoadContent();
+
+            Sky = new SkyDome(this);
+            Sky.Startup(0.8f, DayNightCycleState.Cycle);
+
+            BallManager.GET.LoadContent();
+            if (!BallManager.GET.MoveDebugBall(1, new Vector3(6, 3, 0)))
+            {
+                BallManager.GET.AddDebugBall(new Vector3(6, 3, 0), Vector3.One, Vector3.One, 1);
+            }
         }
 
         protected override void Update(GameTime in_GameTime)
@@ -34,11 +51,18 @@ namespace PeldezaStart
             }
 
             base.Update(in_GameTime);
+
+            Sky.Update(in_GameTime);
         }
 
         protected override void Draw(GameTime in_GameTime)
         {
-            GraphicsDevice.Clear(Color.CornflowerBlue);
+            GraphicsDevice.Clear(new Color(Sky.GetSkyDomeColor()));
+
+            Matrix World = Matrix.Identity;
+            g_LineManager.AddBox(new Vector3(-6, 3, 0), new Vector3(2), Color.Red);
+            g_LineManager.GET.Render(ref GameCamera.ViewMatrix, ref GameCamera.ProjectionMatrix, ref World, true, (float)in_GameTime.ElapsedGameTime.TotalSeconds);
+            BallManager.GET.Render();
 
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);

@@ -42,6 +42,7 @@ namespace Peldeza.Engine
 
         public void LoadContent()
         {
+            DebugBall = g_ContentLoader.GameContent.Load<Model>(@"Models\DebugBall");
         }
 
         public void Render()

@@ -344,6 +344,8 @@ namespace Peldeza.Engine
         protected float HourglassRenderTimeRemaining = 0;
         protected override void Update(GameTime in_GameTime)
         {
+            RecentGameTime = in_GameTime;
+
             if (IsPurchaseCommandCached == true && Guide.IsVisible == false)
             {
                 g_EngineSettings.AttemptPurchase(g_EngineSettings.ControllingPlayer, CachedDoOnPurchase);

@@ -288,6 +288,7 @@ namespace Peldeza.Engine
                         }
                         LinesTTL.RemoveAt(ii);
                         LinesTTLColors.RemoveAt(ii);
+                        ii--;
                     }
                 }
 
