@@ -1,6 +1,7 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the controller and content loader each frame, drawing, quitting on Escape).
+ * content, its sounds and songs with music on, the controller and content loader each frame, drawing,
+ * quitting on Escape).
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -20,6 +21,16 @@ namespace PeldezaStart
 
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
             g_ContentLoader.GET.LoadContent();
+
+            for (Sounds Sound = 0; Sound < Sounds.MaxSoundEffects; Sound++)
+            {
+                GameAudioManager.LoadSound(Sound.ToString(), @"Sounds\");
+            }
+            for (Songs Song = 0; Song < Songs.MaxSongs; Song++)
+            {
+                GameAudioManager.LoadSong(Song.ToString(), Song.ToString());
+            }
+            GameAudioManager.MusicEnabled = true;
         }
 
         protected override void Update(GameTime in_GameTime)

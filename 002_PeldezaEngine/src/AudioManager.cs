@@ -251,7 +251,7 @@ public class AudioManager : GameComponent
     this.Play(this._songs[((Songs) num2).ToString()]);
   }
 
-  public AudioManager(Game game, string contentFolder) : base(game)
+  public AudioManager(Game game, string contentFolder) : this(game)
   {
         this._content = new PeldezaContentManager(game.Content.ServiceProvider, contentFolder);
         SoundEffect.DistanceScale = 4f;
@@ -319,7 +319,7 @@ public class AudioManager : GameComponent
       volume = PeldezaMath.Rand.NextFloat(audioVolumeAndPitch._VolumeMin, audioVolumeAndPitch._VolumeMax);
     if ((double) audioVolumeAndPitch._PitchMax > (double) audioVolumeAndPitch._PitchMin)
       pitch = PeldezaMath.Rand.NextFloat(audioVolumeAndPitch._PitchMin, audioVolumeAndPitch._PitchMax);
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(((object) audioVolumeAndPitch._Effect).ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySound(Sounds soundName, float volume, float pitch, float pan, bool Repeat)
