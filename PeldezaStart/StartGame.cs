@@ -1,7 +1,7 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, its sounds and songs with music on, the controller and content loader each frame, drawing,
- * quitting on Escape).
+ * content, its sounds and songs with music on, the controller and content loader each frame, the
+ * main menu, drawing, quitting on Escape).
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -12,6 +12,8 @@ namespace PeldezaStart
 {
     public class StartGame : PeldezaGame
     {
+        private MainMenu Menu;
+
         protected override void LoadContent()
         {
             base.LoadContent();
@@ -31,6 +33,8 @@ namespace PeldezaStart
                 GameAudioManager.LoadSong(Song.ToString(), Song.ToString());
             }
             GameAudioManager.MusicEnabled = true;
+
+            Menu = new MainMenu(this);
         }
 
         protected override void Update(GameTime in_GameTime)
@@ -38,6 +42,7 @@ namespace PeldezaStart
             UpdateFrameCount++;
             g_Controller.GET.Update(in_GameTime, false, UpdateFrameCount, IsActive);
             g_ContentLoader.GET.Update(in_GameTime);
+            Menu.Update(in_GameTime);
 
             if (g_Controller.GET.IsKeyDown(Keys.Escape))
             {
@@ -54,6 +59,8 @@ namespace PeldezaStart
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);
             g_Camera2D.EndRender();
+
+            Menu.Draw(in_GameTime);
 
             base.Draw(in_GameTime);
         }
