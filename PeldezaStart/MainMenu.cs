@@ -1,7 +1,8 @@
 /*
  * The main menu: one window in the middle of the screen with a column of buttons, each labelled
  * from a GSs string and drawn with the default text button and font; Quit exits the game. A button
- * is one AddButton line. Update and Draw run the menu manager for the game each frame.
+ * is one AddButton line; releasing any button plays the menu select sound. Update and Draw run the
+ * menu manager for the game each frame.
  */
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -30,6 +31,7 @@ namespace PeldezaStart
             {
                 Window.ButtonArray[0, Y].Title = Buttons[Y].Key;
                 Window.ButtonArray[0, Y].OnMouseLeftRelease = Buttons[Y].Value;
+                Window.ButtonArray[0, Y].OnMouseLeftRelease += () => PeldezaGame.GameAudioManager.PlaySound(Sounds.Juicy_MenuSelect);
             }
             Window.AttatchRendering(RenderWindow, RenderButton, RenderingLayer.Middleground);
 

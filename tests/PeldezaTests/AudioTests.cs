@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Peldeza.Engine;
 using Peldeza.MathHelpers;
+using Peldeza.UI;
 using Xunit;
 
 namespace PeldezaTests
@@ -26,6 +27,17 @@ namespace PeldezaTests
             int Source = (int)typeof(SoundEffectInstance).GetField("SourceId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(in_Sound);
             alGetSource3f(Source, AL_POSITION, out float X, out float Y, out float Z);
             return new Vector3(X, Y, Z).Length();
+        }
+
+        private static int SoundsPlaying(AudioManager in_Audio)
+        {
+            int Count = 0;
+            foreach (object Sound in (object[])typeof(AudioManager).GetField("_playingSounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(in_Audio))
+            {
+                if (Sound != null)
+                    Count++;
+            }
+            return Count;
         }
 
         [Fact]
@@ -287,6 +299,23 @@ namespace PeldezaTests
             });
 
             Assert.Equal(in_SongsStarted, SongsStarted);
+        }
+
+        [Fact]
+        public void ReleasingAButtonOfTheProgramsMainMenuPlaysASound()
+        {
+            int Before = -1, After = -1;
+            GameRunner.Run(2, (Game, Frame) =>
+            {
+                if (Frame != 1)
+                    return;
+                Before = SoundsPlaying(PeldezaGame.GameAudioManager);
+                MenuManager.GET.GameWindows[0].ButtonArray[0, 0].OnMouseLeftRelease();
+                After = SoundsPlaying(PeldezaGame.GameAudioManager);
+                PeldezaGame.GameAudioManager.StopAllSounds();
+            });
+
+            Assert.Equal(new[] { 0, 1 }, new[] { Before, After });
         }
     }
 }
