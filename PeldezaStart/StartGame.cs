@@ -1,8 +1,8 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the controller and content loader each frame, the main menu, drawing, quitting on Escape).
- * Its screen is cleared with the sky dome's colour of the time of day, with a debug box and ball in
- * 3D behind the menu.
+ * content, its sounds and songs with music on, the controller and content loader each frame, the
+ * main menu, drawing, quitting on Escape). Its screen is cleared with the sky dome's colour of the
+ * time of day, with a debug box and ball in 3D behind the menu.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -30,6 +30,16 @@ namespace PeldezaStart
 
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
             g_ContentLoader.GET.LoadContent();
+
+            for (Sounds Sound = 0; Sound < Sounds.MaxSoundEffects; Sound++)
+            {
+                GameAudioManager.LoadSound(Sound.ToString(), @"Sounds\");
+            }
+            for (Songs Song = 0; Song < Songs.MaxSongs; Song++)
+            {
+                GameAudioManager.LoadSong(Song.ToString(), Song.ToString());
+            }
+            GameAudioManager.MusicEnabled = true;
 
             Menu = new MainMenu(this);
 
