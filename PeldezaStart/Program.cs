@@ -11,9 +11,24 @@ namespace PeldezaStart
         [STAThread]
         public static void Main(string[] args)
         {
+            // "--record NAME" records the keyboard and mouse and saves them as the game exits;
+            // "--playback NAME" feeds that recording back on the same frames.
+            e_InputMode InputMode = e_InputMode.Normal;
+            string NameOfRecording = string.Empty;
+            if (args.Length == 2 && args[0] == "--record")
+            {
+                InputMode = e_InputMode.Record;
+                NameOfRecording = args[1];
+            }
+            else if (args.Length == 2 && args[0] == "--playback")
+            {
+                InputMode = e_InputMode.Playback;
+                NameOfRecording = args[1];
+            }
+
             using (StartGame Game = new StartGame())
             {
-                Setup(Game, e_InputMode.Normal, string.Empty);
+                Setup(Game, InputMode, NameOfRecording);
                 Game.Run();
             }
         }
@@ -22,6 +37,7 @@ namespace PeldezaStart
         {
             PeldezaGame.StartupGraphics(in_Game, in_InputMode, in_NameOfRecording, true);
             in_Game.Constructor(true, true, true, 1280, 720, false, 60);
+            in_Game.Components.Add(new OnScreenKeyboard(in_Game));
         }
     }
 }

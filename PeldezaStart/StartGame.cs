@@ -1,6 +1,7 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the controller and content loader each frame, drawing, quitting on Escape).
+ * content, the controller and content loader each frame, drawing, quitting on Escape). F1 shows
+ * the on-screen keyboard; keys typed on the keyboard or clicked on it go into one drawn text line.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -11,6 +12,8 @@ namespace PeldezaStart
 {
     public class StartGame : PeldezaGame
     {
+        public string TypedLine = string.Empty;
+
         protected override void LoadContent()
         {
             base.LoadContent();
@@ -33,6 +36,17 @@ namespace PeldezaStart
                 Exit();
             }
 
+            if (g_Controller.GET.IsKeyDown(Keys.F1))
+            {
+                OnScreenKeyboard.ShowMouseKeyBoard();
+                OnScreenKeyboard.OnKeyPress = TypeOnScreenKey;
+            }
+            // While the on-screen keyboard is shown it hands on the physical keys as well.
+            if (!OnScreenKeyboard.MouseBoardEnabled)
+            {
+                g_Controller.GET.GetKeyboardTyping(ref TypedLine);
+            }
+
             base.Update(in_GameTime);
         }
 
@@ -42,9 +56,31 @@ namespace PeldezaStart
 
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);
+            g_Camera2D.RenderText("> " + TypedLine, new Vector2(40, 100), 1f, Color.White);
             g_Camera2D.EndRender();
 
             base.Draw(in_GameTime);
+        }
+
+        /// <summary>
+        /// The on-screen keyboard's keys: characters go into the typed line, Back removes the last
+        /// one and Enter closes the keyboard.
+        /// </summary>
+        private void TypeOnScreenKey(Keys in_Key, bool in_Shift)
+        {
+            char Typed;
+            if (KeyboardUtils.KeyToString(in_Key, in_Shift, out Typed))
+            {
+                TypedLine += Typed;
+            }
+            else if (in_Key == Keys.Back && TypedLine.Length > 0)
+            {
+                TypedLine = TypedLine.Substring(0, TypedLine.Length - 1);
+            }
+            else if (in_Key == Keys.Enter)
+            {
+                OnScreenKeyboard.HideShowMouseKeyBoard();
+            }
         }
     }
 }

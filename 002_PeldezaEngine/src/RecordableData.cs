@@ -60,9 +60,32 @@ namespace Peldeza.Engine
             return PlayerData;
         }
 
+        /// <summary>
+        /// Reads back what SaveToXML wrote for the name in_S: the file is found at the same place and
+        /// under the same name, decompressed and deserialized, and the dictionaries are refilled from
+        /// the KS, MS and PS lists, each entry under its frame F. With no such file it gives null,
+        /// and the controller then goes back to live input.
+        /// </summary>
         public static RecordableData LoadFromXML(string in_S)
         {
-            return null;
+            var filename = "Recording " + in_S + ".replay";
+            filename = filename.Replace(':', '-');
+            filename = filename.Replace('/', '-');
+            var loadLoc = Path.Combine(Environment.CurrentDirectory, "Recordings", filename);
+            if (!File.Exists(loadLoc))
+                return null;
+
+            var compression = new CompressionDeflateSharp();
+            byte[] data = compression.Decompress(File.ReadAllBytes(loadLoc));
+            var ser = new XmlSerializer(typeof(RecordableData));
+            var loaded = (RecordableData)ser.Deserialize(new MemoryStream(data));
+            foreach (KS ks in loaded._KeyboardSaveData)
+                loaded.KeyboardData.Add(ks.F, new KeyboardState(ks.D));
+            foreach (MS ms in loaded._MouseSaveData)
+                loaded.MouseData.Add(ms.F, new MouseState(ms.x, ms.y, ms.wh, ms.lb, ms.mb, ms.rb, ms.xb1, ms.xb2));
+            foreach (PS ps in loaded._PlayerSaveData)
+                loaded.PlayerData.Add(ps.F, ps);
+            return loaded;
         }
 
         public void SaveToXML(long RecordingLength, string in_S)

@@ -66,6 +66,7 @@ namespace Peldeza.Engine
 		{
             if (!IsControllerConnected())
             {
+                MousePositionOnScreen = in_MouseState.GetPosition();
                 return;
             }
 		    GET.ConnectedGamepadType = GamePadType.Xbox;

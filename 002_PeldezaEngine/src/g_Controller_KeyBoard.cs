@@ -52,7 +52,7 @@ namespace Peldeza.Engine
 
                 var sss = k.GetPressedKeys();
 
-                if (sss.Length > 1)
+                if (sss.Length > 0)
                 {
                     in_RecordedKeyboardDataToUseOrSave.GetKeyBoardData().Add(in_CurrentUpdateFrame, k);
                 }

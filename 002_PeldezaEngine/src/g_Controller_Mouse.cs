@@ -112,7 +112,7 @@ namespace Peldeza.Engine
 				outputState = GetNewStateFromDataOrLive(in_RecordableDataToUse, CurrentUpdateFrame);
 			}
 
-			MouseStates.Push(outputState_Game);
+			MouseStates.Push(outputState);
 			MouseStatesFull.Push(outputState);
 			MouseStatesMenus.Push(outputState_Menus);
 		}
