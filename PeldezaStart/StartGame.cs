@@ -2,7 +2,8 @@
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
  * content, its sounds and songs with music on, the controller and content loader each frame, the
  * main menu, drawing, quitting on Escape). Its screen is cleared with the sky dome's colour of the
- * time of day, with a debug box and ball in 3D behind the menu.
+ * time of day, with a debug box and ball in 3D behind the menu. F1 shows the on-screen keyboard;
+ * keys typed on the keyboard or clicked on it go into one drawn text line.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -15,6 +16,7 @@ namespace PeldezaStart
     {
         private MainMenu Menu;
         private SkyDome Sky;
+        public string TypedLine = string.Empty;
 
         public StartGame()
         {
@@ -65,6 +67,17 @@ namespace PeldezaStart
                 Exit();
             }
 
+            if (g_Controller.GET.IsKeyDown(Keys.F1))
+            {
+                OnScreenKeyboard.ShowMouseKeyBoard();
+                OnScreenKeyboard.OnKeyPress = TypeOnScreenKey;
+            }
+            // While the on-screen keyboard is shown it hands on the physical keys as well.
+            if (!OnScreenKeyboard.MouseBoardEnabled)
+            {
+                g_Controller.GET.GetKeyboardTyping(ref TypedLine);
+            }
+
             base.Update(in_GameTime);
 
             Sky.Update(in_GameTime);
@@ -81,11 +94,33 @@ namespace PeldezaStart
 
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);
+            g_Camera2D.RenderText("> " + TypedLine, new Vector2(40, 100), 1f, Color.White);
             g_Camera2D.EndRender();
 
             Menu.Draw(in_GameTime);
 
             base.Draw(in_GameTime);
+        }
+
+        /// <summary>
+        /// The on-screen keyboard's keys: characters go into the typed line, Back removes the last
+        /// one and Enter closes the keyboard.
+        /// </summary>
+        private void TypeOnScreenKey(Keys in_Key, bool in_Shift)
+        {
+            char Typed;
+            if (KeyboardUtils.KeyToString(in_Key, in_Shift, out Typed))
+            {
+                TypedLine += Typed;
+            }
+            else if (in_Key == Keys.Back && TypedLine.Length > 0)
+            {
+                TypedLine = TypedLine.Substring(0, TypedLine.Length - 1);
+            }
+            else if (in_Key == Keys.Enter)
+            {
+                OnScreenKeyboard.HideShowMouseKeyBoard();
+            }
         }
     }
 }

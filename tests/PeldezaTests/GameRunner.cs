@@ -5,7 +5,10 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Media;
 using Peldeza.Engine;
 using Peldeza.UI;
 using PeldezaStart;
@@ -80,6 +83,11 @@ namespace PeldezaTests
             finally
             {
                 PeldezaGame.DataToUseOrRecord = StartingData;
+                // Each loaded song holds an OpenAL source until it is unloaded, and kept games are
+                // never disposed: unload the game's sounds and songs so later games can have theirs.
+                MediaPlayer.Stop();
+                ((ContentManager)typeof(AudioManager).GetField("_content", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(PeldezaGame.GameAudioManager)).Unload();
                 MenuManager.GET = StartingMenus;
                 Control.RecentlyInteractedIDs = StartingInteractions;
             }
