@@ -5,8 +5,12 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Media;
 using Peldeza.Engine;
+using Peldeza.UI;
 using PeldezaStart;
 
 namespace PeldezaTests
@@ -62,6 +66,12 @@ namespace PeldezaTests
         {
             // StartupGraphics replaces the engine's recording data (with null for a normal start).
             RecordableData StartingData = PeldezaGame.DataToUseOrRecord;
+            // The game registers its main menu with the menu manager, and clicks fill the controls'
+            // shared interaction list: each run gets its own of both.
+            MenuManager StartingMenus = MenuManager.GET;
+            List<IDWITHTIME> StartingInteractions = Control.RecentlyInteractedIDs;
+            MenuManager.GET = new MenuManager();
+            Control.RecentlyInteractedIDs = new List<IDWITHTIME>();
             StartGame Game = new StartGame();
             FinishedGames.Add(Game);
             try
@@ -75,6 +85,13 @@ namespace PeldezaTests
             finally
             {
                 PeldezaGame.DataToUseOrRecord = StartingData;
+                // Each loaded song holds an OpenAL source until it is unloaded, and kept games are
+                // never disposed: unload the game's sounds and songs so later games can have theirs.
+                MediaPlayer.Stop();
+                ((ContentManager)typeof(AudioManager).GetField("_content", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(PeldezaGame.GameAudioManager)).Unload();
+                MenuManager.GET = StartingMenus;
+                Control.RecentlyInteractedIDs = StartingInteractions;
             }
             return Game;
         }
