@@ -1,7 +1,9 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the controller and content loader each frame, drawing, quitting on Escape).
+ * content, the strings and settings, the controller and content loader each frame, drawing,
+ * quitting on Escape and saving changed settings on the way out).
  */
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -15,7 +17,7 @@ namespace PeldezaStart
         {
             base.LoadContent();
 
-            GSs.BuildForLanguage(Languages.English);
+            GSs.BuildForLanguage();
             g_EngineSettings.Load();
 
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
@@ -34,6 +36,12 @@ namespace PeldezaStart
             }
 
             base.Update(in_GameTime);
+        }
+
+        protected override void OnExiting(object in_Sender, EventArgs in_Args)
+        {
+            g_EngineSettings.GET.Save();
+            base.OnExiting(in_Sender, in_Args);
         }
 
         protected override void Draw(GameTime in_GameTime)

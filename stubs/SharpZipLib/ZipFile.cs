@@ -2,7 +2,9 @@
  * Stands in for Salient.SharpZipLib.ZipFile (the SharpZipLib port the engine was written against).
  * Only the members ManagedMemoryZipFile calls; each one hands on to ICSharpCode.SharpZipLib.Zip
  * .ZipFile from NuGet SharpZipLib 1.4.2, which does the zip work. A zip opened on a stream keeps
- * its archive in that same stream: CommitUpdate writes the changes into it.
+ * its archive in that same stream: CommitUpdate writes the changes into it. SharpZipLib stores
+ * names given with '\' separators with '/'; FindEntry and GetEntry take '\' too, so an entry is
+ * found by the name it was added under.
  */
 using System.IO;
 
@@ -93,19 +95,19 @@ namespace Salient.SharpZipLib
         }
 
         /// <summary>
-        /// Index of the entry with exactly that name, or -1.
+        /// Index of the entry with that name ('\' read as '/'), or -1.
         /// </summary>
         public int FindEntry(string in_Name, bool in_IgnoreCase)
         {
-            return _Zip.FindEntry(in_Name, in_IgnoreCase);
+            return _Zip.FindEntry(in_Name.Replace('\\', '/'), in_IgnoreCase);
         }
 
         /// <summary>
-        /// The entry with exactly that name, or null.
+        /// The entry with that name ('\' read as '/'), or null.
         /// </summary>
         public ZipEntry GetEntry(string in_Name)
         {
-            return ZipEntry.Wrap(_Zip.GetEntry(in_Name));
+            return ZipEntry.Wrap(_Zip.GetEntry(in_Name.Replace('\\', '/')));
         }
 
         /// <summary>

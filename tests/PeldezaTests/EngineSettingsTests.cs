@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using Microsoft.Xna.Framework;
+using Peldeza.Engine;
+using Xunit;
+
+namespace PeldezaTests
+{
+    public class EngineSettingsTests : IDisposable
+    {
+        readonly TempSaveRoot Saves = new TempSaveRoot();
+
+        public void Dispose()
+        {
+            Saves.Dispose();
+        }
+
+        [Fact]
+        public void ChangedSettingsAreSavedOnExitAndLoadedFromTheContainerAtTheNextStart()
+        {
+            GameRunner.Run(2, (Game, Frame) =>
+            {
+                g_EngineSettings.GET.ChosenLanguage = Languages.French;
+                g_EngineSettings.GET.FPSLOCK = 30;
+                g_EngineSettings.GET.Dirty = true;
+            });
+            Assert.True(File.Exists(Path.Combine(Saves.Container, "Engine.settings")));
+            Assert.False(g_EngineSettings.GET.Dirty);
+
+            GameRunner.Run(1);
+            Assert.True(g_EngineSettings.GET.LoadedFromContainer);
+            Assert.Equal(Languages.French, g_EngineSettings.GET.ChosenLanguage);
+            Assert.Equal(30, g_EngineSettings.GET.FPSLOCK);
+            Assert.Equal("Precedent", GSs.Back);
+        }
+
+        [Fact]
+        public void WithNothingSavedSettingsAreDefaultsAndUnchangedOnesAreNotSaved()
+        {
+            g_EngineSettings Found = g_EngineSettings.GET;
+            GameRunner.Run(1);
+
+            Assert.NotSame(Found, g_EngineSettings.GET);
+            Assert.False(g_EngineSettings.GET.LoadedFromContainer);
+            Assert.False(g_EngineSettings.GET.LoadedFromContent);
+            Assert.False(g_EngineSettings.GET.SetDeviceSettingsOnNextFrame);
+            Assert.Equal(60, g_EngineSettings.GET.FPSLOCK);
+            Assert.False(File.Exists(Path.Combine(Saves.Container, "Engine.settings")));
+        }
+
+        [Fact]
+        public void WithoutASavedFileSettingsComeFromTheContentFile()
+        {
+            string Folder = Path.Combine(AppContext.BaseDirectory, "Content", "Settings");
+            Directory.CreateDirectory(Folder);
+            try
+            {
+                using (Stream File = System.IO.File.Create(Path.Combine(Folder, "Engine.settings")))
+                    XMLHelper.SaveToXML(new g_EngineSettings { FPSLOCK = 20 }, File);
+                GameRunner.Run(1);
+            }
+            finally
+            {
+                Directory.Delete(Folder, true);
+            }
+            Assert.True(g_EngineSettings.GET.LoadedFromContent);
+            Assert.False(g_EngineSettings.GET.LoadedFromContainer);
+            Assert.Equal(20, g_EngineSettings.GET.FPSLOCK);
+        }
+
+        [Fact]
+        public void ScreenHelpersScaleTo1280By720()
+        {
+            Assert.Equal(0.5f, g_EngineSettings.ScreenScaleX(0.5f));
+            Assert.Equal(2f, g_EngineSettings.ScreenScaleY(2f));
+            Assert.Equal(new Vector2(3f), g_EngineSettings.ScreenScale(3f));
+            Assert.Equal(new Vector2(2f, 4f), g_EngineSettings.ScreenScale(new Vector2(2f, 4f)));
+            Assert.Equal(new Vector2(640f, 180f), g_EngineSettings.ScreenCoord(0.5f, 0.25f));
+            Assert.Equal(1.25f, g_EngineSettings.GetGameFontSizeFromEnum(GameScales.Size1_25));
+            Assert.Equal(1f, g_EngineSettings.GetGameFontSizeFromEnum((GameScales)200));
+            Assert.Equal(new Point(896, 504), g_EngineSettings.GET.GameResolutionPerGameQualitySetting(GameQualitySettings.Medium));
+            Assert.Throws<ArgumentOutOfRangeException>(() => g_EngineSettings.GET.GameResolutionPerGameQualitySetting((GameQualitySettings)99));
+        }
+    }
+}
