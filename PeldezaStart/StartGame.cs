@@ -1,7 +1,7 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the strings and settings, the controller and content loader each frame, drawing,
- * quitting on Escape and saving changed settings on the way out).
+ * content, the strings and settings, the controller and content loader each frame, the main menu,
+ * drawing, quitting on Escape and saving changed settings on the way out).
  */
 using System;
 using Microsoft.Xna.Framework;
@@ -13,6 +13,8 @@ namespace PeldezaStart
 {
     public class StartGame : PeldezaGame
     {
+        private MainMenu Menu;
+
         protected override void LoadContent()
         {
             base.LoadContent();
@@ -22,6 +24,8 @@ namespace PeldezaStart
 
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
             g_ContentLoader.GET.LoadContent();
+
+            Menu = new MainMenu(this);
         }
 
         protected override void Update(GameTime in_GameTime)
@@ -29,6 +33,7 @@ namespace PeldezaStart
             UpdateFrameCount++;
             g_Controller.GET.Update(in_GameTime, false, UpdateFrameCount, IsActive);
             g_ContentLoader.GET.Update(in_GameTime);
+            Menu.Update(in_GameTime);
 
             if (g_Controller.GET.IsKeyDown(Keys.Escape))
             {
@@ -51,6 +56,8 @@ namespace PeldezaStart
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);
             g_Camera2D.EndRender();
+
+            Menu.Draw(in_GameTime);
 
             base.Draw(in_GameTime);
         }

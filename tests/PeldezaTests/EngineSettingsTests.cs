@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Peldeza.Engine;
+using Peldeza.UI;
 using Xunit;
 
 namespace PeldezaTests
@@ -16,21 +18,23 @@ namespace PeldezaTests
         }
 
         [Fact]
-        public void ChangedSettingsAreSavedOnExitAndLoadedFromTheContainerAtTheNextStart()
+        public void MenuLanguageButtonCyclesTheLanguageTheLabelsFollowItAndTheNextStartLoadsIt()
         {
-            GameRunner.Run(2, (Game, Frame) =>
+            List<string> Labels = new List<string>();
+            GameRunner.Run(5, (Game, Index) =>
             {
-                g_EngineSettings.GET.ChosenLanguage = Languages.French;
-                g_EngineSettings.GET.FPSLOCK = 30;
-                g_EngineSettings.GET.Dirty = true;
+                MenuWindow Menu = MenuManager.GET.GameWindows[0];
+                Labels.Add(Menu.ButtonArray[0, 2].Title + "/" + Menu.ButtonArray[0, 3].Title);
+                if (Index < 4)
+                    Menu.ButtonArray[0, 3].OnMouseLeftRelease();
             });
+            Assert.Equal(new[] { "Quit/English", "Quittez/French", "Beenden Sie/German", "Quit/English", "Quittez/French" }, Labels);
             Assert.True(File.Exists(Path.Combine(Saves.Container, "Engine.settings")));
             Assert.False(g_EngineSettings.GET.Dirty);
 
             GameRunner.Run(1);
             Assert.True(g_EngineSettings.GET.LoadedFromContainer);
             Assert.Equal(Languages.French, g_EngineSettings.GET.ChosenLanguage);
-            Assert.Equal(30, g_EngineSettings.GET.FPSLOCK);
             Assert.Equal("Precedent", GSs.Back);
         }
 
