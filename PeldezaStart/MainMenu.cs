@@ -2,7 +2,8 @@
  * The main menu: one window in the middle of the screen with a column of buttons, each labelled
  * from a GSs string (read again every frame, so the labels follow the language) and drawn with the
  * default text button and font; Quit exits the game, the language button chooses the next language.
- * A button is one AddButton line. Update and Draw run the menu manager for the game each frame.
+ * A button is one AddButton line; releasing any button plays the menu select sound. Update and Draw
+ * run the menu manager for the game each frame.
  */
 using System;
 using System.Collections.Generic;
@@ -32,6 +33,7 @@ namespace PeldezaStart
             for (int Y = 0; Y < Buttons.Count; Y++)
             {
                 Window.ButtonArray[0, Y].OnMouseLeftRelease = Buttons[Y].Value;
+                Window.ButtonArray[0, Y].OnMouseLeftRelease += () => PeldezaGame.GameAudioManager.PlaySound(Sounds.Juicy_MenuSelect);
             }
             Window.AttatchRendering(RenderWindow, RenderButton, RenderingLayer.Middleground);
 

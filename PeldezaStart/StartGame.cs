@@ -1,7 +1,9 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, the strings and settings, the controller and content loader each frame, the main menu,
- * drawing, quitting on Escape and saving changed settings on the way out).
+ * content, its sounds and songs with music on, the strings and settings, the controller and content
+ * loader each frame, the main menu, drawing, quitting on Escape and saving changed settings on the
+ * way out). Its screen is cleared with the sky dome's colour of the time of day, with a debug box
+ * and ball in 3D behind the menu.
  */
 using System;
 using Microsoft.Xna.Framework;
@@ -14,6 +16,12 @@ namespace PeldezaStart
     public class StartGame : PeldezaGame
     {
         private MainMenu Menu;
+        private SkyDome Sky;
+
+        public StartGame()
+        {
+            Camera3D = true;
+        }
 
         protected override void LoadContent()
         {
@@ -25,7 +33,26 @@ namespace PeldezaStart
             g_ContentLoader.GET.DefaultFont = Content.Load<SpriteFont>(@"Fonts\DefaultFont");
             g_ContentLoader.GET.LoadContent();
 
+            for (Sounds Sound = 0; Sound < Sounds.MaxSoundEffects; Sound++)
+            {
+                GameAudioManager.LoadSound(Sound.ToString(), @"Sounds\");
+            }
+            for (Songs Song = 0; Song < Songs.MaxSongs; Song++)
+            {
+                GameAudioManager.LoadSong(Song.ToString(), Song.ToString());
+            }
+            GameAudioManager.MusicEnabled = true;
+
             Menu = new MainMenu(this);
+
+            Sky = new SkyDome(this);
+            Sky.Startup(0.8f, DayNightCycleState.Cycle);
+
+            BallManager.GET.LoadContent();
+            if (!BallManager.GET.MoveDebugBall(1, new Vector3(6, 3, 0)))
+            {
+                BallManager.GET.AddDebugBall(new Vector3(6, 3, 0), Vector3.One, Vector3.One, 1);
+            }
         }
 
         protected override void Update(GameTime in_GameTime)
@@ -41,6 +68,8 @@ namespace PeldezaStart
             }
 
             base.Update(in_GameTime);
+
+            Sky.Update(in_GameTime);
         }
 
         protected override void OnExiting(object in_Sender, EventArgs in_Args)
@@ -51,7 +80,12 @@ namespace PeldezaStart
 
         protected override void Draw(GameTime in_GameTime)
         {
-            GraphicsDevice.Clear(Color.CornflowerBlue);
+            GraphicsDevice.Clear(new Color(Sky.GetSkyDomeColor()));
+
+            Matrix World = Matrix.Identity;
+            g_LineManager.AddBox(new Vector3(-6, 3, 0), new Vector3(2), Color.Red);
+            g_LineManager.GET.Render(ref GameCamera.ViewMatrix, ref GameCamera.ProjectionMatrix, ref World, true, (float)in_GameTime.ElapsedGameTime.TotalSeconds);
+            BallManager.GET.Render();
 
             g_Camera2D.BeginHudRender();
             g_Camera2D.RenderText(GameName, new Vector2(40, 40), 1f, Color.White);

@@ -39,37 +39,36 @@ namespace PeldezaTests
         }
 
         [Fact]
-        public void WithNothingSavedSettingsAreDefaultsAndUnchangedOnesAreNotSaved()
+        public void WithNothingSavedSettingsComeFromTheContentFileAndUnchangedOnesAreNotSaved()
         {
-            g_EngineSettings Found = g_EngineSettings.GET;
             GameRunner.Run(1);
 
-            Assert.NotSame(Found, g_EngineSettings.GET);
+            Assert.True(g_EngineSettings.GET.LoadedFromContent);
             Assert.False(g_EngineSettings.GET.LoadedFromContainer);
-            Assert.False(g_EngineSettings.GET.LoadedFromContent);
-            Assert.False(g_EngineSettings.GET.SetDeviceSettingsOnNextFrame);
-            Assert.Equal(60, g_EngineSettings.GET.FPSLOCK);
+            Assert.Equal(MusicModeSettings.Always, g_EngineSettings.GET.MusicMode);
+            Assert.Equal(1, g_EngineSettings.GET.MusicVolume);
             Assert.False(File.Exists(Path.Combine(Saves.Container, "Engine.settings")));
         }
 
         [Fact]
-        public void WithoutASavedFileSettingsComeFromTheContentFile()
+        public void WithoutSavedOrContentFileSettingsAreDefaults()
         {
-            string Folder = Path.Combine(AppContext.BaseDirectory, "Content", "Settings");
-            Directory.CreateDirectory(Folder);
+            string ContentFile = Path.Combine(AppContext.BaseDirectory, "Content", "Settings", "Engine.settings");
+            g_EngineSettings Found = g_EngineSettings.GET;
+            File.Move(ContentFile, ContentFile + ".away");
             try
             {
-                using (Stream File = System.IO.File.Create(Path.Combine(Folder, "Engine.settings")))
-                    XMLHelper.SaveToXML(new g_EngineSettings { FPSLOCK = 20 }, File);
                 GameRunner.Run(1);
             }
             finally
             {
-                Directory.Delete(Folder, true);
+                File.Move(ContentFile + ".away", ContentFile);
             }
-            Assert.True(g_EngineSettings.GET.LoadedFromContent);
+            Assert.NotSame(Found, g_EngineSettings.GET);
+            Assert.False(g_EngineSettings.GET.LoadedFromContent);
             Assert.False(g_EngineSettings.GET.LoadedFromContainer);
-            Assert.Equal(20, g_EngineSettings.GET.FPSLOCK);
+            Assert.Equal(0, g_EngineSettings.GET.MusicVolume);
+            Assert.Equal(60, g_EngineSettings.GET.FPSLOCK);
         }
 
         [Fact]

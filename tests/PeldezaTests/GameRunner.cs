@@ -5,7 +5,9 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Media;
 using Peldeza.Engine;
 using Peldeza.UI;
 using PeldezaStart;
@@ -79,6 +81,11 @@ namespace PeldezaTests
             }
             finally
             {
+                // Each song a game loads holds one of OpenAL's 256 sources until it is disposed, and
+                // games are kept: the finished game's songs let theirs go for the runs after it.
+                MediaPlayer.Stop();
+                foreach (Song Loaded in ((Dictionary<string, Song>)typeof(AudioManager).GetField("_songs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PeldezaGame.GameAudioManager)).Values)
+                    Loaded.Dispose();
                 PeldezaGame.DataToUseOrRecord = StartingData;
                 MenuManager.GET = StartingMenus;
                 Control.RecentlyInteractedIDs = StartingInteractions;
