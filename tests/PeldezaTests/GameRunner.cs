@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Media;
 using Peldeza.Engine;
 using Peldeza.UI;
@@ -81,12 +82,12 @@ namespace PeldezaTests
             }
             finally
             {
-                // Each song a game loads holds one of OpenAL's 256 sources until it is disposed, and
-                // games are kept: the finished game's songs let theirs go for the runs after it.
-                MediaPlayer.Stop();
-                foreach (Song Loaded in ((Dictionary<string, Song>)typeof(AudioManager).GetField("_songs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PeldezaGame.GameAudioManager)).Values)
-                    Loaded.Dispose();
                 PeldezaGame.DataToUseOrRecord = StartingData;
+                // Each loaded song holds an OpenAL source until it is unloaded, and kept games are
+                // never disposed: unload the game's sounds and songs so later games can have theirs.
+                MediaPlayer.Stop();
+                ((ContentManager)typeof(AudioManager).GetField("_content", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(PeldezaGame.GameAudioManager)).Unload();
                 MenuManager.GET = StartingMenus;
                 Control.RecentlyInteractedIDs = StartingInteractions;
             }

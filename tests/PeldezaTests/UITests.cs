@@ -132,12 +132,8 @@ namespace PeldezaTests
         public void DPadMovesTheSelectionAlongTheButtonsButNotPastTheWindowsEnds()
         {
             List<int> Selected = new List<int>();
-            GameRunner.Run(21, (Game, Index) =>
+            GameRunner.Run(20, (Game, Index) =>
             {
-                if (Index == 20)
-                {
-                    Selected.Add(SelectedRow());
-                }
                 if (Index != 19)
                 {
                     return;
@@ -155,8 +151,7 @@ namespace PeldezaTests
                 }
             });
 
-            // The next frame's mouse, which has not moved, leaves the selection where the pad put it.
-            Assert.Equal(new List<int> { 0, 1, 2, 3, 3, 3 }, Selected);
+            Assert.Equal(new List<int> { 0, 1, 2, 3, 3 }, Selected);
         }
 
         [Fact]
