@@ -1,9 +1,11 @@
 /*
  * The main menu: one window in the middle of the screen with a column of buttons, each labelled
- * from a GSs string and drawn with the default text button and font; Quit exits the game. A button
- * is one AddButton line; releasing any button plays the menu select sound. Update and Draw run the
- * menu manager for the game each frame.
+ * from a GSs string (read again every frame, so the labels follow the language) and drawn with the
+ * default text button and font; Quit exits the game, the language button chooses the next language.
+ * A button is one AddButton line; releasing any button plays the menu select sound. Update and Draw
+ * run the menu manager for the game each frame.
  */
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Peldeza.Engine;
@@ -18,18 +20,18 @@ namespace PeldezaStart
         private static readonly Color WindowColor = new Color(0, 0, 0, 96);
 
         private readonly MenuWindow Window;
-        private readonly List<KeyValuePair<string, OnClick>> Buttons = new List<KeyValuePair<string, OnClick>>();
+        private readonly List<KeyValuePair<Func<string>, OnClick>> Buttons = new List<KeyValuePair<Func<string>, OnClick>>();
 
         public MainMenu(Game in_Game)
         {
-            AddButton(GSs.SinglePlayer, null);
-            AddButton(GSs.Options, null);
-            AddButton(GSs.Quit, in_Game.Exit);
+            AddButton(() => GSs.SinglePlayer, null);
+            AddButton(() => GSs.Options, null);
+            AddButton(() => GSs.Quit, in_Game.Exit);
+            AddButton(() => g_EngineSettings.GET.ChosenLanguage.ToString(), NextLanguage);
 
             Window = new MenuWindow(PeldezaGame.GameName, MenuWindowPosition.Center, 1, Buttons.Count, WindowFocusType.PauseGame, MenuManager.ButtonSize_Large, null);
             for (int Y = 0; Y < Buttons.Count; Y++)
             {
-                Window.ButtonArray[0, Y].Title = Buttons[Y].Key;
                 Window.ButtonArray[0, Y].OnMouseLeftRelease = Buttons[Y].Value;
                 Window.ButtonArray[0, Y].OnMouseLeftRelease += () => PeldezaGame.GameAudioManager.PlaySound(Sounds.Juicy_MenuSelect);
             }
@@ -40,9 +42,18 @@ namespace PeldezaStart
             Window.OpenControl();
         }
 
-        private void AddButton(string in_Label, OnClick in_OnRelease)
+        private void AddButton(Func<string> in_Label, OnClick in_OnRelease)
         {
-            Buttons.Add(new KeyValuePair<string, OnClick>(in_Label, in_OnRelease));
+            Buttons.Add(new KeyValuePair<Func<string>, OnClick>(in_Label, in_OnRelease));
+        }
+
+        /// <summary>
+        /// English, French and German in turn; the changed settings are saved when the game exits.
+        /// </summary>
+        private static void NextLanguage()
+        {
+            g_EngineSettings.GET.ChosenLanguage = (Languages)(((int)g_EngineSettings.GET.ChosenLanguage + 1) % 3);
+            g_EngineSettings.GET.Dirty = true;
         }
 
         /// <summary>
@@ -63,6 +74,11 @@ namespace PeldezaStart
                 {
                     Control.RecentlyInteractedIDs[i] = Interaction;
                 }
+            }
+
+            for (int Y = 0; Y < Buttons.Count; Y++)
+            {
+                Window.ButtonArray[0, Y].Title = Buttons[Y].Key();
             }
 
             MenuManager.GET.HandleInput(in_GameTime);

@@ -1,11 +1,13 @@
 /*
  * The main game: the engine's PeldezaGame with the calls the engine leaves to a game (its own
- * content, its sounds and songs with music on, the controller and content loader each frame, the
- * main menu, drawing, quitting on Escape). Its screen is cleared with the sky dome's colour of the
- * time of day, with a debug box and ball in 3D behind the menu. F1 shows the on-screen keyboard;
- * keys typed on the keyboard or clicked on it go into one drawn text line. The debug console and
- * time ruler are on, and the trial state and promotions are started.
+ * content, its sounds and songs with music on, the strings and settings, the controller and content
+ * loader each frame, the main menu, drawing, quitting on Escape and saving changed settings on the
+ * way out). Its screen is cleared with the sky dome's colour of the time of day, with a debug box
+ * and ball in 3D behind the menu. F1 shows the on-screen keyboard; keys typed on the keyboard or
+ * clicked on it go into one drawn text line. The debug console and time ruler are on, and the
+ * trial state and promotions are started.
  */
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
@@ -31,7 +33,7 @@ namespace PeldezaStart
 
             base.LoadContent();
 
-            GSs.BuildForLanguage(Languages.English);
+            GSs.BuildForLanguage();
             g_EngineSettings.Load();
             g_EngineSettings.SetTrialMode(Guide.IsTrialMode);
             g_PromotionManager.Startup(GameNames2p0.Avatar_Miner_Paintball);
@@ -94,6 +96,12 @@ namespace PeldezaStart
             Sky.Update(in_GameTime);
 
             TimeRuler.GET.EndMark(MarkArea.Update);
+        }
+
+        protected override void OnExiting(object in_Sender, EventArgs in_Args)
+        {
+            g_EngineSettings.GET.Save();
+            base.OnExiting(in_Sender, in_Args);
         }
 
         protected override void Draw(GameTime in_GameTime)
