@@ -1,9 +1,9 @@
 /*
  * The main menu: one window in the middle of the screen with a column of buttons, each labelled
  * from a GSs string (read again every frame, so the labels follow the language) and drawn with the
- * default text button and font; Quit exits the game, the language button chooses the next language.
- * A button is one AddButton line; releasing any button plays the menu select sound. Update and Draw
- * run the menu manager for the game each frame.
+ * default text button and font; Quit exits the game, the language button chooses the next language,
+ * Buy shows the trial's buy message. A button is one AddButton line; releasing any button plays the
+ * menu select sound. Update and Draw run the menu manager for the game each frame.
  */
 using System;
 using System.Collections.Generic;
@@ -28,6 +28,7 @@ namespace PeldezaStart
             AddButton(() => GSs.Options, null);
             AddButton(() => GSs.Quit, in_Game.Exit);
             AddButton(() => g_EngineSettings.GET.ChosenLanguage.ToString(), NextLanguage);
+            AddButton(() => GSs.Buy, g_PromotionManager.ShowBuyMeDialog);
 
             Window = new MenuWindow(PeldezaGame.GameName, MenuWindowPosition.Center, 1, Buttons.Count, WindowFocusType.PauseGame, MenuManager.ButtonSize_Large, null);
             for (int Y = 0; Y < Buttons.Count; Y++)

@@ -154,8 +154,8 @@ namespace PeldezaTests
                     PeldezaGame.GameDebug.DebugCommandUI.ExecuteCommand("perfhud_togglelogrendering", false);
             }, (g, f) =>
             {
-                // A point of the panel, clear of the text; the game clears to cornflower blue. The
-                // first frame's back buffer reads back empty here, so it is skipped.
+                // A point of the panel, clear of the text and the menu. The first frame's back
+                // buffer reads back empty here, so it is skipped.
                 var Pixel = new Color[1];
                 g.GraphicsDevice.GetBackBufferData(new Rectangle(300, 200, 1, 1), Pixel, 0, 1);
                 if (f == 0)
@@ -171,8 +171,8 @@ namespace PeldezaTests
             Assert.Equal("Marker already BeginMark", Twice.Message);
             Assert.Equal(1, Recorded);
             Assert.Equal(1, AfterStrayEnd);
-            Assert.Equal(Color.CornflowerBlue, Off);
-            Assert.True(On.B < 200 && On.B > 0, "panel over the background: " + On);
+            // The panel's translucent black darkens the sky colour the game clears to.
+            Assert.True(Off.A > 0 && On.R + On.G + On.B < (Off.R + Off.G + Off.B) * 2 / 3, Off + " then " + On);
         }
     }
 }

@@ -58,11 +58,11 @@ namespace PeldezaTests
         }
 
         /// <summary>
-        /// Sets the game up as Program.Main does (then calls in_BeforeRun, if given), runs it for
-        /// in_Frames updates and returns it so a test can read what the frames left behind.
+        /// Sets the game up as Program.Main does, runs it for in_Frames updates and returns it so a
+        /// test can read what the frames left behind.
         /// </summary>
         public static StartGame Run(int in_Frames, Action<StartGame, int> in_OnUpdate = null, Action<StartGame, int> in_OnDraw = null,
-            e_InputMode in_InputMode = e_InputMode.Normal, string in_NameOfRecording = "", Action<StartGame> in_BeforeRun = null)
+            e_InputMode in_InputMode = e_InputMode.Normal, string in_NameOfRecording = "")
         {
             // StartupGraphics replaces the engine's recording data (with null for a normal start).
             RecordableData StartingData = PeldezaGame.DataToUseOrRecord;
@@ -77,8 +77,6 @@ namespace PeldezaTests
             try
             {
                 Program.Setup(Game, in_InputMode, in_NameOfRecording);
-                if (in_BeforeRun != null)
-                    in_BeforeRun(Game);
                 Game.Components.Add(new FrameHook(Game, in_Frames, in_OnUpdate, in_OnDraw));
                 Game.Run();
             }

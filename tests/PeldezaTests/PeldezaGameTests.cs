@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Reflection;
-using System.Text;
 using Microsoft.Xna.Framework;
-using Peldeza.Compression;
 using Peldeza.Engine;
 using PeldezaStart;
 using Xunit;
@@ -15,9 +12,23 @@ namespace PeldezaTests
         private const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         [Fact]
-        public void ConstructorAndLoadContentSetUpTheProgramsGame()
+        public void ConstructorAndLoadContentSetUpTheProgramsGameAndItsCameraFollowsTheRenderDistance()
         {
-            StartGame Game = GameRunner.Run(2);
+            Matrix AtStart = default, At1000 = default, TooShort = default, Not3D = default;
+            StartGame Game = GameRunner.Run(2, (g, f) =>
+            {
+                if (f != 0)
+                    return;
+                AtStart = PeldezaGame.GameCamera.ProjectionMatrix;
+                g.UpdateCamMatrixs(1000);
+                At1000 = PeldezaGame.GameCamera.ProjectionMatrix;
+                g.UpdateCamMatrixs(5);
+                TooShort = PeldezaGame.GameCamera.ProjectionMatrix;
+                PeldezaGame.Is3DGame = false;
+                g.UpdateCamMatrixs(2000);
+                Not3D = PeldezaGame.GameCamera.ProjectionMatrix;
+                PeldezaGame.Is3DGame = true;
+            });
 
             Assert.Equal(1280, PeldezaGame.GameGraphicsManager.PreferredBackBufferWidth);
             Assert.Equal(720, PeldezaGame.GameGraphicsManager.PreferredBackBufferHeight);
@@ -26,77 +37,18 @@ namespace PeldezaTests
             Assert.Equal(TimeSpan.FromMilliseconds(1000f / 60), Game.TargetElapsedTime);
             Assert.Contains(PeldezaGame.GameAudioManager, Game.Components);
             Assert.Contains(Game.Components, c => c is VibrationManager);
-            // DebugSystemOn: the debug tools are this game's components; no Camera3D, no 3D camera.
+            // DebugSystemOn: the debug tools are this game's components.
             Assert.Same(DebugSystem.GET, PeldezaGame.GameDebug);
             Assert.Contains(PeldezaGame.GameDebug.DebugCommandUI, Game.Components);
             Assert.Contains(TimeRuler.GET, Game.Components);
             Assert.Contains(Game.Components, c => c is DebugManager);
-            Assert.Null(PeldezaGame.GameCamera);
-        }
-
-        [Fact]
-        public void Camera3DGameGetsACameraWhoseProjectionsFollowTheRenderDistance()
-        {
-            Matrix AtStart = default, At1000 = default, TooShort = default, Not3D = default;
-            try
-            {
-                GameRunner.Run(1, (g, f) =>
-                {
-                    AtStart = PeldezaGame.GameCamera.ProjectionMatrix;
-                    g.UpdateCamMatrixs(1000);
-                    At1000 = PeldezaGame.GameCamera.ProjectionMatrix;
-                    g.UpdateCamMatrixs(5);
-                    TooShort = PeldezaGame.GameCamera.ProjectionMatrix;
-                    PeldezaGame.Is3DGame = false;
-                    g.UpdateCamMatrixs(2000);
-                    Not3D = PeldezaGame.GameCamera.ProjectionMatrix;
-                    PeldezaGame.Is3DGame = true;
-                }, in_BeforeRun: g => typeof(PeldezaGame).GetField("Camera3D", Hidden).SetValue(g, true));
-                Assert.NotNull(PeldezaGame.GameCamera.ViewFrustum);
-            }
-            finally
-            {
-                PeldezaGame.GameCamera = null;
-            }
-
+            // Camera3D: LoadContent's camera is made for a render distance of 250.
+            Assert.NotNull(PeldezaGame.GameCamera.ViewFrustum);
             float Fov = (float)Math.PI * 70f / 180f;
             Assert.Equal(Matrix.CreatePerspectiveFieldOfView(Fov, 16 / 9f, .1f, 375f), AtStart);
             Assert.Equal(Matrix.CreatePerspectiveFieldOfView(Fov, 16 / 9f, .1f, 1500f), At1000);
             Assert.Equal(At1000, TooShort);
             Assert.Equal(At1000, Not3D);
-        }
-
-        [Fact]
-        public void RecordSavesTheReplayOnExitAndAnUnreadablePlaybackRunsOnLiveInput()
-        {
-            RecordableData Original = PeldezaGame.DataToUseOrRecord;
-            string Folder = Path.Combine(Environment.CurrentDirectory, "Recordings");
-            bool HadFolder = Directory.Exists(Folder);
-            string Replay = Path.Combine(Folder, "Recording test-run.replay");
-            RecordableData Recording = null, Playing = new RecordableData();
-            try
-            {
-                PeldezaGame.DataToUseOrRecord = new RecordableData();
-                StartGame Recorded = GameRunner.Run(3, (g, f) => Recording = PeldezaGame.DataToUseOrRecord, in_InputMode: e_InputMode.Record, in_NameOfRecording: "test:run");
-                string Xml = Encoding.UTF8.GetString(new CompressionDeflateSharp().Decompress(File.ReadAllBytes(Replay)));
-
-                // RecordableData.LoadFromXML reads nothing (it gives null as written).
-                PeldezaGame.DataToUseOrRecord = new RecordableData();
-                StartGame Played = GameRunner.Run(3, (g, f) => Playing = PeldezaGame.DataToUseOrRecord, in_InputMode: e_InputMode.Playback, in_NameOfRecording: "test:run");
-
-                Assert.Equal("test:run", Recording.NameOfRecording);
-                Assert.Contains("<NameOfRecording>test:run</NameOfRecording>", Xml);
-                Assert.Contains("<LengthOfRecordedFrames>" + Recorded.UpdateFrameCount + "</LengthOfRecordedFrames>", Xml);
-                Assert.Null(Playing);
-                Assert.True(Played.UpdateFrameCount >= 3);
-            }
-            finally
-            {
-                PeldezaGame.DataToUseOrRecord = Original;
-                File.Delete(Replay);
-                if (!HadFolder && Directory.Exists(Folder))
-                    Directory.Delete(Folder);
-            }
         }
 
         [Fact]

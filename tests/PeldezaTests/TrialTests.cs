@@ -4,9 +4,11 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
+using Microsoft.Xna.Framework.Storage;
 using Peldeza.Engine;
 using Peldeza.Helpers;
 using Peldeza.Storage;
+using Peldeza.UI;
 using Xunit;
 
 namespace PeldezaTests
@@ -21,10 +23,10 @@ namespace PeldezaTests
         }
 
         [Fact]
-        public void ProgramStartsUnpaidAndItsBuyNagSchedulesAPurchaseThatIsRefused()
+        public void ProgramStartsUnpaidAndItsMenusBuyNagSchedulesAPurchaseThatIsRefused()
         {
             bool Trial = false, Bought = false, CacheCleared = false;
-            string Message = null;
+            string Message = null, BuyTitle = null;
             int AfterNag = 0, Later = -1;
             GameRunner.Run(100, (g, f) =>
             {
@@ -32,7 +34,9 @@ namespace PeldezaTests
                 {
                     Trial = g_EngineSettings.GET.IsTrialMode;
                     Message = g_PromotionManager.BuyDialogMessage;
-                    g_PromotionManager.ShowBuyMeDialog();
+                    MenuButton Buy = MenuManager.GET.GameWindows[0].ButtonArray[0, 4];
+                    BuyTitle = Buy.Title;
+                    Buy.OnMouseLeftRelease();
                     AfterNag = LiveTimers(g);
                     PeldezaGame.CachedDoOnPurchase = () => Bought = true;
                     PeldezaGame.IsPurchaseCommandCached = true;
@@ -45,6 +49,7 @@ namespace PeldezaTests
 
             Assert.True(Trial);
             Assert.StartsWith("Avatar Miner Paintball will unlock everything", Message);
+            Assert.Equal(GSs.Buy, BuyTitle);
             // The stand-in closes the nag at once; its purchase attempt is due 1.5 s later.
             Assert.Equal(1, AfterNag);
             Assert.Equal(0, Later);
@@ -60,6 +65,7 @@ namespace PeldezaTests
             FieldInfo Developer = typeof(g_EngineSettings).GetField("_IsDeveloperLoggedIn", Hidden);
             object WasGuideTrial = GuideTrial.GetValue(null), WasLastShow = LastShow.GetValue(null);
             SaveDevicePromptState WasSaveState = g_SaveManager.SaveDevice.state;
+            StorageDevice WasDevice = g_SaveManager.SaveDevice.storageDevice;
             string WasAward = PeldezaGame.Achievement_Award;
             bool WasTrial = g_EngineSettings.GET.IsTrialMode;
             var Results = new Dictionary<string, object>();
@@ -83,6 +89,8 @@ namespace PeldezaTests
                     LastShow.SetValue(null, DateTime.Now.AddMinutes(-1));
                     Results["SignedIn"] = g_EngineSettings.VerifyPlayerSignedIn(PlayerIndex.One, false, false);
                     Results["Two"] = g_EngineSettings.VerifyPlayerSignedIn(PlayerIndex.Two, false, true);
+                    Results["Storage"] = g_EngineSettings.VerifyPlayerSignedIn(PlayerIndex.One, true, false);
+                    g_SaveManager.SaveDevice.storageDevice = null;
                     Results["NoStorage"] = g_EngineSettings.VerifyPlayerSignedIn(PlayerIndex.One, true, false);
                     Results["SaveState"] = g_SaveManager.SaveDevice.state;
                     g_SaveManager.SaveDevice.state = SaveDevicePromptState.None;
@@ -107,6 +115,7 @@ namespace PeldezaTests
                 LastShow.SetValue(null, WasLastShow);
                 Developer.SetValue(null, false);
                 g_SaveManager.SaveDevice.state = WasSaveState;
+                g_SaveManager.SaveDevice.storageDevice = WasDevice;
                 g_EngineSettings.SetTrialMode(WasTrial);
                 PeldezaGame.Achievement_Award = WasAward;
             }
@@ -119,6 +128,7 @@ namespace PeldezaTests
             Assert.Equal(false, Results["JustShown"]);
             Assert.Equal(true, Results["SignedIn"]);
             Assert.Equal(false, Results["Two"]);
+            Assert.Equal(true, Results["Storage"]);
             Assert.Equal(false, Results["NoStorage"]);
             Assert.Equal(SaveDevicePromptState.FailedToCreate, Results["SaveState"]);
             Assert.Equal(false, Results["TwoStorage"]);

@@ -90,7 +90,7 @@ namespace PeldezaTests
                 }
             });
 
-            Assert.Equal(new List<bool> { true, true, true, true, true, true }, Seen);
+            Assert.Equal(new List<bool> { true, true, true, true, true, true, true }, Seen);
             Assert.Equal(1, Presses);
             Assert.InRange(Exited.UpdateFrameCount, 22, 25);
         }
@@ -118,7 +118,7 @@ namespace PeldezaTests
 
         private static int SelectedRow()
         {
-            for (int Y = 0; Y < 4; Y++)
+            for (int Y = 0; Y < 5; Y++)
             {
                 if (MainWindow.ButtonArray[0, Y].HasMouse)
                 {
@@ -141,7 +141,7 @@ namespace PeldezaTests
                 // A connected pad's states, written as the controller's gamepad simulation writes them.
                 g_Controller.GET.MousePositionOnScreen = CenterOf(0).ToVector2();
                 MenuManager.GET.Update(Frame);
-                foreach (Buttons Pad in new[] { Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown })
+                foreach (Buttons Pad in new[] { Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown })
                 {
                     g_Controller.GET.GamePadStates[1] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, new Buttons[0]);
                     g_Controller.GET.GamePadStates[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, Pad);
@@ -151,7 +151,7 @@ namespace PeldezaTests
                 }
             });
 
-            Assert.Equal(new List<int> { 0, 1, 2, 3, 3 }, Selected);
+            Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, Selected);
         }
 
         [Fact]
