@@ -12,23 +12,15 @@ namespace PeldezaTests
         private const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         [Fact]
-        public void ConstructorAndLoadContentSetUpTheProgramsGameAndItsCameraFollowsTheRenderDistance()
+        public void ProgramsGameStartedAsMainStartsItLoadsRunsFramesAndExits()
         {
-            Matrix AtStart = default, At1000 = default, TooShort = default, Not3D = default;
-            StartGame Game = GameRunner.Run(2, (g, f) =>
-            {
-                if (f != 0)
-                    return;
-                AtStart = PeldezaGame.GameCamera.ProjectionMatrix;
-                g.UpdateCamMatrixs(1000);
-                At1000 = PeldezaGame.GameCamera.ProjectionMatrix;
-                g.UpdateCamMatrixs(5);
-                TooShort = PeldezaGame.GameCamera.ProjectionMatrix;
-                PeldezaGame.Is3DGame = false;
-                g.UpdateCamMatrixs(2000);
-                Not3D = PeldezaGame.GameCamera.ProjectionMatrix;
-                PeldezaGame.Is3DGame = true;
-            });
+            // The camera's matrices are checked in ProgramDrawingTests.
+            StartGame Game = GameRunner.Run(5);
+
+            Assert.True(Game.UpdateFrameCount >= 5);
+            Assert.NotNull(g_ContentLoader.GET.DefaultFont);
+            Assert.NotNull(g_ContentLoader.GET.DefaultTextButton);
+            Assert.NotNull(g_ContentLoader.GET.HugePlaneModel);
 
             Assert.Equal(1280, PeldezaGame.GameGraphicsManager.PreferredBackBufferWidth);
             Assert.Equal(720, PeldezaGame.GameGraphicsManager.PreferredBackBufferHeight);
@@ -42,13 +34,6 @@ namespace PeldezaTests
             Assert.Contains(PeldezaGame.GameDebug.DebugCommandUI, Game.Components);
             Assert.Contains(TimeRuler.GET, Game.Components);
             Assert.Contains(Game.Components, c => c is DebugManager);
-            // Camera3D: LoadContent's camera is made for a render distance of 250.
-            Assert.NotNull(PeldezaGame.GameCamera.ViewFrustum);
-            float Fov = (float)Math.PI * 70f / 180f;
-            Assert.Equal(Matrix.CreatePerspectiveFieldOfView(Fov, 16 / 9f, .1f, 375f), AtStart);
-            Assert.Equal(Matrix.CreatePerspectiveFieldOfView(Fov, 16 / 9f, .1f, 1500f), At1000);
-            Assert.Equal(At1000, TooShort);
-            Assert.Equal(At1000, Not3D);
         }
 
         [Fact]
