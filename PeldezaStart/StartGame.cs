@@ -5,7 +5,7 @@
  * way out). Its screen is cleared with the sky dome's colour of the time of day, with a debug box
  * and ball in 3D behind the menu. F1 shows the on-screen keyboard; keys typed on the keyboard or
  * clicked on it go into one drawn text line. The debug console and time ruler are on, and the
- * trial state and promotions are started.
+ * trial state and promotions are started; keys typed into the open console stay out of the line.
  */
 using System;
 using Microsoft.Xna.Framework;
@@ -85,13 +85,16 @@ namespace PeldezaStart
                 OnScreenKeyboard.ShowMouseKeyBoard();
                 OnScreenKeyboard.OnKeyPress = TypeOnScreenKey;
             }
-            // While the on-screen keyboard is shown it hands on the physical keys as well.
-            if (!OnScreenKeyboard.MouseBoardEnabled)
+
+            base.Update(in_GameTime);
+
+            // While the on-screen keyboard is shown it hands on the physical keys as well. Keys go to
+            // the debug console while it is open, and the console has already seen the key that
+            // opens it this frame.
+            if (!OnScreenKeyboard.MouseBoardEnabled && DebugCommandUI.state == State.Closed)
             {
                 g_Controller.GET.GetKeyboardTyping(ref TypedLine);
             }
-
-            base.Update(in_GameTime);
 
             Sky.Update(in_GameTime);
 

@@ -160,9 +160,10 @@ namespace Peldeza.Engine
         private void SetFrameCount(IDebugCommandHost host, string command, IList<string> arguments)
         {
             // Discards all recorded samples and rebuilds the 22 histories with the new count.
+            var frameCount = int.Parse(arguments[0]);
             Data.Clear();
             for (var i = 0; i < 22; i++)
-                Data.Add((byte)i, new History<float>(int.Parse(arguments[0])));
+                Data.Add((byte)i, new History<float>(frameCount));
         }
 
 

@@ -86,15 +86,17 @@ namespace PeldezaTests
             bool Recording = false;
             int UpdateSamples = 0, DrawSamples = 0;
             State Console = State.Closed;
+            StartGame Game;
             try
             {
-                GameRunner.Run(Last + 1, (g, f) =>
+                Game = GameRunner.Run(Last + 1, (g, f) =>
                 {
                     DebugCommandUI UI = PeldezaGame.GameDebug.DebugCommandUI;
                     if (f == 0)
                     {
                         g.Components.Add(new Typist(g, Script));
                         UI.RegisterEchoListner(Log);
+                        g.TypedLine = "typed";
                     }
                     if (f == Last)
                     {
@@ -114,6 +116,8 @@ namespace PeldezaTests
             }
 
             Assert.Equal(State.Opened, Console);
+            // The keys went to the console alone, the one that opened it included.
+            Assert.Equal("typed", Game.TypedLine);
             Assert.Equal("Standard > perfhud_togglelogrecording", Log.Lines[0]);
             Assert.True(Recording);
             Assert.InRange(UpdateSamples, 5, 10);
@@ -122,6 +126,36 @@ namespace PeldezaTests
             Assert.Contains("Standard perfhud_togglelogrendering - Toggles log rendering", Log.Lines);
             Assert.Contains("Error Unknown command : nosuch", Log.Lines);
             Assert.StartsWith("Error perfhud_settimescale failed : ", Log.Lines[Log.Lines.Count - 1]);
+        }
+
+        [Fact]
+        public void AFailedFrameCountChangesNothingAndTheGraphKeepsDrawingUntilAGoodOneRebuildsIt()
+        {
+            var Log = new EchoLog();
+            var Ruler = new Dictionary<byte, History<float>>();
+            int AfterFailure = -1, Length = -1;
+            GameRunner.Run(40, (g, f) =>
+            {
+                DebugCommandUI UI = PeldezaGame.GameDebug.DebugCommandUI;
+                Ruler = (Dictionary<byte, History<float>>)typeof(TimeRuler).GetField("Data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TimeRuler.GET);
+                if (f == 0)
+                {
+                    UI.RegisterEchoListner(Log);
+                    UI.ExecuteCommand("perfhud_togglelogrendering", true);
+                    UI.ExecuteCommand("perfhud_setframecount x", true);
+                }
+                if (f == 20)
+                {
+                    AfterFailure = Ruler.Count;
+                    UI.ExecuteCommand("perfhud_setframecount 200", true);
+                    Length = ((Array)typeof(History<float>).GetField("Items", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ruler[21])).Length;
+                }
+            });
+
+            Assert.StartsWith("Error perfhud_setframecount failed : ", Log.Lines[2]);
+            Assert.Equal(22, AfterFailure);
+            Assert.Equal(22, Ruler.Count);
+            Assert.Equal(200, Length);
         }
 
         [Fact]
@@ -150,7 +184,9 @@ namespace PeldezaTests
                     AfterStrayEnd = Samples(MarkArea.PhysicsUpdate);
                     Ruler.LogRecordingEnabled = false;
                 }
-                if (f == 30)
+                // Turned on once a frame has been drawn with it off: a slow start can run many
+                // updates before the first draws.
+                if (f >= 30 && Off.A > 0 && !TimeRuler.GET.LogRenderingEnabled)
                     PeldezaGame.GameDebug.DebugCommandUI.ExecuteCommand("perfhud_togglelogrendering", false);
             }, (g, f) =>
             {
