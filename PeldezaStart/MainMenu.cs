@@ -24,8 +24,6 @@ namespace PeldezaStart
 
         public MainMenu(Game in_Game)
         {
-            AddButton(() => GSs.SinglePlayer, null);
-            AddButton(() => GSs.Options, null);
             AddButton(() => GSs.Quit, in_Game.Exit);
             AddButton(() => g_EngineSettings.GET.ChosenLanguage.ToString(), NextLanguage);
             AddButton(() => GSs.Buy, g_PromotionManager.ShowBuyMeDialog);

@@ -24,9 +24,9 @@ namespace PeldezaTests
             GameRunner.Run(5, (Game, Index) =>
             {
                 MenuWindow Menu = MenuManager.GET.GameWindows[0];
-                Labels.Add(Menu.ButtonArray[0, 2].Title + "/" + Menu.ButtonArray[0, 3].Title);
+                Labels.Add(Menu.ButtonArray[0, 0].Title + "/" + Menu.ButtonArray[0, 1].Title);
                 if (Index < 4)
-                    Menu.ButtonArray[0, 3].OnMouseLeftRelease();
+                    Menu.ButtonArray[0, 1].OnMouseLeftRelease();
             });
             Assert.Equal(new[] { "Quit/English", "Quittez/French", "Beenden Sie/German", "Quit/English", "Quittez/French" }, Labels);
             Assert.True(File.Exists(Path.Combine(Saves.Container, "Engine.settings")));

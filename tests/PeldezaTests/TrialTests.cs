@@ -34,7 +34,7 @@ namespace PeldezaTests
                 {
                     Trial = g_EngineSettings.GET.IsTrialMode;
                     Message = g_PromotionManager.BuyDialogMessage;
-                    MenuButton Buy = MenuManager.GET.GameWindows[0].ButtonArray[0, 4];
+                    MenuButton Buy = MenuManager.GET.GameWindows[0].ButtonArray[0, 2];
                     BuyTitle = Buy.Title;
                     Buy.OnMouseLeftRelease();
                     AfterNag = LiveTimers(g);

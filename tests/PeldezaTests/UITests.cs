@@ -73,16 +73,16 @@ namespace PeldezaTests
         {
             List<bool> Seen = new List<bool>();
             int Presses = 0;
-            StartGame Exited = RunPlayingBack(120, Data => AddClick(Data, 20, CenterOf(2)), (Game, Index) =>
+            StartGame Exited = RunPlayingBack(120, Data => AddClick(Data, 20, CenterOf(0)), (Game, Index) =>
             {
                 if (Index == 0)
                 {
-                    Seen.Add(MenuManager.GET.AreAnyWindowsOpen() && MainWindow.ButtonArray[0, 2].Title == GSs.Quit);
+                    Seen.Add(MenuManager.GET.AreAnyWindowsOpen() && MainWindow.ButtonArray[0, 0].Title == GSs.Quit);
                     foreach (MenuButton Button in MainWindow.ButtonArray)
                     {
                         Seen.Add(MainWindow.GetDestRect.Contains(Button.GetDestRect));
                     }
-                    MainWindow.ButtonArray[0, 2].OnMouseLeftClick += () => Presses++;
+                    MainWindow.ButtonArray[0, 0].OnMouseLeftClick += () => Presses++;
                 }
                 if (g_Controller.GET.IsLeftMouseDown)
                 {
@@ -90,7 +90,7 @@ namespace PeldezaTests
                 }
             });
 
-            Assert.Equal(new List<bool> { true, true, true, true, true, true, true }, Seen);
+            Assert.Equal(new List<bool> { true, true, true, true, true }, Seen);
             Assert.Equal(1, Presses);
             Assert.InRange(Exited.UpdateFrameCount, 22, 25);
         }
@@ -118,7 +118,7 @@ namespace PeldezaTests
 
         private static int SelectedRow()
         {
-            for (int Y = 0; Y < 5; Y++)
+            for (int Y = 0; Y < 3; Y++)
             {
                 if (MainWindow.ButtonArray[0, Y].HasMouse)
                 {
@@ -141,7 +141,7 @@ namespace PeldezaTests
                 // A connected pad's states, written as the controller's gamepad simulation writes them.
                 g_Controller.GET.MousePositionOnScreen = CenterOf(0).ToVector2();
                 MenuManager.GET.Update(Frame);
-                foreach (Buttons Pad in new[] { Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown })
+                foreach (Buttons Pad in new[] { Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown })
                 {
                     g_Controller.GET.GamePadStates[1] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, new Buttons[0]);
                     g_Controller.GET.GamePadStates[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, Pad);
@@ -151,7 +151,7 @@ namespace PeldezaTests
                 }
             });
 
-            Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, Selected);
+            Assert.Equal(new List<int> { 0, 1, 2, 2 }, Selected);
         }
 
         [Fact]
