@@ -1,8 +1,9 @@
 /*
  * Stands in for XNA 4's Microsoft.Xna.Framework.GamerServices.Guide (Xbox 360 / Windows Phone
  * only; MonoGame has none). There is no Xbox guide here: the game is always in trial mode (unpaid),
- * the guide is never visible, message boxes complete at once with no button chosen, and the sign
- * in, marketplace and compose message screens do nothing.
+ * the guide is never visible, message boxes are written to standard output (title, text and button
+ * labels) and complete at once with no button chosen, and the sign in, marketplace and compose
+ * message screens do nothing.
  */
 using System;
 using System.Collections.Generic;
@@ -36,11 +37,12 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         /// <summary>
-        /// Shows nothing: the returned result is already complete, and the callback (if any) is
-        /// called at once with it.
+        /// Writes the box to standard output: the returned result is already complete, and the
+        /// callback (if any) is called at once with it.
         /// </summary>
         public static IAsyncResult BeginShowMessageBox(PlayerIndex in_Player, string in_Title, string in_Text, IEnumerable<string> in_Buttons, int in_FocusButton, MessageBoxIcon in_Icon, AsyncCallback in_Callback, object in_State)
         {
+            Console.WriteLine("[" + in_Title + "]" + Environment.NewLine + in_Text + Environment.NewLine + "(" + string.Join(" | ", in_Buttons) + ")");
             IAsyncResult Result = new CompletedAsyncResult(in_State);
             if (in_Callback != null)
             {
