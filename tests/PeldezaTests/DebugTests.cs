@@ -71,10 +71,14 @@ namespace PeldezaTests
             return Script;
         }
 
+        private static Dictionary<byte, History<float>> Histories()
+        {
+            return (Dictionary<byte, History<float>>)typeof(TimeRuler).GetField("Data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TimeRuler.GET);
+        }
+
         private static int Samples(MarkArea in_Area)
         {
-            object Data = typeof(TimeRuler).GetField("Data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TimeRuler.GET);
-            return ((Dictionary<byte, History<float>>)Data)[(byte)in_Area].Count;
+            return Histories()[(byte)in_Area].Count;
         }
 
         [Fact]
@@ -132,12 +136,11 @@ namespace PeldezaTests
         public void AFailedFrameCountChangesNothingAndTheGraphKeepsDrawingUntilAGoodOneRebuildsIt()
         {
             var Log = new EchoLog();
-            var Ruler = new Dictionary<byte, History<float>>();
+            Dictionary<byte, History<float>> Ruler = null;
             int AfterFailure = -1, Length = -1;
             GameRunner.Run(40, (g, f) =>
             {
                 DebugCommandUI UI = PeldezaGame.GameDebug.DebugCommandUI;
-                Ruler = (Dictionary<byte, History<float>>)typeof(TimeRuler).GetField("Data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TimeRuler.GET);
                 if (f == 0)
                 {
                     UI.RegisterEchoListner(Log);
@@ -146,8 +149,9 @@ namespace PeldezaTests
                 }
                 if (f == 20)
                 {
-                    AfterFailure = Ruler.Count;
+                    AfterFailure = Histories().Count;
                     UI.ExecuteCommand("perfhud_setframecount 200", true);
+                    Ruler = Histories();
                     Length = ((Array)typeof(History<float>).GetField("Items", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ruler[21])).Length;
                 }
             });
