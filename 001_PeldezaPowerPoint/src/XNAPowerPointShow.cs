@@ -147,7 +147,7 @@ namespace Peldeza.PowerPoint
             Vector2 Origin = new Vector2(CurrentSlide.Width, CurrentSlide.Height) * 0.5f;
 
             effect.CurrentTechnique = effect.Techniques[technique];
-            batch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
+            batch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied);
 
             foreach (EffectPass pass in effect.CurrentTechnique.Passes)
             {

@@ -272,7 +272,7 @@ namespace Peldeza.UI
             else
             {
                 Position = ParentControl.Position;
-                Position += ParentControl.Size * PositionReleventToParentPercentage;
+                _Position += ParentControl.Size * PositionReleventToParentPercentage;
             }
         }
 
@@ -316,7 +316,7 @@ namespace Peldeza.UI
                         // If the close condition was just evaluated to false. Dont reopen this window.
                         if (!OpenWasClosed)
                         {
-                            IsOpen = true;
+                            SetIsOpen = true;
                         }
                     }
                 }

@@ -40,7 +40,7 @@ namespace Peldeza.UI
         public void Update(double in_CurrentValue, double in_MaxValue)
         {
             if (Math.Abs(in_CurrentValue) < 0.001f)
-                return;
+                in_CurrentValue = 0;
             if (in_MaxValue != 0)
                 Max = in_MaxValue;
             Percent = in_CurrentValue / Max;

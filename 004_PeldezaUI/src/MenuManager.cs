@@ -404,7 +404,7 @@ public class MenuManager
         {
             for (int j = 0; j < GameWindows[i].ButtonList.Count; j++)
             {
-                if (GameWindows[i].ButtonList[j].ContainsMouse())
+                if (GameWindows[i].GetIsOpen && GameWindows[i].ButtonList[j].ContainsMouse())
                     return true;
             }
         }

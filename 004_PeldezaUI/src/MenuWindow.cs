@@ -154,6 +154,7 @@ namespace Peldeza.UI
           bool in_ButtonArrayHorizontalCentered, Control in_Parent)
             : base(Vector2.One, in_Size, in_Parent)
         {
+            this.ButtonArrayHorizontalCentered = in_ButtonArrayHorizontalCentered;
             MenuWindow_Inner(in_Title, MenuWindowPosition.Custom, in_WindowPosition, in_HorizontalButtons, in_VerticalButtons, in_FocusType, in_ButtonSize);
         }
 
@@ -471,7 +472,7 @@ namespace Peldeza.UI
                 {
                     MoveLeft = 0;
                 }
-                else if (Index.X == (ArrayBounds.X - 1))
+                if (Index.X == (ArrayBounds.X - 1))
                 {
                     MoveRight = 0;
                 }

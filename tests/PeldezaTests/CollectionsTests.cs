@@ -53,6 +53,13 @@ namespace PeldezaTests
             Assert.False(List.Contains("a"));
             List.Add("a");
             Assert.Equal(new[] { "a" }, Items(List));
+
+            List[0] = "z";
+            Assert.False(List.Contains("a"));
+            Assert.True(List.Contains("z"));
+            List.Add("a");
+            List.Add("z");
+            Assert.Equal(new[] { "z", "a" }, Items(List));
         }
 
         [Fact]

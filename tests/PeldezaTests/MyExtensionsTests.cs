@@ -94,5 +94,20 @@ namespace PeldezaTests
             Assert.Equal(5, Lines.Count);
         }
 
+        [Fact]
+        public void RectangleHelpersUseTheirArguments()
+        {
+            var Source = new Rectangle(100, 50, 40, 20);
+            Assert.Equal(new Rectangle(10, 20, 30, 50), Source.FromLTRB(10, 20, 40, 70));
+            Assert.Equal(new Rectangle(180, 190, 40, 20), Source.CenterRectangle(200, 200));
+        }
+
+        [Fact]
+        public void ABSChangesTheCallersVector()
+        {
+            var Vector = new Vector3(-1, 2, -3);
+            Vector.ABS();
+            Assert.Equal(new Vector3(1, 2, 3), Vector);
+        }
     }
 }

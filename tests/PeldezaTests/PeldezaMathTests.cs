@@ -273,5 +273,12 @@ namespace PeldezaTests
             Assert.Equal(new Vector3D(-3, 0, 0), InverseCrossProduct(new Vector3D(1, 0, 0), new Vector3D(-3, 0, 0)));
             Assert.Equal(Vector3D.Zero, InverseCrossProduct(new Vector3D(1, 0, 0), Vector3D.Zero));
         }
+
+        [Fact]
+        public void GetAngleBetweenVectorsTakesAnyLength()
+        {
+            Assert.Equal(0.0, GetAngleBetweenVectors(new Vector3D(2, 0, 0), new Vector3D(3, 0, 0)), 1e-9);
+            Assert.Equal(Math.PI / 4, GetAngleBetweenVectors(new Vector3D(1, 0, 0), new Vector3D(5, 5, 0)), 1e-9);
+        }
     }
 }

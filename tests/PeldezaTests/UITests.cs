@@ -141,7 +141,7 @@ namespace PeldezaTests
                 // A connected pad's states, written as the controller's gamepad simulation writes them.
                 g_Controller.GET.MousePositionOnScreen = CenterOf(0).ToVector2();
                 MenuManager.GET.Update(Frame);
-                foreach (Buttons Pad in new[] { Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown })
+                foreach (Buttons Pad in new[] { Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadRight })
                 {
                     g_Controller.GET.GamePadStates[1] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, new Buttons[0]);
                     g_Controller.GET.GamePadStates[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, Pad);
@@ -151,7 +151,59 @@ namespace PeldezaTests
                 }
             });
 
-            Assert.Equal(new List<int> { 0, 1, 2, 2 }, Selected);
+            Assert.Equal(new List<int> { 0, 1, 2, 2, 2 }, Selected);
+        }
+
+        [Fact]
+        public void ChildControlTakesItsOffsetOnceAndOpensThroughItsCallback()
+        {
+            List<Vector2> Positions = new List<Vector2>();
+            int Opened = 0;
+            bool OpenAfterInput = false;
+            GameRunner.Run(2, (Game, Index) =>
+            {
+                if (Index != 0)
+                {
+                    return;
+                }
+                MenuButton Child = new MenuButton(new Vector2(0.1f), new Vector2(10), MainWindow, ButtonSize.Big);
+                Child.PositionOffset = new Vector2(7, 0);
+                Child.RecalculateCenterPosition();
+                Positions.Add(MainWindow.Position + MainWindow.Size * 0.1f + new Vector2(7, 0));
+                Positions.Add(Child.Position);
+
+                Child.ResetDestRect();
+                Child.DoOnOpen = () => Opened++;
+                Child.OnOpen = () => true;
+                Child.HandleInput(Frame);
+                OpenAfterInput = Child.GetIsOpen;
+            });
+
+            Assert.Equal(Positions[0], Positions[1]);
+            Assert.Equal(1, Opened);
+            Assert.True(OpenAfterInput);
+        }
+
+        [Fact]
+        public void CustomWindowKeepsItsButtonCenteringChoice()
+        {
+            List<Vector2> Positions = new List<Vector2>();
+            GameRunner.Run(2, (Game, Index) =>
+            {
+                if (Index != 0)
+                {
+                    return;
+                }
+                foreach (bool Centered in new[] { true, false })
+                {
+                    MenuWindow Window = new MenuWindow("", new Vector2(640, 360), new Vector2(600, 400), 1, 1,
+                        WindowFocusType.PauseGame, MenuManager.ButtonSize_Large, Centered, null);
+                    Window.ResetMenuButtonPositions();
+                    Positions.Add(Window.ButtonArray[0, 0].Position);
+                }
+            });
+
+            Assert.NotEqual(Positions[0].X, Positions[1].X);
         }
 
         [Fact]
@@ -231,14 +283,14 @@ namespace PeldezaTests
                 Color[] Pixels = Draw(Bar, Target);
                 FillWidths.Add(Count(Pixels, 320, Color.Red, 0, 100, 1, 0));
                 FillWidths.Add(Count(Pixels, 320, new Color(0, 0, 127), 0, 100, 1, 0));
-                // A zero value keeps the last one; a zero maximum keeps the last maximum.
+                // A zero value empties the bar; a zero maximum keeps the last maximum.
                 Bar.Update(0, 100);
                 FillWidths.Add(Count(Draw(Bar, Target), 320, Color.Red, 0, 100, 1, 0));
                 Bar.Update(50, 0);
                 FillWidths.Add(Count(Draw(Bar, Target), 320, Color.Red, 0, 100, 1, 0));
             });
 
-            Assert.Equal(new List<int> { 25, 75, 25, 50 }, FillWidths);
+            Assert.Equal(new List<int> { 25, 75, 0, 50 }, FillWidths);
         }
 
         [Fact]

@@ -97,7 +97,7 @@ namespace Peldeza.Helpers {
         }
 
         public static Rectangle CenterRectangle(this Rectangle r, int x, int y) {
-            return new Rectangle(x - r.Center.X, y - r.Center.Y, r.Width, r.Height);
+            return new Rectangle(x - r.Width / 2, y - r.Height / 2, r.Width, r.Height);
         }
         public static Point GetSizeAsPoint(this Rectangle r) {
             return new Point(r.Width, r.Height);
@@ -118,7 +118,7 @@ namespace Peldeza.Helpers {
             return (pos.X >= r.X && pos.X <= r.X + r.Width) && (pos.Y >= r.Y && pos.Y <= r.Y + r.Height);
         }
         public static Rectangle FromLTRB(this Rectangle src, float left, float top, float right, float bottom) {
-            return new Rectangle(src.X, src.Y, src.Right - src.X, src.Bottom - src.Y);
+            return new Rectangle((int)left, (int)top, (int)(right - left), (int)(bottom - top));
         }
         public static Quaternion Yaw(this Quaternion q, float value) {
              return q * Quaternion.CreateFromYawPitchRoll(value, 0f, 0f);
@@ -305,7 +305,7 @@ namespace Peldeza.Helpers {
 
             return euler;
         }
-        public static void ABS(this Vector3 in_Vector3) {
+        public static void ABS(this ref Vector3 in_Vector3) {
             in_Vector3.X = Math.Abs(in_Vector3.X);
             in_Vector3.Y = Math.Abs(in_Vector3.Y);
             in_Vector3.Z = Math.Abs(in_Vector3.Z);

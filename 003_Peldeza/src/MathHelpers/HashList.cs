@@ -1,8 +1,7 @@
 /*
  * Keeps unique values in insertion order. A dictionary answers membership checks and a MicroList
  * holds the order and serves index access. Add, Remove, RemoveAt and Clear update both so they
- * stay in step. The indexer setter writes only the list, so the dictionary still holds the value
- * that was replaced.
+ * stay in step, and so does the indexer setter, which swaps the replaced value for the new one.
  */
 using System;
 using System.Collections.Generic;
@@ -39,7 +38,10 @@ namespace Peldeza.MathHelpers
             }
             set
             {
+                bool b;
+                Hashes.TryRemove(Listed[x], out b);
                 Listed[x] = value;
+                Hashes.TryAdd(value, false);
             }
         }
 

@@ -12,10 +12,10 @@ namespace Peldeza.MathHelpers
         public const double RadiansPerDegree = Math.PI/180;
 
         private static bool UseNonRandomSeed = true;
-        private static readonly PeldezaMath instance = new PeldezaMath();
-
         public static int RandomSeed = 1337;
         public static FastRandom Rand;
+
+        private static readonly PeldezaMath instance = new PeldezaMath();
 
         private static void Sleep(int ms)
         {
@@ -915,7 +915,7 @@ namespace Peldeza.MathHelpers
 
         public static Double GetAngleBetweenVectors(Vector3D vec1, Vector3D vec2)
         {
-            double Angle = Math.Acos(Vector3D.Dot(vec1, vec2));
+            double Angle = Math.Acos(Math.Max(-1, Math.Min(1, Vector3D.Dot(vec1, vec2) / (vec1.Length() * vec2.Length()))));
             return Angle;
         }
 
