@@ -44,6 +44,7 @@ public class AudioManager : GameComponent
   public AudioManager(Game game)
     : base(game)
   {
+    this._content = new PeldezaContentManager(game.Content.ServiceProvider, game.Content.RootDirectory);
     this.gameHasControl = MediaPlayer.GameHasControl;
     game.Activated += new EventHandler<EventArgs>(this.game_Activated);
   }
@@ -503,8 +504,8 @@ public class AudioManager : GameComponent
         if (this._playingSounds[index] != null && this._playingSounds[index].State == SoundState.Paused)
           this._playingSounds[index].Resume();
       }
-      if (MediaPlayer.State == MediaState.Paused)
-        MediaPlayer.Resume();
+      if (this.gameHasControl && MediaPlayer.State == MediaState.Paused)
+        this.ResumeSongSafe();
     }
     else
     {
@@ -513,7 +514,8 @@ public class AudioManager : GameComponent
         if (this._playingSounds[index] != null && this._playingSounds[index].State == SoundState.Playing)
           this._playingSounds[index].Pause();
       }
-      MediaPlayer.Pause();
+      if (this.gameHasControl)
+        MediaPlayer.Pause();
     }
     base.OnEnabledChanged(sender, args);
   }

@@ -3,9 +3,9 @@
  * to the new one over a quarter second before handing over to it. Update drives everything: it
  * scales the step by PlaySpeed, pushes LoopFrom and LoopTo into the current player, advances the
  * current clip and, while fading, the target, then writes the bones into one array that
- * BoneTransforms exposes. Play only arms the fade; the target replaces the current clip inside
- * Update once the fade time is used up. OnComplete handlers run at the end of the Update in which
- * the current clip passes its length.
+ * BoneTransforms exposes. Play only arms the fade (or drops it when given the current clip); the
+ * target replaces the current clip inside Update once the fade time is used up. OnComplete
+ * handlers run at the end of the Update in which the current clip passes its length.
  */
 using System;
 using System.Collections.Generic;
@@ -198,9 +198,9 @@ namespace Peldeza.Engine
         /// </summary>
         public void Play(IAvatarAnimation nextAnimation)
         {
-            // Only a match with the current clip is ignored; passing the clip that is already
-            // fading in restarts its fade from zero.
-            if (currentAnimation == nextAnimation) { return; } //dont do unneccesary blending
+            // Passing the current clip keeps it and drops any fade away from it; passing the clip
+            // that is already fading in restarts its fade from zero.
+            if (currentAnimation == nextAnimation) { targetAnimation = null; return; } //dont do unneccesary blending
 
             FirstFrameOfTranstition = true;
 

@@ -40,11 +40,12 @@ namespace Peldeza.Engine
 
         public static BodyPhysicsPartList Load(string in_FilePath, PeldezaContentManager in_Content)
         {
-            Stream fileStream = in_Content.OpenFileStream(in_FilePath);
-
-            // The cast throws InvalidCastException if the helper returns an object of another
-            // type.
-            return (BodyPhysicsPartList) XMLHelper.LoadFromXML(typeof (BodyPhysicsPartList), fileStream);
+            using (Stream fileStream = in_Content.OpenFileStream(in_FilePath))
+            {
+                // The cast throws InvalidCastException if the helper returns an object of another
+                // type.
+                return (BodyPhysicsPartList) XMLHelper.LoadFromXML(typeof (BodyPhysicsPartList), fileStream);
+            }
         }
 
         public void Save(Stream stream)

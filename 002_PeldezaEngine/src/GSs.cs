@@ -38,7 +38,7 @@ namespace Peldeza.Engine
             in_Line = in_Line.Replace('à', 'a');
             in_Line = in_Line.Replace('å', 'a');
             in_Line = in_Line.Replace('æ', 'a');
-            in_Line = in_Line.Replace('ç', 'C');
+            in_Line = in_Line.Replace('ç', 'c');
             in_Line = in_Line.Replace('ñ', 'n');
             in_Line = in_Line.Replace('µ', 'u');
             in_Line = in_Line.Replace('þ', 'p');
@@ -119,18 +119,6 @@ namespace Peldeza.Engine
                 return;
             }
 
-            if (in_String.ToLowerInvariant() == "fuck")
-            {
-                in_String = "You";
-                return;
-            }
-
-            if (BannedNames.Contains(in_String.ToLowerInvariant()))
-            {
-                in_String = "CraftWorld";
-                return;
-            }
-
             in_String = ReplaceForeignCharacters(in_String);
 
             string good = "abcdefghijklmnopqrstuvwxyz";
@@ -149,6 +137,19 @@ namespace Peldeza.Engine
             }
 
             in_String = clean;
+
+            if (in_String.ToLowerInvariant() == "fuck")
+            {
+                in_String = "You";
+                return;
+            }
+
+            if (BannedNames.Contains(in_String.ToLowerInvariant()))
+            {
+                in_String = "CraftWorld";
+                return;
+            }
+
             if (in_LengthCheck)
             {
                 if (in_String.Length > 13)
@@ -202,6 +203,7 @@ namespace Peldeza.Engine
 
         public static void BuildForLanguage(Languages Lang)
         {
+            Setup();
             switch (Lang)
             {
                 case Languages.English:
@@ -217,6 +219,7 @@ namespace Peldeza.Engine
                 default:
                     throw new ArgumentOutOfRangeException();
             }
+            CurrentLanguage = Lang;
         }
 
 

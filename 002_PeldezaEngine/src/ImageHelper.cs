@@ -43,7 +43,7 @@ namespace Peldeza.Engine
                 Total += (Math.Abs((float)Current.B - (float)Target.B));
             }
             Total = Total / SourceData.Length;
-            in_Accuracy = (float)(1.0 - (Total / 10.0));
+            in_Accuracy = (float)Math.Max(0.0, 1.0 - (Total / 10.0));
         }
     }
 }

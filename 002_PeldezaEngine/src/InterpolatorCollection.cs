@@ -2,7 +2,7 @@
  * Hands out pooled interpolators and steps them each frame. Create takes a slot from the pool,
  * resets it with the start and end values, length, scale and callbacks, and returns it. Update
  * advances every live entry, then cleans up the pool. ForceEndAll finishes every valid entry at
- * once. Create and Update lock the same pool object.
+ * once. Create, Update and ForceEndAll lock the same pool object.
  */
 namespace Peldeza.Engine
 {
@@ -43,11 +43,14 @@ namespace Peldeza.Engine
 
         public void ForceEndAll()
         {
-            for (int i = 0; i < this.interpolators.ValidCount; ++i)
+            lock (this.interpolators)
             {
-                if (this.interpolators[i] != null && this.interpolators[i].IsValid)
+                for (int i = 0; i < this.interpolators.ValidCount; ++i)
                 {
-                    this.interpolators[i].ForceFinish();
+                    if (this.interpolators[i] != null && this.interpolators[i].IsValid)
+                    {
+                        this.interpolators[i].ForceFinish();
+                    }
                 }
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Peldeza.Compression;
 using Peldeza.Helpers;
 using Peldeza.MathHelpers;
@@ -89,9 +90,10 @@ namespace Peldeza.Engine
 
         private void CreateDirectoriesInZIP(List<string> in_Folders)
         {
+            if (!BeginSave())
+                return;
             try
             {
-                BeginSave();
                 for (int i = 0; i < in_Folders.Count; i++)
                 {
                     int zIndex = ZIP.FindEntry(in_Folders[i] + @"/", true);
@@ -199,9 +201,10 @@ namespace Peldeza.Engine
                     }
                 }
 
+                if (!BeginSave())
+                    return false;
                 try
                 {
-                    BeginSave();
                     // Move all files into the ZIP file
                     for (int i = 0; i < allFileNames.Count; i++)
                     {
@@ -257,7 +260,7 @@ namespace Peldeza.Engine
 
         #region ISaveManager
 
-        static bool IsZipSystemBeingUsed = false;
+        static readonly object ZipSystemLock = new object();
 
         public override void Startup(Game in_Game, PlayerIndex in_CurrentPlayerIndex, EventHandler<EventArgs> inOnDeviceReady, string in_TitleName, Action in_DoOnSave)
         {
@@ -290,9 +293,7 @@ namespace Peldeza.Engine
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
                 if (ZIP == null)
                 {
                     return false;
@@ -329,21 +330,14 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
-        }
-        static void PlatformSafeThreadSleep()
-        {
-            while (IsZipSystemBeingUsed)
-                PeldezaMath.PlatformSleep(1);
         }
         public override bool Load(string in_FileNameAndDirectory, LoadTaskBinaryReaderWithVersion in_LoadTask)
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
                 if (ZIP == null)
                 {
                     return false;
@@ -380,7 +374,7 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
         }
 
@@ -388,9 +382,7 @@ namespace Peldeza.Engine
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
                 if (ZIP == null)
                 {
                     return false;
@@ -428,7 +420,7 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
         }
 
@@ -436,9 +428,7 @@ namespace Peldeza.Engine
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
                 if (ZIP == null)
                 {
                     return false;
@@ -476,7 +466,7 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
         }
 
@@ -484,9 +474,7 @@ namespace Peldeza.Engine
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
                 if (ZIP == null)
                 {
                     return false;
@@ -513,7 +501,7 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
         }
 
@@ -521,9 +509,7 @@ namespace Peldeza.Engine
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
                 if (!ValidateZip())
                     return false;
 
@@ -550,7 +536,7 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
         }
 
@@ -558,9 +544,7 @@ namespace Peldeza.Engine
         {
             try
             {
-                PlatformSafeThreadSleep();
-
-                IsZipSystemBeingUsed = true;
+                Monitor.Enter(ZipSystemLock);
 
                 if (ZIP == null)
                 {
@@ -583,7 +567,7 @@ namespace Peldeza.Engine
             }
             finally
             {
-                IsZipSystemBeingUsed = false;
+                Monitor.Exit(ZipSystemLock);
             }
         }
 
@@ -642,7 +626,7 @@ namespace Peldeza.Engine
         {
             if (ZIP == null)
                 return false;
-            int zIndex = ZIP.FindEntry(in_FileName, false);
+            int zIndex = ZIP.FindEntry(in_FileName.TrimEnd('\\', '/') + @"/", false);
             if (zIndex == -1)
                 return false;
             return ZIP[zIndex].IsDirectory;

@@ -85,18 +85,16 @@ namespace Peldeza.Engine
         }
         public static void RenderSpriteWithoutShader(Rectangle in_Rectangle, Texture2D in_Texture2D)
         {
+            g_Camera2D.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointClamp, null, null);
             try
             {
-                // End runs after the try block, so it still runs when Begin or Draw throws; the
-                // exception is discarded and nothing is drawn.
-                g_Camera2D.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointClamp, null, null);
                 g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, Color.White);
             }
-            catch
+            finally
             {
-                // Note: i swear it does this sometimes, so catch it and we'll get em' later
+                // The batch is ended even when Draw throws, and the exception goes on to the caller.
+                g_Camera2D.SpriteBatch.End();
             }
-            g_Camera2D.SpriteBatch.End();
         }
         public static void RenderSpriteWithoutShader(Rectangle in_Rectangle, Texture2D in_Texture2D, Color in_Color)
         {
@@ -138,6 +136,8 @@ namespace Peldeza.Engine
                         in_Effect.Parameters[in_Params[j].Name].SetValue(in_Params[j].TexValue);
                     }
                 }
+                // Applied again so the values just set are the ones the draw uses.
+                in_Effect.CurrentTechnique.Passes[0].Apply();
             }
 
             g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, in_Color);
@@ -166,14 +166,15 @@ namespace Peldeza.Engine
                         in_Effect.Parameters[in_Params[j].Name].SetValue(in_Params[j].TexValue);
                     }
                 }
+                in_Effect.CurrentTechnique.Passes[0].Apply();
             }
 
-            g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, in_Color);
-
             // The sprite texture goes into slot 0 and the second texture into slot 1, where the
-            // shader can sample it.
+            // shader can sample it when the sprite is drawn.
             g_Camera2D.Device.Textures[0] = in_Texture2D;
             g_Camera2D.Device.Textures[1] = in_SecondTexture2D;
+
+            g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, in_Color);
 
             g_Camera2D.SpriteBatch.End();
         }

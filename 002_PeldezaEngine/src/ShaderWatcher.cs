@@ -14,7 +14,7 @@ namespace Peldeza.Engine
         {
         }
 
-        protected BasicTerrainEffect(Effect cloneSource)
+        public BasicTerrainEffect(Effect cloneSource)
             : base(cloneSource)
         {
         }
@@ -94,7 +94,7 @@ namespace Peldeza.Engine
 
             try
             {
-                Result = ((BasicTerrainEffect)g_ContentLoader.GameContent.Load<Effect>("Shaders\\" + EffectName));
+                Result = new BasicTerrainEffect(g_ContentLoader.GameContent.Load<Effect>("Shaders\\" + EffectName));
             }
             catch (System.Exception)
             {

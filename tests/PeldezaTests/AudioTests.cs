@@ -109,6 +109,23 @@ namespace PeldezaTests
         }
 
         [Fact]
+        public void AManagerBuiltOnTheGameAloneLoadsFromTheGamesContentFolder()
+        {
+            SoundEffectInstance Played = null;
+            GameRunner.Run(2, (Game, Frame) =>
+            {
+                if (Frame != 1)
+                    return;
+                AudioManager Audio = new AudioManager(Game);
+                Audio.LoadSound(Sounds.AMP_Oh.ToString(), @"Audio\Sounds\");
+                Played = Audio.PlaySound(Sounds.AMP_Oh);
+                Audio.StopAllSounds();
+            });
+
+            Assert.NotNull(Played);
+        }
+
+        [Fact]
         public void Sounds3DArePlacedAgainstTheCameraListenerAndPooledEmittersGoBackWhenTheirSoundEnds()
         {
             Camera OldCamera = PeldezaGame.GameCamera;

@@ -39,6 +39,20 @@ namespace PeldezaTests
         }
 
         [Fact]
+        public void PlayingTheCurrentClipDuringAFadeKeepsIt()
+        {
+            CustomAvatarAnimationPlayer Walk = Clip(1f, 2), Run = Clip(3f, 2);
+            var Blended = new AvatarBlendedAnimation(Walk);
+
+            Blended.Play(Run);
+            Blended.Update(TimeSpan.FromMilliseconds(100), true);
+            Blended.Play(Walk);
+            Blended.Update(TimeSpan.FromMilliseconds(300), true);
+
+            Assert.Equal(1f, Blended.BoneTransforms[0].Translation.X, 4);
+        }
+
+        [Fact]
         public void LoopRangeReachesThePlayerAndOnCompleteFiresWhenTheClipPassesItsEnd()
         {
             CustomAvatarAnimationPlayer Wave = Clip(1f, 1);

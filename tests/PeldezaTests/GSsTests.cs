@@ -51,5 +51,14 @@ namespace PeldezaTests
             Assert.Equal("Abcdefghijklm", Sanitized("Abcdefghijklmnop", false, true));
             Assert.Equal("Abcdefghijklmnop", Sanitized("Abcdefghijklmnop", false, false));
         }
+
+        [Fact]
+        public void SanitizeStringReplacesBannedNamesAfterALanguageIsChosen()
+        {
+            GSs.BannedNames = null;
+            GSs.BuildForLanguage(Languages.French);
+
+            Assert.Equal("CraftWorld", Sanitized("MineCraft", false, false));
+        }
     }
 }

@@ -90,6 +90,10 @@ namespace PeldezaTests
             Assert.Equal(@"World\Sub\c", LoadText(Filled, @"Sub\c.r"));
             Assert.False(Filled.FileExists("b.s"));
             Assert.False(Filled.FileExists(@"Screenshots\d.r"));
+
+            ManagedMemoryZipFile Corrupted = NewZip();
+            Corrupted.SaveDeviceCorrupted = true;
+            Assert.False(Corrupted.AggregateDirectoryIntoZip("World", false, true, ".zip", ".s"));
         }
 
         [Fact]
@@ -110,6 +114,7 @@ namespace PeldezaTests
             Assert.False(Zip.FileExists("a.r"));
             Assert.False(Zip.Load("a.r", (StreamTask)(s => { })));
             Assert.True(Zip.DirectoryExists(@"Folder\"));
+            Assert.True(Zip.DirectoryExists("Folder"));
             Assert.False(Zip.DirectoryExists("c.r"));
             Assert.False(Zip.DirectoryExists(@"Other\"));
 
