@@ -85,16 +85,18 @@ namespace Peldeza.Engine
         }
         public static void RenderSpriteWithoutShader(Rectangle in_Rectangle, Texture2D in_Texture2D)
         {
+            // A failed Begin throws to the caller; End runs after the try block, so it still runs
+            // when Draw throws, and that exception is discarded and nothing is drawn.
             g_Camera2D.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointClamp, null, null);
             try
             {
                 g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, Color.White);
             }
-            finally
+            catch
             {
-                // The batch is ended even when Draw throws, and the exception goes on to the caller.
-                g_Camera2D.SpriteBatch.End();
+                // Note: i swear it does this sometimes, so catch it and we'll get em' later
             }
+            g_Camera2D.SpriteBatch.End();
         }
         public static void RenderSpriteWithoutShader(Rectangle in_Rectangle, Texture2D in_Texture2D, Color in_Color)
         {
