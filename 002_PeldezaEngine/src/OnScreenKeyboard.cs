@@ -278,7 +278,7 @@ namespace Peldeza.Engine
         {
             if (MouseBoardEnabled)
             {
-                Rectangle ScreenRect = new Rectangle();
+                Rectangle ScreenRect = GraphicsDevice.Viewport.Bounds;
 
 
                 float ratio = 1.0f;
@@ -306,7 +306,10 @@ namespace Peldeza.Engine
                         Rectangle renderLoc = keyLoc.RenderLoc;
 
                         //Select the key
-                        if (g_Controller.GET.IsLeftMouseDown && renderLoc.Contains(g_Controller.GET.MousePositionOnScreen))
+                        // A paired key is also clicked through its second cell, which the
+                        // iKeyPos++ below skips.
+                        if (g_Controller.GET.IsLeftMouseDown && (renderLoc.Contains(g_Controller.GET.MousePositionOnScreen)
+                            || (iKeyPos + 1 < MouseKeys.Count && keyLoc.Key == MouseKeys[iKeyPos + 1].Key && MouseKeys[iKeyPos + 1].RenderLoc.Contains(g_Controller.GET.MousePositionOnScreen))))
                         {
                             // A click on a key only queues it, and the batch is ended and
                             // restarted with the same settings around that call. The "_" cell

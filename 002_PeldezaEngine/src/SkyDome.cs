@@ -276,8 +276,8 @@ namespace Peldeza.Engine
                     break;
                 case DayNightCycleState.Realtime:
                     var nowTime = DateTime.Now;
-                    var time = ((nowTime.Hour * 60) + DateTime.Now.Minute);
-                    in_Theta = (time * 2f / 12f) / 60;
+                    var time = ((nowTime.Hour * 60) + nowTime.Minute);
+                    in_Theta = (time * 2f / 24f) / 60;
                     break;
                 case DayNightCycleState.Dawn:
                     in_Theta = 1.42f;

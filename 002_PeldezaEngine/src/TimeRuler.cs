@@ -181,8 +181,13 @@ namespace Peldeza.Engine
 
         public void EndMark(MarkArea markerArea)
         {
+            // A mark begun before recording was turned off is dropped, so that a later BeginMark
+            // of the area can start again.
             if (!LogRecordingEnabled)
+            {
+                StartMarkTimes.Remove((byte)markerArea);
                 return;
+            }
             // A missing BeginMark or a missing history makes the lookup throw, and the empty catch
             // drops that sample without any error.
             try
@@ -220,7 +225,7 @@ namespace Peldeza.Engine
             {
                 // These are reset for each point but not for each area, so each area's line sits
                 // on top of the areas before it. At a scale of 6 px per ms, areas of 2 ms and 3 ms
-                // plot at 288 and then 270.
+                // plot at 288 and then 270 below the panel's top, which the lines are offset by.
                 float posY1 = RenderArea.Height;
                 float posY2 = RenderArea.Height;
 
@@ -263,8 +268,8 @@ namespace Peldeza.Engine
                     {
                         posY1 -= measures[p] * scale;
                         posY2 -= measures[p - 1] * scale;
-                        Vector2 p1 = new Vector2(p * renderWidth, posY1);
-                        Vector2 p2 = new Vector2((p * renderWidth) - renderWidth, posY2);
+                        Vector2 p1 = RenderArea.GetTopLeft().ToVector2() + new Vector2(p * renderWidth, posY1);
+                        Vector2 p2 = RenderArea.GetTopLeft().ToVector2() + new Vector2((p * renderWidth) - renderWidth, posY2);
                         g_Camera2D.RenderLineCheap(p1, p2, 1.1f, col);
                     }
                 }

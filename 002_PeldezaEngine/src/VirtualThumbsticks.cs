@@ -458,8 +458,8 @@ namespace Peldeza.Engine
         /// </summary>
         public static Rectangle LeftAllowedRact = new Rectangle(),
             RightAllowedRact = new Rectangle();
-		private static Vector2 leftCenter = new Vector2();
-		private static Vector2 rightCenter = new Vector2();
+		private static Vector2 leftCenter = NoInputThumbPos;
+		private static Vector2 rightCenter = NoInputThumbPos;
 
 		private static bool IgnoreLeftHold;
 		private static bool IgnoreRightHold;

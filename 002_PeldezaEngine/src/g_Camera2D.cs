@@ -368,7 +368,7 @@ namespace Peldeza.Engine
         }
         public static void RenderFilledRect(ref Rectangle in_RectToRender, Color in_Color, float Rotation)
         {
-            RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, in_RectToRender, in_Color, in_RectToRender.GetSizeAsVector2() / 2f, Rotation, SpriteEffects.None, 1f);
+            RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, in_RectToRender, in_Color, g_ContentLoader.GET.WhiteTexture.Bounds.Size.ToVector2() / 2f, Rotation, SpriteEffects.None, 1f);
         }
         
         public static void RenderLineCheap(Vector2 in_Start, Vector2 in_End, float in_Width, Color in_Color)

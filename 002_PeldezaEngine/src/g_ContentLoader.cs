@@ -131,7 +131,8 @@ namespace Peldeza.Engine
                 if (LastGameTime != null)
                 {
                     int Index = (int)((LastGameTime.TotalGameTime.TotalSeconds * 8.0) % (16));
-                    return LavaTextures[Index];
+                    if (LavaTextures.Count > Index)
+                        return LavaTextures[Index];
                 }
                 return null;
             }

@@ -82,6 +82,7 @@ namespace Peldeza.Engine
                 else
                 {
                     InputMode = e_InputMode.Normal;
+                    KeyboardStates.Push(Keyboard.GetState(g_EngineSettings.ControllingPlayer));
                 }
             }
             else

@@ -229,7 +229,11 @@ namespace Peldeza.Engine
 			if (BackOnNextFrame)
 			{
 				BackOnNextFrame = false;
-				GamePadButtons buttons = GamePadStates[0].Buttons;
+				// The buttons held now, with Back added as a press.
+				Buttons pressed = Buttons.Back;
+				foreach (Buttons b in Enum.GetValues(typeof(Buttons)))
+					if (GamePadStates[0].IsButtonDown(b)) pressed |= b;
+				GamePadButtons buttons = new GamePadButtons(pressed);
 				GamePadStates[0] = new GamePadState(GamePadStates[0].ThumbSticks, GamePadStates[0].Triggers, buttons, GamePadStates[0].DPad);
 			}
 
@@ -416,6 +420,16 @@ namespace Peldeza.Engine
 					if (IsKeyHeldLastFrame(Keys.F12))
 						return true;
 					break;
+				case GameInputType.Melee:
+						return IsButtonHeldLastFrame(Button.RTCLICK) || IsKeyHeldLastFrame(Keys.Q);
+				case GameInputType.Reload:
+						return IsButtonHeldLastFrame(Button.X) || IsKeyHeldLastFrame(Keys.R);
+				case GameInputType.Fire:
+						return IsButtonHeldLastFrame(MouseButton.LEFTMOUSE) || IsButtonHeldLastFrame(Button.RT);
+				case GameInputType.AimDownSight:
+						return IsButtonHeldLastFrame(MouseButton.RIGHTMOUSE) || IsButtonHeldLastFrame(Button.LT);
+				case GameInputType.PickupItem:
+						return IsButtonHeldLastFrame(Button.X) || IsKeyHeldLastFrame(Keys.E);
 
 				default: throw new Exception(in_GameInput + " is unknown menu input");
 			}
@@ -454,6 +468,10 @@ namespace Peldeza.Engine
 
 				case GameInputType.Cancel:
 					if (IsButtonHeld(Button.B) || IsKeyHeld(Keys.Escape) || IsKeyHeld(Keys.Back))
+						return true;
+					break;
+				case GameInputType.Back:
+					if (IsKeyHeld(Keys.Back) || IsButtonHeld(Button.BACK) || IsButtonHeld(Button.B))
 						return true;
 					break;
 				case GameInputType.Pause:

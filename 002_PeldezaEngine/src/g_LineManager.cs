@@ -395,11 +395,6 @@ namespace Peldeza.Engine
         }
         public static void ClearTempLines()
         {
-
-            LinesBegin.Clear();
-            LinesEnd.Clear();
-            LinesColors.Clear();
-
             TempLines.Clear();
         }
     }

@@ -324,7 +324,7 @@ namespace Peldeza.Engine
 
             SignedInGamer CurrentGamer = Gamer.SignedInGamers[g_EngineSettings.ControllingPlayer];
 
-            if (CurrentGamer.IsSignedInToLive == false)
+            if (CurrentGamer == null || CurrentGamer.IsSignedInToLive == false)
             {
 
                 return;
@@ -515,6 +515,10 @@ namespace Peldeza.Engine
             }
 
             SignedInGamer CurrentGamer = Gamer.SignedInGamers[g_EngineSettings.ControllingPlayer];
+            if (CurrentGamer == null)
+            {
+                return;
+            }
             Guide.ShowComposeMessage(g_EngineSettings.ControllingPlayer, Message, CurrentGamer.GetFriends());
 
 

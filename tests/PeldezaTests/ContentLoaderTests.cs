@@ -87,7 +87,7 @@ namespace PeldezaTests
         {
             g_ContentLoader Loader = g_ContentLoader.GET;
             Texture2D[] Frames = new Texture2D[3];
-            Texture2D Block = null, Water = null, WaterPastEnd = null;
+            Texture2D Block = null, Water = null, WaterPastEnd = null, Lava = Frames[0];
             bool HadEffect = true;
             Effect Missing = null;
             GameRunner.Run(2, (Game, Frame) =>
@@ -105,6 +105,7 @@ namespace PeldezaTests
                 Water = Loader.WaterTexture;
                 Loader.Update(new GameTime(TimeSpan.FromSeconds(1), TimeSpan.Zero));
                 WaterPastEnd = Loader.WaterTexture;
+                Lava = Loader.LavaTexture;
                 Loader.NewBlockTextures.Clear();
                 Loader.WaterTextures.Clear();
 
@@ -117,6 +118,8 @@ namespace PeldezaTests
             Assert.Same(Frames[1], Block);
             Assert.Same(Frames[2], Water);
             Assert.Null(WaterPastEnd);
+            // No lava frames are loaded.
+            Assert.Null(Lava);
             Assert.True(HadEffect);
             Assert.Null(Missing);
         }

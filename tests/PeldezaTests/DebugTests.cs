@@ -166,7 +166,7 @@ namespace PeldezaTests
         public void TimeRulerRecordsMarksOnlyWhileOnAndDrawsItsPanelWhileRenderingIsOn()
         {
             int Unrecorded = -1, Recorded = -1, AfterStrayEnd = -1;
-            Exception Duplicate = null, Twice = null;
+            Exception Duplicate = null, Twice = null, Restarted = null;
             Color Off = Color.Transparent, On = Color.Transparent;
             GameRunner.Run(60, (g, f) =>
             {
@@ -186,6 +186,13 @@ namespace PeldezaTests
                     Recorded = Samples(MarkArea.PhysicsUpdate);
                     Ruler.EndMark(MarkArea.PhysicsUpdate);
                     AfterStrayEnd = Samples(MarkArea.PhysicsUpdate);
+                    // A mark left open while recording was off begins again once it is back on.
+                    Ruler.BeginMark(MarkArea.PhysicsUpdate);
+                    Ruler.LogRecordingEnabled = false;
+                    Ruler.EndMark(MarkArea.PhysicsUpdate);
+                    Ruler.LogRecordingEnabled = true;
+                    Restarted = Record.Exception(() => Ruler.BeginMark(MarkArea.PhysicsUpdate));
+                    Ruler.EndMark(MarkArea.PhysicsUpdate);
                     Ruler.LogRecordingEnabled = false;
                 }
                 // Turned on once a frame has been drawn with it off: a slow start can run many
@@ -211,8 +218,36 @@ namespace PeldezaTests
             Assert.Equal("Marker already BeginMark", Twice.Message);
             Assert.Equal(1, Recorded);
             Assert.Equal(1, AfterStrayEnd);
+            Assert.Null(Restarted);
             // The panel's translucent black darkens the sky colour the game clears to.
             Assert.True(Off.A > 0 && On.R + On.G + On.B < (Off.R + Off.G + Off.B) * 2 / 3, Off + " then " + On);
+        }
+
+        [Fact]
+        public void TimeRulerGraphMovesWithThePanel()
+        {
+            int AtPanel = 0, AtOrigin = 0;
+            GameRunner.Run(30, (g, f) =>
+            {
+                if (f != 0)
+                    return;
+                DebugCommandUI UI = PeldezaGame.GameDebug.DebugCommandUI;
+                UI.ExecuteCommand("perfhud_setrenderposition 0 350", false);
+                UI.ExecuteCommand("perfhud_togglelogrendering", false);
+                TimeRuler.GET.LogUpdateDrawEnabled = PerfViewMode.UpdateAndDraw;
+                // 25 ms at 300 px per 50 ms: 150 px under the panel's top, y 500.
+                for (int i = 0; i < 600; i++)
+                    Histories()[(byte)MarkArea.Draw].Push(25f);
+            }, (g, f) =>
+            {
+                var Column = new Color[11];
+                g.GraphicsDevice.GetBackBufferData(new Rectangle(640, 495, 1, 11), Column, 0, 11);
+                AtPanel = Array.FindAll(Column, c => c == Color.Orange).Length;
+                g.GraphicsDevice.GetBackBufferData(new Rectangle(640, 145, 1, 11), Column, 0, 11);
+                AtOrigin = Array.FindAll(Column, c => c == Color.Orange).Length;
+            });
+
+            Assert.True(AtPanel > 0 && AtOrigin == 0, AtPanel + " " + AtOrigin);
         }
     }
 }

@@ -24,6 +24,9 @@ namespace PeldezaTests
                     g_Camera2D.RenderSprite(White, new Vector2(10, 10), 4f, 0f, Color.Red);
                     Rectangle Rect = new Rectangle(20, 5, 10, 10);
                     g_Camera2D.RenderFilledRect(ref Rect, Color.Lime);
+                    // Turned a quarter about its middle, which sits at the rectangle's position.
+                    Rectangle Turned = new Rectangle(230, 25, 20, 10);
+                    g_Camera2D.RenderFilledRect(ref Turned, Color.Magenta, MathHelper.PiOver2);
                     g_Camera2D.RenderLine(new Vector2(40, 10), new Vector2(90, 10), Color.Blue, 1f);
                     Rectangle Box = new Rectangle(100, 5, 40, 30);
                     g_Camera2D.RenderBox(ref Box, Color.White);
@@ -57,6 +60,8 @@ namespace PeldezaTests
             Assert.Equal(Color.Black, P[14, 10]);
             Assert.Equal(Color.Lime, P[25, 10]);
             Assert.Equal(Color.Black, P[31, 10]);
+            Assert.Equal(Color.Magenta, P[230, 32]);
+            Assert.Equal(Color.Black, P[238, 25]);
             // The line runs its whole length, and no further.
             Assert.Equal(Color.Blue, P[42, 10]);
             Assert.Equal(Color.Blue, P[88, 10]);

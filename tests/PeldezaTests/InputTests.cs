@@ -123,13 +123,17 @@ namespace PeldezaTests
                 if (C.IsButtonDown(Button.A) && C.IsGameInputPressed(GameInputType.Accept)) S += " down";
                 if (C.IsButtonHeld(Button.A) && C.IsGameInputHeld(GameInputType.Accept)) S += " held";
                 if (C.IsButtonReleased(Button.A) && C.IsGameInputPressedLastFrame(GameInputType.Accept)) S += " released";
+                // Both triggers were past the threshold the frame before.
+                if (C.IsGameInputPressedLastFrame(GameInputType.Fire) && C.IsGameInputPressedLastFrame(GameInputType.AimDownSight)) S += " fired";
+                if (C.IsGameInputHeld(GameInputType.Back) || C.IsGameInputPressedLastFrame(GameInputType.Melee)
+                    || C.IsGameInputPressedLastFrame(GameInputType.Reload) || C.IsGameInputPressedLastFrame(GameInputType.PickupItem)) S += " other";
                 Seen.Add(S);
                 if (F == 36)
                     Seen.Add(C.LeftThumbStick(1f) + " " + C.RightThumbStick(1f) + " " + C.LeftTrigger() + " " + C.RightTrigger()
                         + " " + g_Controller.LTS() + " " + g_Controller.RTS());
             });
 
-            Assert.Equal(new[] { "35: down", "36: held", "{X:0.4 Y:0} {X:0 Y:-0.5} 0.25 1 0.25 0.2", "37: released", "38:" }, Seen);
+            Assert.Equal(new[] { "35: down fired", "36: held fired", "{X:0.4 Y:0} {X:0 Y:-0.5} 0.25 1 0.25 0.2", "37: released fired", "38: fired" }, Seen);
         }
 
         [Fact]
@@ -317,6 +321,8 @@ namespace PeldezaTests
                     MouseAt(in_Data, 0, 100, 640, 100, ButtonState.Released);
                     // Q is the first key of the second row, (0, 450) to (107, 540) on 1280 by 720.
                     MouseAt(in_Data, 20, 21, 50, 495, ButtonState.Pressed);
+                    // Space is drawn over two cells of the bottom row; this click is in the right one.
+                    MouseAt(in_Data, 25, 26, 1010, 675, ButtonState.Pressed);
                     // Enter is the last two keys of the bottom row; a click is looked for in the left one.
                     MouseAt(in_Data, 30, 31, 1100, 675, ButtonState.Pressed);
                 }, (in_Game, in_Frame) =>
@@ -336,7 +342,7 @@ namespace PeldezaTests
                 OnScreenKeyboard.OnClose = StartingClose;
             }
 
-            Assert.Equal("q", Game.TypedLine);
+            Assert.Equal("q ", Game.TypedLine);
             Assert.True(ShownBetween);
             Assert.False(ShownAfter);
             Assert.Equal(1, Closed);

@@ -66,7 +66,8 @@ namespace PeldezaTests
         {
             SkyDome OldSky = SkyDome.GET;
             SkyDome Sky = new SkyDome(null);
-            Func<float> ClockTheta = () => (DateTime.Now.Hour * 60 + DateTime.Now.Minute) * 2f / 12f / 60;
+            // Midnight is 0 and noon 1, the Midday angle: the day goes round once in 24 hours.
+            Func<float> ClockTheta = () => (DateTime.Now.Hour * 60 + DateTime.Now.Minute) * 2f / 24f / 60;
             float Before = ClockTheta();
             UpdatedSky(Sky, 0f, DayNightCycleState.Realtime);
             Assert.Contains(Sky.SkyTheta, new[] { Before, ClockTheta() });

@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using Peldeza.Engine;
 using Peldeza.Helpers;
+using Peldeza.MathHelpers;
 using Peldeza.Storage;
 using Peldeza.UI;
 using Xunit;
@@ -152,6 +153,8 @@ namespace PeldezaTests
             string WasMessage = g_PromotionManager.BuyDialogMessage;
             CyclicArray<string> WasNews = g_PromotionManager.NewsGamertags2p0;
             int WasFull = Full.Count;
+            PlayerIndex WasPlayer = g_EngineSettings.ControllingPlayer;
+            int WasSeed = PeldezaMath.RandomSeed;
             try
             {
                 g_PromotionManager.BuyDialogMessage = string.Empty;
@@ -171,6 +174,10 @@ namespace PeldezaTests
                 Assert.True(g_PromotionManager.ShowDialogSafe(null, null));
                 // The stand-in's profile is not on LIVE: no friends are looked up nor messaged.
                 g_PromotionManager.MessageToAllFreinds("Come_and_play");
+                // No profile is signed in at player two: nothing is sent.
+                g_EngineSettings.ControllingPlayer = PlayerIndex.Two;
+                g_PromotionManager.MessageToAllFreinds("Come_and_play");
+                g_PromotionManager.MessageToAllFreinds();
             }
             finally
             {
@@ -178,6 +185,8 @@ namespace PeldezaTests
                 g_PromotionManager.BuyDialogMessage = WasMessage;
                 g_PromotionManager.NewsGamertags2p0 = WasNews;
                 Full.RemoveRange(WasFull, Full.Count - WasFull);
+                g_EngineSettings.ControllingPlayer = WasPlayer;
+                PeldezaMath.ReInit(WasSeed);
             }
         }
     }
