@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using Peldeza.Compression;
-using Peldeza.Helpers;
-using Peldeza.MathHelpers;
 using Peldeza.Storage;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -55,9 +52,9 @@ namespace Peldeza.Engine
         public bool FillZipFromFile(string in_DirectoryAndFileName)
         {
             bool success = false;
-            if (((ISaveManager)g_SaveManager.GET).FileExists(in_DirectoryAndFileName))
+            if (g_SaveManager.GET.FileExists(in_DirectoryAndFileName))
             {
-                success = ((ISaveManager)g_SaveManager.GET).Load(in_DirectoryAndFileName, new StreamTask(LoadFromStream));
+                success = g_SaveManager.GET.Load(in_DirectoryAndFileName, new StreamTask(LoadFromStream));
             }
             return success;
         }
@@ -221,7 +218,7 @@ namespace Peldeza.Engine
                             byte[] bytes = new byte[length];
                             strm.Read(bytes, 0, (int)length);
 
-                            AddNewEntry(new MicroMemoryStream(bytes, true), @"" + newString);
+                            AddNewEntry(new MicroMemoryStream(bytes, true), newString);
                         }
                         finally
                         {
@@ -638,10 +635,10 @@ namespace Peldeza.Engine
         #endregion
         public bool BeginSave()
         {
-            bool success = ZIP == null;
+            bool failure = ZIP == null;
             if (SaveDeviceCorrupted)
                 return false;
-            if (success)
+            if (failure)
             {
                 ZipSaveErrorTypes reason = GetDeviceErrorCode();
                 ShowErrorDialog(reason == ZipSaveErrorTypes.Unknown ? ZipSaveErrorTypes.NullOnBegin : reason);
