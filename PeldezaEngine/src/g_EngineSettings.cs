@@ -1,9 +1,5 @@
 using System;
-using System.ComponentModel;
 using System.Xml.Serialization;
-using Peldeza.Engine;
-using Peldeza.Helpers;
-using Peldeza.MathHelpers;
 using Peldeza.Storage;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -338,7 +334,7 @@ namespace Peldeza.Engine
       if (Dirty)
       {
         Dirty = false;
-        ((ISaveManager)g_SaveManager.GET).Save(EngineSettingsFileName, true,
+        g_SaveManager.GET.Save(EngineSettingsFileName, true,
           stream => XMLHelper.SaveToXML(GET, stream)
           );
       }
@@ -357,7 +353,7 @@ namespace Peldeza.Engine
         bool LoadedFromContent = false;
         bool ShouldSetSettings = false;
 
-        LoadedFromContainer = ((ISaveManager)g_SaveManager.GET).Load(EngineSettingsFileName,
+        LoadedFromContainer = g_SaveManager.GET.Load(EngineSettingsFileName,
           (stream) =>
           {
             LoadedSettings = (g_EngineSettings) XMLHelper.LoadFromXML(typeof (g_EngineSettings), stream);
@@ -489,9 +485,9 @@ namespace Peldeza.Engine
       return new Vector2(GET.BB_Width / 1280f, GET.BB_Height / 720f) * Scale;
     }
 
-    public static Vector2 ScreenCoord(float in_F, float in_F1)
+    public static Vector2 ScreenCoord(float in_FractionX, float in_FractionY)
     {
-      return new Vector2(GET.BB_Width * in_F, GET.BB_Height * in_F1);
+      return new Vector2(GET.BB_Width * in_FractionX, GET.BB_Height * in_FractionY);
     }
 
     public static  bool VerifyPlayerSignedIn(PlayerIndex in_ControllingPlayer, bool in_CheckSaveDevice, bool in_RequestSignIn)
