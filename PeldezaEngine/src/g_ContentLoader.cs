@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Content;
-using Peldeza.Engine;
 using Peldeza.Content;
 using Peldeza.MathHelpers;
 
@@ -210,8 +208,8 @@ namespace Peldeza.Engine
                 }
             }
 
-            int LastPathnoramaTexture = CurrentPanormaTexture;
-            for (int i = 0; CurrentPanormaTexture == LastPathnoramaTexture && i < 10; i++)
+            int LastPanoramaTexture = CurrentPanormaTexture;
+            for (int i = 0; CurrentPanormaTexture == LastPanoramaTexture && i < 10; i++)
                 CurrentPanormaTexture = PeldezaMath.Rand.Next(0, PanoramoTextures.Count);
             CurrentPanoramaImage = GameContent.Load<Texture2D>(PanoramoTextures[CurrentPanormaTexture]);
         }
