@@ -1,9 +1,4 @@
  
-using System.Xml.Serialization;
- 
-using Microsoft.Xna.Framework.GamerServices;
- 
- 
 namespace Peldeza.Engine
 {
     public enum Languages

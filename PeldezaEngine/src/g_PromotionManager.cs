@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 using Peldeza.Helpers;
 using Peldeza.MathHelpers;
