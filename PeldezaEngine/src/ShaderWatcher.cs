@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Content;
 
 namespace Peldeza.Engine
 {
@@ -66,8 +65,7 @@ namespace Peldeza.Engine
 
         public static byte[] Update(string DataName)
         {
-            byte[] SourceBin = null;
-            return (SourceBin);
+            return null;
         }
 
         public static void LoadEffect(string EffectName)

@@ -2,8 +2,6 @@
  * Loads textures by name through the game's content loader; the startup hook has an empty body and
  * the update check always returns false.
  */
-using Peldeza.Content;
-
 namespace Peldeza.Engine
 {
     using System.Diagnostics;
@@ -23,16 +21,12 @@ namespace Peldeza.Engine
 
         public static bool Update()
         {
-            var result = false;
-
-            return result;
+            return false;
         }
 
         public static Texture2D LoadTexture(string TextureNameAndPath)
         {
-            Texture2D result = g_ContentLoader.GameContent.Load<Texture2D>(TextureNameAndPath);
-
-            return result;
+            return g_ContentLoader.GameContent.Load<Texture2D>(TextureNameAndPath);
         }
     }
 }
