@@ -1,21 +1,20 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Content;
 
 namespace Peldeza.Engine
 {
     public class ImageHelper
     {
 
-        public static void ScaleImage(RenderTarget2D imageFrom, RenderTarget2D imageToo)
+        public static void ScaleImage(RenderTarget2D imageFrom, RenderTarget2D imageTo)
         {
-            int xD = imageToo.Width;
-            int yD = imageToo.Height;
+            int width = imageTo.Width;
+            int height = imageTo.Height;
 
-            Rectangle newRect = new Rectangle(0, 0, xD, yD);
+            Rectangle newRect = new Rectangle(0, 0, width, height);
 
-            g_Camera2D.Device.SetRenderTarget(imageToo);
+            g_Camera2D.Device.SetRenderTarget(imageTo);
             g_Camera2D.SpriteBatch.Begin();
             g_Camera2D.SpriteBatch.Draw(imageFrom, newRect, Color.White);
             g_Camera2D.SpriteBatch.End();
@@ -23,7 +22,7 @@ namespace Peldeza.Engine
 
         }
 
-        public static void CompareImages(Texture2D in_SourceTex, Texture2D in_TargetTex, out float in_Accuracy)
+        public static void CompareImages(Texture2D in_SourceTex, Texture2D in_TargetTex, out float out_Accuracy)
         {
             Color[] SourceData =  new Color[in_SourceTex.Width * in_SourceTex.Height];
             Color[] TargetData = new Color[in_TargetTex.Width * in_TargetTex.Height];
@@ -37,13 +36,13 @@ namespace Peldeza.Engine
                 Color Current = SourceData[i];
                 Color Target = TargetData[i];
 
-                Total += (Math.Abs((float)Current.A - (float)Target.A));
-                Total += (Math.Abs((float)Current.R - (float)Target.R));
-                Total += (Math.Abs((float)Current.G - (float)Target.G));
-                Total += (Math.Abs((float)Current.B - (float)Target.B));
+                Total += (Math.Abs(Current.A - Target.A));
+                Total += (Math.Abs(Current.R - Target.R));
+                Total += (Math.Abs(Current.G - Target.G));
+                Total += (Math.Abs(Current.B - Target.B));
             }
             Total = Total / SourceData.Length;
-            in_Accuracy = (float)Math.Max(0.0, 1.0 - (Total / 10.0));
+            out_Accuracy = (float)Math.Max(0.0, 1.0 - (Total / 10.0));
         }
     }
 }
