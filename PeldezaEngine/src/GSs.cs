@@ -164,18 +164,18 @@ namespace Peldeza.Engine
         public static void BuildForLanguage()
         {
             Setup();
-            CultureInfo Info = CultureInfo.CurrentCulture;
-            if (Info.EnglishName.Contains("English"))
+            CultureInfo Culture = CultureInfo.CurrentCulture;
+            if (Culture.EnglishName.Contains("English"))
             {
                 CurrentLanguage = Languages.English;
             }
             else
-                if (Info.EnglishName.Contains("French"))
+                if (Culture.EnglishName.Contains("French"))
                 {
                     CurrentLanguage = Languages.French;
                 }
                 else
-                    if (Info.EnglishName.Contains("German"))
+                    if (Culture.EnglishName.Contains("German"))
                     {
                         CurrentLanguage = Languages.German;
                     }
