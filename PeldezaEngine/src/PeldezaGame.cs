@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Peldeza;
 using Peldeza.MathHelpers;
-using Peldeza.Parallels;
 using Peldeza.Helpers;
 using Peldeza.Content;
 
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using System.Threading;
 using Microsoft.Xna.Framework.GamerServices;
@@ -91,7 +88,7 @@ namespace Peldeza.Engine
 
         public static DateTime GameStartTime = DateTime.Now;
 
-        public System.Action OnTextureChange;
+        public Action OnTextureChange;
         private float TriggerTexChangeActionTimer;
         public OnDoIfInput DoIfAdvertisement2p0Clicked;
 
@@ -101,7 +98,7 @@ namespace Peldeza.Engine
         {
             PeldezaGame.GET = this;
             // Constructor
-            System.Threading.Thread.CurrentThread.SetProcessorAffinity(new int[] { 1 });
+            Thread.CurrentThread.SetProcessorAffinity(new int[] { 1 });
             PeldezaGame.GameScreenCaptureManager = new ScreenCaptureManager();
         }
 
@@ -117,7 +114,7 @@ namespace Peldeza.Engine
 
 
         public static bool IsPurchaseCommandCached = false;
-        public static System.Action CachedDoOnPurchase = null;
+        public static Action CachedDoOnPurchase = null;
         public static GraphicsDeviceManager StartupGraphics(Game in_Main, e_InputMode in_InputMode, string NameOfRecording, bool in_3DMode)
         {
             GameMain = in_Main;
@@ -191,9 +188,7 @@ namespace Peldeza.Engine
 
             PeldezaGame.GameGraphicsManager.IsFullScreen = in_Fullscreen;
 
-            string folder1 = @"Content\Audio\";
-
-            PeldezaGame.GameAudioManager = new AudioManager(PeldezaGame.GameMain, folder1);
+            PeldezaGame.GameAudioManager = new AudioManager(PeldezaGame.GameMain, @"Content\Audio\");
             PeldezaGame.GameMain.Components.Add(PeldezaGame.GameAudioManager);
 
             this.Components.Add(new VibrationManager(this));
@@ -210,7 +205,7 @@ namespace Peldeza.Engine
 
         protected override void Initialize()
         {
-            Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
+            Components.Add(new GamerServicesComponent(this));
 
             base.Initialize();
 
@@ -394,7 +389,7 @@ namespace Peldeza.Engine
         }
 
 
-        public void LogCrash(System.Exception x, string CrashLoc)
+        public void LogCrash(Exception x, string CrashLoc)
         {
             try
             {
@@ -409,11 +404,11 @@ namespace Peldeza.Engine
             }
         }
 
-        public static void SendMtiksCrashReport(string CodeArea, string CrashMessage, System.Exception x)
+        public static void SendMtiksCrashReport(string CodeArea, string CrashMessage, Exception x)
         {
         }
 
-        public void WriteExceptionToConsole(System.Exception in_X)
+        public void WriteExceptionToConsole(Exception in_X)
         {
             try
             {
