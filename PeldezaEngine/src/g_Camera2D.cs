@@ -1,11 +1,8 @@
-using Peldeza.Engine;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Peldeza.MathHelpers;
 using System;
-using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Input;
 using Peldeza.Helpers;
 
@@ -207,28 +204,28 @@ namespace Peldeza.Engine
         {
             SpriteBatch.Draw(in_Texture, in_Position, default(Rectangle?), Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         }
-        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, float in_Scale, float in_Rotation, Microsoft.Xna.Framework.Color in_Color)
+        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, float in_Scale, float in_Rotation, Color in_Color)
         {
             SpriteBatch.Draw(in_Texture, in_Position, default(Rectangle?), in_Color, in_Rotation, new Vector2(in_Texture.Width / 2f, in_Texture.Height / 2f), in_Scale, SpriteEffects.None, 1f);
         }
-        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, GameScales in_Size, float in_Rotation, Microsoft.Xna.Framework.Color in_Color)
+        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, GameScales in_Size, float in_Rotation, Color in_Color)
         {
             Vector2 NewScale = g_EngineSettings.ScreenScale(g_EngineSettings.GetGameFontSizeFromEnum(in_Size));
             RenderSprite(in_Texture, in_Position, NewScale, in_Rotation, in_Color);
         }
-        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, Vector2 in_Scale, float in_Rotation, Microsoft.Xna.Framework.Color in_Color)
+        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, Vector2 in_Scale, float in_Rotation, Color in_Color)
         {
             SpriteBatch.Draw(in_Texture, in_Position, default(Rectangle?), in_Color, in_Rotation, new Vector2(in_Texture.Width / 2f, in_Texture.Height / 2f), in_Scale, SpriteEffects.None, 1f);
         }
-        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, float in_Scale, float in_Rotation, Microsoft.Xna.Framework.Color in_Color, Vector2 in_Origin)
+        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, float in_Scale, float in_Rotation, Color in_Color, Vector2 in_Origin)
         {
             SpriteBatch.Draw(in_Texture, in_Position, default(Rectangle?), in_Color, in_Rotation, in_Origin, in_Scale, SpriteEffects.None, 1f);
         }
-        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, float in_Scale, float in_Rotation, Microsoft.Xna.Framework.Color in_Color, Vector2 in_Origin, SpriteEffects in_Effects, float in_Layer)
+        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, float in_Scale, float in_Rotation, Color in_Color, Vector2 in_Origin, SpriteEffects in_Effects, float in_Layer)
         {
             SpriteBatch.Draw(in_Texture, in_Position, default(Rectangle?), in_Color, in_Rotation, in_Origin, in_Scale, in_Effects, in_Layer);
         }
-        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, Rectangle in_SrcRect, float in_Scale, float in_Rotation, Microsoft.Xna.Framework.Color in_Color, Vector2 in_Origin, SpriteEffects in_Effects, float in_Layer)
+        public static void RenderSprite(Texture2D in_Texture, Vector2 in_Position, Rectangle in_SrcRect, float in_Scale, float in_Rotation, Color in_Color, Vector2 in_Origin, SpriteEffects in_Effects, float in_Layer)
         {
             SpriteBatch.Draw(in_Texture, in_Position, in_SrcRect, in_Color, in_Rotation, in_Origin, in_Scale, in_Effects, in_Layer);
         }
@@ -412,7 +409,7 @@ namespace Peldeza.Engine
 
             for (int i = 1; i <= 360; i += AngularHardness)
             {
-                Angle = MathHelper.ToRadians((float)i);
+                Angle = MathHelper.ToRadians(i);
                 LineEndPos.X = in_Pos.X + (float)Math.Sin(Angle) * (in_Radius);
                 LineEndPos.Y = in_Pos.Y + (float)Math.Cos(Angle) * (in_Radius);
 
@@ -581,12 +578,10 @@ namespace Peldeza.Engine
         public static string GetFirstLetterCaps(String in_Text)
         {
             string Test = in_Text.ToLower();
-            char[] converted_lower = new char[Test.Length];
-            converted_lower = Test.ToCharArray();
+            char[] converted_lower = Test.ToCharArray();
 
             Test = in_Text.ToUpper();
-            char[] converted_upper = new char[Test.Length];
-            converted_upper = Test.ToCharArray();
+            char[] converted_upper = Test.ToCharArray();
 
             converted_lower[0] = converted_upper[0];
             return new string(converted_lower);
