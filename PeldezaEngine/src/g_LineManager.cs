@@ -2,7 +2,6 @@ using Peldeza.MathHelpers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using System;
 
 namespace Peldeza.Engine
 {
@@ -126,8 +125,8 @@ namespace Peldeza.Engine
         }
         public static void AddBox(ref BoundingBox bb, Color col)
         {
-            Vector3 in_Scale = bb.Max - bb.Min;
-            AddBox((bb.Max + bb.Min) / 2, in_Scale, col);
+            Vector3 Scale = bb.Max - bb.Min;
+            AddBox((bb.Max + bb.Min) / 2, Scale, col);
         }
 
         // The same thing as above, but in thick lines!
@@ -341,13 +340,13 @@ namespace Peldeza.Engine
 
                 Vector3 col = Vector3.One;
                 Vector3 col2 = Vector3.One;
-                Vector3 col3= Vector3.One;
+                Vector3 LightDirection = Vector3.One;
 
                 if (SkyDome.GET != null)
                 {
                     col = SkyDome.GET.TerrainBrightnessV3WithMin;
                     col2 = SkyDome.GET.TerrainBrightnessV3WithMin * .6f;
-                    col3 = SkyDome.GET.SunLightDirection;
+                    LightDirection = SkyDome.GET.SunLightDirection;
 
                 }
 
@@ -355,11 +354,11 @@ namespace Peldeza.Engine
 
                 GeometricPrimitive.basicEffect.DirectionalLight0.DiffuseColor = col2;
                 GeometricPrimitive.basicEffect.DirectionalLight0.SpecularColor = GeometricPrimitive.basicEffect.DirectionalLight0.DiffuseColor;
-                GeometricPrimitive.basicEffect.DirectionalLight0.Direction = col3;
+                GeometricPrimitive.basicEffect.DirectionalLight0.Direction = LightDirection;
 
                 GeometricPrimitive.basicEffect.DirectionalLight1.DiffuseColor = new Vector3(.1f, .1f, .1f) + (col * .25f);
                 GeometricPrimitive.basicEffect.DirectionalLight1.SpecularColor = GeometricPrimitive.basicEffect.DirectionalLight1.DiffuseColor;
-                GeometricPrimitive.basicEffect.DirectionalLight1.Direction = col3;
+                GeometricPrimitive.basicEffect.DirectionalLight1.Direction = LightDirection;
 
 
                 for (int i = 0; i < primitives.Count; i++)
