@@ -32,7 +32,7 @@ namespace Peldeza.Engine
     {
         public static readonly BallManager GET = new BallManager();
 
-        private Model DebugBall;
+        private Model DebugBallModel;
 
         public List<DebugBall> Balls = new List<DebugBall>();
 
@@ -42,14 +42,14 @@ namespace Peldeza.Engine
 
         public void LoadContent()
         {
-            DebugBall = g_ContentLoader.GameContent.Load<Model>(@"Models\DebugBall");
+            DebugBallModel = g_ContentLoader.GameContent.Load<Model>(@"Models\DebugBall");
         }
 
         public void Render()
         {
             foreach (DebugBall Ball in Balls)
             {
-                foreach (ModelMesh mesh in DebugBall.Meshes)
+                foreach (ModelMesh mesh in DebugBallModel.Meshes)
                 {
                     foreach (BasicEffect effect in mesh.Effects)
                     {
