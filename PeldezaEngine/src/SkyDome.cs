@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Peldeza.Helpers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 
 namespace Peldeza.Engine
 {
@@ -336,18 +335,17 @@ namespace Peldeza.Engine
             CycleState = in_TimeOfDayState;
         }
 
-        public void RenderSkyToTarget(RenderTarget2D in_SurfaceToRenderTo, GameTime in_GameTime, Vector3 in_ToVector3, bool in_HighQualitySky, RenderTarget2D in_SkySurface)
+        public void RenderSkyToTarget(RenderTarget2D in_SurfaceToRenderTo, GameTime in_GameTime, Vector3 in_CameraPosition, bool in_HighQualitySky, RenderTarget2D in_SkySurface)
         {
             g_Camera2D.Device.SetRenderTarget(in_SkySurface);
-            Matrix world = Matrix.CreateTranslation(in_ToVector3);
+            Matrix world = Matrix.CreateTranslation(in_CameraPosition);
             if (g_EngineSettings.GET.Sky != SkyQuality.Off)
             {
                 Draw(ref world, ref PeldezaGame.GameCamera.ViewMatrix, ref PeldezaGame.GameCamera.SkyProjectionMatrix);
             }
             else
             {
-                Vector3 vec = GetSkyDomeColor();
-                g_Camera2D.Device.Clear(new Color(vec));
+                g_Camera2D.Device.Clear(new Color(GetSkyDomeColor()));
             }
 
             g_Camera2D.Device.SetRenderTarget(in_SurfaceToRenderTo);
@@ -356,10 +354,10 @@ namespace Peldeza.Engine
                                         g_EngineSettings.GET.Game_FullScreenRect, Color.White);
             g_Camera2D.SpriteBatch.End();
 
-            DrawSunAndMoon(ref PeldezaGame.GameCamera.ViewMatrix, ref PeldezaGame.GameCamera.SkyProjectionMatrix, in_ToVector3, g_Camera2D.Device);
+            DrawSunAndMoon(ref PeldezaGame.GameCamera.ViewMatrix, ref PeldezaGame.GameCamera.SkyProjectionMatrix, in_CameraPosition, g_Camera2D.Device);
 
             HighQualityClouds3D.Enabled = g_EngineSettings.GET.Sky == SkyQuality.High && EnableClouds;
-            HighQualityClouds3D.Draw(in_GameTime, ref PeldezaGame.GameCamera.ViewMatrix, ref PeldezaGame.GameCamera.SkyProjectionMatrix, in_ToVector3);
+            HighQualityClouds3D.Draw(in_GameTime, ref PeldezaGame.GameCamera.ViewMatrix, ref PeldezaGame.GameCamera.SkyProjectionMatrix, in_CameraPosition);
         }
 
         #endregion
