@@ -110,9 +110,9 @@ namespace Peldeza.Engine
 
         }
 
-        public void Render(ref Matrix in_View, ref Matrix in_Projection, Vector3 in_CameraPostion, GameTime in_GameTime)
+        public void Render(ref Matrix in_View, ref Matrix in_Projection, Vector3 in_CameraPosition, GameTime in_GameTime)
         {
-            SunMoonStarsPosition = Matrix.CreateRotationX((TotalLerp - 1) * -MathHelper.TwoPi) * Matrix.CreateTranslation(in_CameraPostion);
+            SunMoonStarsPosition = Matrix.CreateRotationX((TotalLerp - 1) * -MathHelper.TwoPi) * Matrix.CreateTranslation(in_CameraPosition);
 
 
             //Draw skybox
@@ -120,7 +120,7 @@ namespace Peldeza.Engine
             SkyShader.Parameters["ViewMatrix"].SetValue(in_View);
             SkyShader.Parameters["WorldMatrix"].SetValue(SunMoonStarsPosition);
             SkyShader.Parameters["ProjectionMatrix"].SetValue(in_Projection);
-            SkyShader.Parameters["CameraPosition"].SetValue(in_CameraPostion);
+            SkyShader.Parameters["CameraPosition"].SetValue(in_CameraPosition);
 
 
             SkyShader.Parameters["SkyboxTextureDawn"].SetValue(DawnTexture);
