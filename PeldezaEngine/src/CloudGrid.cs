@@ -110,7 +110,7 @@ namespace Peldeza.Engine
 
         public bool Enabled = true;
 
-        public CloudMeshGrid(int in_XAmount, int in_YAmount, int in_XSize, int in_YSize, GraphicsDevice in_Device,float xx,float yy,int Height)
+        public CloudMeshGrid(int in_XAmount, int in_YAmount, int in_XSize, int in_YSize, GraphicsDevice in_Device,float in_XSpeed,float in_YSpeed,int in_Height)
         {
             Xamount = in_XAmount;
             Yamount = in_YAmount;
@@ -132,9 +132,9 @@ namespace Peldeza.Engine
                     cgm.yOffsetval = y * Ysize * cgm.CloudRenderSize.Y - (Ysize * (Yamount + 1) * 0.75f * cgm.CloudRenderSize.Y);
                     cgm.XAmount = Xamount;
                     cgm.YAmount = Yamount;
-                    cgm.XSPEED = xx;
-                    cgm.YSPEED = yy;
-                    cgm.HEIGHT = Height;
+                    cgm.XSPEED = in_XSpeed;
+                    cgm.YSPEED = in_YSpeed;
+                    cgm.HEIGHT = in_Height;
                     // Offsets, amounts, speeds and height are all assigned before this build call,
                     // which receives a fresh GameTime.
                     cgm.BuildFromItemType(new GameTime());
