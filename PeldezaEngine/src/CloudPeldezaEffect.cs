@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace Peldeza.Engine
 {
-    public class CloudPeldezaEffect : System.IDisposable
+    public class CloudPeldezaEffect : IDisposable
     {
         public string EffectFileName = "CloudEffect";
         EffectParameter _DiffuseColor;
@@ -53,9 +53,9 @@ namespace Peldeza.Engine
             set
             {
                 Matrix.Multiply(ref value, ref _view, out _worldView);
-                Matrix viewProj;
-                Matrix.Multiply(ref _worldView, ref _projection, out viewProj);
-                _WorldViewProj.SetValue(viewProj);
+                Matrix worldViewProj;
+                Matrix.Multiply(ref _worldView, ref _projection, out worldViewProj);
+                _WorldViewProj.SetValue(worldViewProj);
             }
         }
 
