@@ -105,12 +105,12 @@ namespace Peldeza.Engine
             g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, in_Color);
             g_Camera2D.SpriteBatch.End();
         }
-        public static void RenderSpriteWithShader(Effect in_Effect, Vector2 in_Rectangle, Texture2D in_Texture2D, Color in_Color)
+        public static void RenderSpriteWithShader(Effect in_Effect, Vector2 in_Position, Texture2D in_Texture2D, Color in_Color)
         {
             g_Camera2D.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
             in_Effect.CurrentTechnique.Passes[0].Apply();
             // Draws at this position at the texture's own size, tinted by in_Color.
-            g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Rectangle, in_Color);
+            g_Camera2D.SpriteBatch.Draw(in_Texture2D, in_Position, in_Color);
             g_Camera2D.SpriteBatch.End();
         }
         public static void RenderSpriteWithShader(Effect in_Effect, Rectangle in_Rectangle, Texture2D in_Texture2D, Color in_Color, ShaderParam[] in_Params)
