@@ -8,10 +8,8 @@
  * come from StaticLeftCenter and StaticRightCenter, and the center setters have no effect.
  */
 using System;
-using Peldeza.Helpers;
 using Peldeza.MathHelpers;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 
 namespace Peldeza.Engine

@@ -1,13 +1,6 @@
-using System; 
 using Microsoft.Xna.Framework;
-using System.Linq;
-using System.Xml.Serialization;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Input.Touch;
 using Peldeza.Helpers;
-using Peldeza.Parallels;
 
 namespace Peldeza.Engine
 {
