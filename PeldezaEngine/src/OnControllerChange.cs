@@ -1,5 +1,0 @@
- 
-namespace Peldeza.Engine
-{
-    public delegate void OnControllerChange();
-}
