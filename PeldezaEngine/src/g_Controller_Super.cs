@@ -14,7 +14,7 @@ namespace Peldeza.Engine
 
 		static ControllerTypes _ControllerMode = ControllerTypes.MOUSE;
 
-		public static bool sssssss = false;
+		public static bool HasLeftMouseBeenDown = false;
 
 		public bool BackOnNextFrame;
 
@@ -214,7 +214,7 @@ namespace Peldeza.Engine
 			IsLeftMouseDown = IsButtonDown(MouseButton.LEFTMOUSE);
 			if (IsLeftMouseDown)
 			{
-				sssssss = true;
+				HasLeftMouseBeenDown = true;
 			}
 			IsLeftMouseHeld = IsButtonHeld(MouseButton.LEFTMOUSE);
 			IsLeftMouseReleased = IsButtonReleased(MouseButton.LEFTMOUSE);
