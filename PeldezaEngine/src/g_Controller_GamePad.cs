@@ -67,8 +67,8 @@ namespace Peldeza.Engine
 
 		    Vector2 l = LeftThumbStickReverseY();
 			Vector2 r = RightThumbStickReverseY();
-		    var l2 = new Vector2(System.Math.Abs(l.X), System.Math.Abs(l.Y));
-            var r2 = new Vector2(System.Math.Abs(r.X), System.Math.Abs(r.Y));
+		    var l2 = new Vector2(Math.Abs(l.X), Math.Abs(l.Y));
+            var r2 = new Vector2(Math.Abs(r.X), Math.Abs(r.Y));
 
             MousePositionOnScreen += (l * l2 * VirtualMouseMulti) * in_GameTime.GetElapsedSeconds() / 2f;
             MousePositionOnScreen += (r * r2 * VirtualMouseMulti) * in_GameTime.GetElapsedSeconds();
@@ -708,8 +708,8 @@ namespace Peldeza.Engine
 			}
 			else
 			{
-				Vector2 thumbb = GamePadStates[1].ThumbSticks.Right + GamePadStates[0].ThumbSticks.Right;
-				return thumbb / 2;
+				Vector2 thumb = GamePadStates[1].ThumbSticks.Right + GamePadStates[0].ThumbSticks.Right;
+				return thumb / 2;
 			}
 		}
 
