@@ -47,9 +47,9 @@ namespace Peldeza.Engine
                 var k = Keyboard.GetState(g_EngineSettings.ControllingPlayer);
 
 
-                var sss = k.GetPressedKeys();
+                var pressedKeys = k.GetPressedKeys();
 
-                if (sss.Length > 0)
+                if (pressedKeys.Length > 0)
                 {
                     in_RecordedKeyboardDataToUseOrSave.GetKeyBoardData().Add(in_CurrentUpdateFrame, k);
                 }
@@ -108,19 +108,18 @@ namespace Peldeza.Engine
 
             bool shiftDown = IsKeyHeld(Keys.LeftShift) || IsKeyHeld(Keys.RightShift);
 
-            var out_PressedDownThisFrame = new List<Keys>();
+            var pressedLastFrame = new List<Keys>();
 
             //Store all keys pressedlast frame in a list of Keys
-            var out_PressedLastFrame = KeyboardStates[1].GetPressedKeys();
-            foreach (var item in out_PressedLastFrame)
+            foreach (var item in KeyboardStates[1].GetPressedKeys())
             {
-                out_PressedDownThisFrame.Add(item);
+                pressedLastFrame.Add(item);
             }
 
             //if key pressed this frame wasn't pressed in the last frame, add it to the string to return then clear the key if its backspace
             foreach (var item in pressedKeys)
             {
-                if (!out_PressedDownThisFrame.Contains(item))
+                if (!pressedLastFrame.Contains(item))
                 {
                     char result = '\0';
 
