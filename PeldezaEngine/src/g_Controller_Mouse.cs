@@ -37,10 +37,10 @@ namespace Peldeza.Engine
 		{
 			get
 			{
-				Vector2 mouse = new Vector2(MouseStates[1].X, MouseStates[1].Y);
-				Vector2 mouse2 = new Vector2(MouseStates[0].X, MouseStates[0].Y);
+				Vector2 previous = new Vector2(MouseStates[1].X, MouseStates[1].Y);
+				Vector2 current = new Vector2(MouseStates[0].X, MouseStates[0].Y);
 
-				return mouse2 - mouse;
+				return current - previous;
 			}
 		}
 
@@ -51,10 +51,10 @@ namespace Peldeza.Engine
 		{
 			get
 			{
-				Vector2 mouse = new Vector2(MouseStates[5].X, MouseStates[5].Y);
-				Vector2 mouse2 = new Vector2(MouseStates[0].X, MouseStates[0].Y);
+				Vector2 previous = new Vector2(MouseStates[5].X, MouseStates[5].Y);
+				Vector2 current = new Vector2(MouseStates[0].X, MouseStates[0].Y);
 
-				return mouse2 - mouse;
+				return current - previous;
 			}
 		}
 
@@ -92,8 +92,6 @@ namespace Peldeza.Engine
 
 		void UpdateMouse(GameTime in_GameTime, RecordableData in_RecordableDataToUse, long CurrentUpdateFrame, bool InGameplay)
 		{
-			MouseState outputState_Game = new MouseState(-1, -1, 0, ButtonState.Released, ButtonState.Released,
-				ButtonState.Released, ButtonState.Released, ButtonState.Released);
 			MouseState outputState = new MouseState(-1, -1, 0, ButtonState.Released, ButtonState.Released,
 				ButtonState.Released, ButtonState.Released, ButtonState.Released);
 			MouseState outputState_Menus = new MouseState(-1, -1, 0, ButtonState.Released, ButtonState.Released,
@@ -275,9 +273,7 @@ namespace Peldeza.Engine
 
 		public bool IsButtonHeld(MouseButton in_Button, int in_Frames)
 		{
-			int frames = in_Frames;
-
-			if (MouseStates.Count < frames)
+			if (MouseStates.Count < in_Frames)
 			{
 				return false;
 			}
@@ -297,35 +293,35 @@ namespace Peldeza.Engine
 			switch (in_Button)
 			{
 				case MouseButton.LEFTMOUSE:
-					for (int i = 0; i < frames; i++)
+					for (int i = 0; i < in_Frames; i++)
 					{
 						if (MouseStates[i].LeftButton != ButtonState.Pressed)
 							return false;
 					}
 					return true;
 				case MouseButton.MIDDLEMOUSE:
-					for (int i = 0; i < frames; i++)
+					for (int i = 0; i < in_Frames; i++)
 					{
 						if (MouseStates[i].MiddleButton != ButtonState.Pressed)
 							return false;
 					}
 					return true;
 				case MouseButton.RIGHTMOUSE:
-					for (int i = 0; i < frames; i++)
+					for (int i = 0; i < in_Frames; i++)
 					{
 						if (MouseStates[i].RightButton != ButtonState.Pressed)
 							return false;
 					}
 					return true;
 				case MouseButton.XBUTON1:
-					for (int i = 0; i < frames; i++)
+					for (int i = 0; i < in_Frames; i++)
 					{
 						if (MouseStates[i].XButton1 != ButtonState.Pressed)
 							return false;
 					}
 					return true;
 				case MouseButton.XBUTTON2:
-					for (int i = 0; i < frames; i++)
+					for (int i = 0; i < in_Frames; i++)
 					{
 						if (MouseStates[i].XButton2 != ButtonState.Pressed)
 							return false;
