@@ -3,5 +3,5 @@ using Microsoft.Xna.Framework.Input;
  
 namespace Peldeza.Engine
 {
-    public delegate void OnKeyTypePress(Keys in_OemMinus, bool in_P1);
+    public delegate void OnKeyTypePress(Keys in_Key, bool in_Shift);
 }
