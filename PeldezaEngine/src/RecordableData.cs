@@ -61,14 +61,14 @@ namespace Peldeza.Engine
         }
 
         /// <summary>
-        /// Reads back what SaveToXML wrote for the name in_S: the file is found at the same place and
+        /// Reads back what SaveToXML wrote for the name in_Name: the file is found at the same place and
         /// under the same name, decompressed and deserialized, and the dictionaries are refilled from
         /// the KS, MS and PS lists, each entry under its frame F. With no such file it gives null,
         /// and the controller then goes back to live input.
         /// </summary>
-        public static RecordableData LoadFromXML(string in_S)
+        public static RecordableData LoadFromXML(string in_Name)
         {
-            var filename = "Recording " + in_S + ".replay";
+            var filename = "Recording " + in_Name + ".replay";
             filename = filename.Replace(':', '-');
             filename = filename.Replace('/', '-');
             var loadLoc = Path.Combine(Environment.CurrentDirectory, "Recordings", filename);
@@ -88,7 +88,7 @@ namespace Peldeza.Engine
             return loaded;
         }
 
-        public void SaveToXML(long RecordingLength, string in_S)
+        public void SaveToXML(long RecordingLength, string in_Name)
         {
             if (KeyboardData != null && MouseData != null)
             {
@@ -111,8 +111,8 @@ namespace Peldeza.Engine
                 if (!Directory.Exists(saveLoc))
                     Directory.CreateDirectory(saveLoc);
                 // Colons and slashes are not allowed in Windows file names, so they become dashes.
-                // For example, in_S "a:b/c" gives "Recording a-b-c.replay".
-                var filename = "Recording " + in_S + ".replay";
+                // For example, in_Name "a:b/c" gives "Recording a-b-c.replay".
+                var filename = "Recording " + in_Name + ".replay";
                 filename = filename.Replace(':', '-');
                 filename = filename.Replace('/', '-');
                 saveLoc = Path.Combine(saveLoc, filename);
