@@ -268,8 +268,7 @@ namespace Peldeza.Engine
             // processed, and base.Update is not called.
             if (MouseBoardEnabled)
             {
-                float F_DT = gameTime.GetElapsedSeconds();
-                ProcessKeyInputs(F_DT);
+                ProcessKeyInputs(gameTime.GetElapsedSeconds());
                 base.Update(gameTime);
             }
         }
@@ -336,8 +335,7 @@ namespace Peldeza.Engine
                             // up.
                             if (iKeyPos + 1 < MouseKeys.Count && keyLoc.Key == MouseKeys[iKeyPos + 1].Key)
                             {
-                                Rectangle combinedkey = renderLoc;
-                                combinedkey = Rectangle.Union(combinedkey, MouseKeys[iKeyPos + 1].RenderLoc);
+                                Rectangle combinedkey = Rectangle.Union(renderLoc, MouseKeys[iKeyPos + 1].RenderLoc);
                                 if (combinedkey.Contains(g_Controller.GET.MousePositionOnScreen))
                                 {
                                     g_Camera2D.RenderSpriteRect(g_ContentLoader.GET.WhiteTexture, combinedkey, new Color(255, 255, 255, 100), 0f);
@@ -356,8 +354,7 @@ namespace Peldeza.Engine
                         if (iKeyPos + 1 < MouseKeys.Count && keyLoc.Key == MouseKeys[iKeyPos + 1].Key)
                         {
                             //If there are two of the same keys in a row, then the render them as one box
-                            Rectangle combinedkey = renderLoc;
-                            combinedkey = Rectangle.Union(combinedkey, MouseKeys[iKeyPos + 1].RenderLoc);
+                            Rectangle combinedkey = Rectangle.Union(renderLoc, MouseKeys[iKeyPos + 1].RenderLoc);
 
                             g_Camera2D.RenderBox(ref combinedkey, Color.White, new Vector2(-0.5f, -0.5f), 2);
 
@@ -367,7 +364,7 @@ namespace Peldeza.Engine
                                 // with the word "space" drawn at the same centre.
                                 g_Camera2D.RenderTextCentered(keyLoc.CHA, combinedkey.Center.ToVector2(), new Vector2(8f, 1.4f), Color.White);
 
-                                g_Camera2D.RenderTextCentered("space", combinedkey.Center.ToVector2() * new Vector2(1, 1), new Vector2(1.4f, 1.4f), Color.White);
+                                g_Camera2D.RenderTextCentered("space", combinedkey.Center.ToVector2(), new Vector2(1.4f, 1.4f), Color.White);
                                 
                             }
                             else
