@@ -20,13 +20,12 @@ namespace Peldeza.Engine
 
         public Vector3 Filter(Vector3 value, float deltaTime)
         {
-            float t = deltaTime;
-            float rcsquared = t + TimeConstant;
+            float weightSum = deltaTime + TimeConstant;
             // With the default 0.1 and a 0.1 s step, the new sample and the old result get 0.5
             // each; the two weights always add to 1.
-            float rat = t / rcsquared;
+            float rat = deltaTime / weightSum;
 
-            float inv_rat = TimeConstant / rcsquared;
+            float inv_rat = TimeConstant / weightSum;
 
             _filteredValue = (value * rat) + (_filteredValue * inv_rat);
 
