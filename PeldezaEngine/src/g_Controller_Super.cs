@@ -31,7 +31,7 @@ namespace Peldeza.Engine
 		Texture2D ThumbstickRightSprite;
 		Texture2D ThumbstickTopSprite;
         const float ControllerCheckTime = 3f;
-		float TimeSinceControllerCheck = 3f;
+		float TimeSinceControllerCheck = ControllerCheckTime;
 
 		public Vector2 MousePositionOnScreen;
 		public Vector2 MousePositionOnScreenFromSecondTouchPoint;
