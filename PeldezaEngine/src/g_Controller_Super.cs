@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Input.Touch;
 using Peldeza.Parallels;
 using Peldeza.Helpers;
 
@@ -17,7 +14,7 @@ namespace Peldeza.Engine
 
 		static ControllerTypes _ControllerMode = ControllerTypes.MOUSE;
 
-		public static bool sssssss = false;
+		public static bool HasLeftMouseBeenDown = false;
 
 		public bool BackOnNextFrame;
 
@@ -34,7 +31,7 @@ namespace Peldeza.Engine
 		Texture2D ThumbstickRightSprite;
 		Texture2D ThumbstickTopSprite;
         const float ControllerCheckTime = 3f;
-		float TimeSinceControllerCheck = 3f;
+		float TimeSinceControllerCheck = ControllerCheckTime;
 
 		public Vector2 MousePositionOnScreen;
 		public Vector2 MousePositionOnScreenFromSecondTouchPoint;
@@ -217,7 +214,7 @@ namespace Peldeza.Engine
 			IsLeftMouseDown = IsButtonDown(MouseButton.LEFTMOUSE);
 			if (IsLeftMouseDown)
 			{
-				sssssss = true;
+				HasLeftMouseBeenDown = true;
 			}
 			IsLeftMouseHeld = IsButtonHeld(MouseButton.LEFTMOUSE);
 			IsLeftMouseReleased = IsButtonReleased(MouseButton.LEFTMOUSE);
