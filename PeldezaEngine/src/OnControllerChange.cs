@@ -1,0 +1,5 @@
+ 
+namespace Peldeza.Engine
+{
+    public delegate void OnControllerChange();
+}
