@@ -1,5 +1,3 @@
-using Microsoft.Xna.Framework;
-
 public static class AudioHelper
 {
 	public static System.Collections.Generic.List<AudioVolumeAndPitch> GetPitchAndVolume(SoundBank in_Effect)

@@ -1,5 +1,3 @@
-using Microsoft.Xna.Framework;
-
 namespace Peldeza.Engine
 {
     public enum AvatarAnim

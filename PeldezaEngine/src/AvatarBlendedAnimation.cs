@@ -8,8 +8,6 @@
  * handlers run at the end of the Update in which the current clip passes its length.
  */
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework;
 using System.Collections.ObjectModel;

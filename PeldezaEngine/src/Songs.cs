@@ -1,5 +1,3 @@
-using Microsoft.Xna.Framework;
-
 public enum Songs
 {
     AMP_Lobby = 0,

@@ -1,6 +1,3 @@
-using Microsoft.Xna.Framework;
-
-
 public enum SoundBank
 {
     AddToStackFail = 0,

@@ -1,5 +1,3 @@
-using Microsoft.Xna.Framework;
-
 public enum Sounds : byte
 {
     //A
