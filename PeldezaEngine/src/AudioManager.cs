@@ -53,7 +53,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PromptGameHasControlHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -65,7 +65,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PromptGameHasControlHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -81,7 +81,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PlaybackFailedHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -93,7 +93,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PlaybackFailedHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -119,7 +119,7 @@ public class AudioManager : GameComponent
     {
       if (this.PromptGameHasControlHandler == null)
         return;
-      this.PromptGameHasControlHandler((object)this, EventArgs.Empty);
+      this.PromptGameHasControlHandler(this, EventArgs.Empty);
     }
   }
 
@@ -127,7 +127,7 @@ public class AudioManager : GameComponent
   {
     if (this.gameHasControl)
       MediaPlayer.Stop();
-    this.currentSong = (Song) null;
+    this.currentSong = null;
   }
 
   private void UpdateMusic(GameTime gameTime)
@@ -157,7 +157,7 @@ public class AudioManager : GameComponent
               this.PlaySong();
               break;
             case MusicModeSettings.Sometimes:
-              if (this.IsGameMusicPlaying || (double) this.SometimesModeSongTimer > 0.0)
+              if (this.IsGameMusicPlaying || this.SometimesModeSongTimer > 0.0)
                 break;
               this.PlaySong();
               break;
@@ -186,10 +186,10 @@ public class AudioManager : GameComponent
     }
     catch
     {
-      this.currentSong = (Song) null;
+      this.currentSong = null;
       if (this.PlaybackFailedHandler == null)
         return;
-      this.PlaybackFailedHandler((object)this, EventArgs.Empty);
+      this.PlaybackFailedHandler(this, EventArgs.Empty);
     }
   }
 
@@ -201,10 +201,10 @@ public class AudioManager : GameComponent
     }
     catch (InvalidOperationException)
     {
-      this.currentSong = (Song) null;
+      this.currentSong = null;
       if (this.PlaybackFailedHandler == null)
         return;
-      this.PlaybackFailedHandler((object)this, EventArgs.Empty);
+      this.PlaybackFailedHandler(this, EventArgs.Empty);
     }
   }
 
@@ -255,7 +255,7 @@ public class AudioManager : GameComponent
   {
     get
     {
-      return (double) SoundEffect.MasterVolume;
+      return SoundEffect.MasterVolume;
     }
     set
     {
@@ -275,7 +275,7 @@ public class AudioManager : GameComponent
   public void LoadSound(string in_SoundName, string in_SoundPath)
   {
     if (this._sounds.ContainsKey(in_SoundName))
-      throw new InvalidOperationException(string.Format("Sound '{0}' has already been loaded", (object) in_SoundName));
+      throw new InvalidOperationException(string.Format("Sound '{0}' has already been loaded", in_SoundName));
     this._sounds.Add(in_SoundName, this._content.Load<SoundEffect>(in_SoundPath + in_SoundName));
   }
 
@@ -286,7 +286,7 @@ public class AudioManager : GameComponent
 
   public SoundEffectInstance PlaySound(Sounds soundName, float volume, float pitch, float pan)
   {
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(soundName.ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySound(Sounds soundName)
@@ -295,11 +295,11 @@ public class AudioManager : GameComponent
     float volume = pitchAndVolume._VolumeMin;
     float pitch = pitchAndVolume._PitchMin;
     float pan = pitchAndVolume._Pan;
-    if ((double) pitchAndVolume._VolumeMax > (double) pitchAndVolume._VolumeMin)
+    if (pitchAndVolume._VolumeMax > pitchAndVolume._VolumeMin)
       volume = PeldezaMath.Rand.NextFloat(pitchAndVolume._VolumeMin, pitchAndVolume._VolumeMax);
-    if ((double) pitchAndVolume._PitchMax > (double) pitchAndVolume._PitchMin)
+    if (pitchAndVolume._PitchMax > pitchAndVolume._PitchMin)
       pitch = PeldezaMath.Rand.NextFloat(pitchAndVolume._PitchMin, pitchAndVolume._PitchMax);
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(soundName.ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySoundEffect(SoundBank soundName)
@@ -309,38 +309,38 @@ public class AudioManager : GameComponent
     float volume = audioVolumeAndPitch._VolumeMin;
     float pitch = audioVolumeAndPitch._PitchMin;
     float pan = audioVolumeAndPitch._Pan;
-    if ((double) audioVolumeAndPitch._VolumeMax > (double) audioVolumeAndPitch._VolumeMin)
+    if (audioVolumeAndPitch._VolumeMax > audioVolumeAndPitch._VolumeMin)
       volume = PeldezaMath.Rand.NextFloat(audioVolumeAndPitch._VolumeMin, audioVolumeAndPitch._VolumeMax);
-    if ((double) audioVolumeAndPitch._PitchMax > (double) audioVolumeAndPitch._PitchMin)
+    if (audioVolumeAndPitch._PitchMax > audioVolumeAndPitch._PitchMin)
       pitch = PeldezaMath.Rand.NextFloat(audioVolumeAndPitch._PitchMin, audioVolumeAndPitch._PitchMax);
-    return this.PlaySound(((object) audioVolumeAndPitch._Effect).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(audioVolumeAndPitch._Effect.ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySound(Sounds soundName, float volume, float pitch, float pan, bool Repeat)
   {
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, Repeat);
+    return this.PlaySound(soundName.ToString(), volume, pitch, pan, Repeat);
   }
 
   private SoundEffectInstance PlaySound(string soundName, float volume, float pitch, float pan, bool Repeat)
   {
     if (this.FailCount > 100)
-      return (SoundEffectInstance) null;
+      return null;
     try
     {
       SoundEffect soundEffect;
       if (!this._sounds.TryGetValue(soundName, out soundEffect))
-        this._sounds.TryGetValue(((object) Sounds.AMP_Oh).ToString(), out soundEffect);
+        this._sounds.TryGetValue(Sounds.AMP_Oh.ToString(), out soundEffect);
       if (soundEffect == null)
-        return (SoundEffectInstance) null;
+        return null;
       int availableSoundIndex1 = this.GetAvailableSoundIndex();
       if (availableSoundIndex1 != -1)
       {
         this._playingSounds[availableSoundIndex1] = new ActiveSound(soundEffect.CreateInstance());
         this._playingSounds[availableSoundIndex1].Volume = volume;
-        if ((double) PeldezaGame.GameSpeed != 1.0)
+        if (PeldezaGame.GameSpeed != 1.0)
         {
-          float num = (float) (((double) PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
-          double val = (double) pitch + (double) num;
+          float num = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
+          double val = (double) pitch + num;
           PeldezaMath.CapValue(ref val, -1.0, 1.0);
           this._playingSounds[availableSoundIndex1].Pitch = (float) val;
         }
@@ -358,17 +358,17 @@ public class AudioManager : GameComponent
     {
       ++this.FailCount;
     }
-    return (SoundEffectInstance) null;
+    return null;
   }
   public SoundEffectInstance PlaySound3D(Sounds soundName, float volume, float pitch, bool Repeat, IAudioEmitter Emitter)
   {
-    return this.PlaySound3D(((object) soundName).ToString(), volume, pitch, Repeat, Emitter);
+    return this.PlaySound3D(soundName.ToString(), volume, pitch, Repeat, Emitter);
   }
   public SoundEffectInstance PlaySound3D(Sounds soundName, float volume, float pitch, bool Repeat, Vector3 PositionInWorld)
   {
     StaticAudioEmitter staticAudioEmitter = this.StaticAudioEmitterPool.Get();
     staticAudioEmitter._position = PositionInWorld;
-    staticAudioEmitter.Sound = this.PlaySound3D(((object) soundName).ToString(), volume, pitch, Repeat, (IAudioEmitter) staticAudioEmitter);
+    staticAudioEmitter.Sound = this.PlaySound3D(soundName.ToString(), volume, pitch, Repeat, staticAudioEmitter);
     this.StaticAudioEmitters.Add(staticAudioEmitter);
     return staticAudioEmitter.Sound;
   }
@@ -377,7 +377,7 @@ public class AudioManager : GameComponent
   {
     SoundEffect soundEffect;
     if (!this._sounds.TryGetValue(soundName, out soundEffect))
-      this._sounds.TryGetValue(((object) Sounds.AMP_Oh).ToString(), out soundEffect);
+      this._sounds.TryGetValue(Sounds.AMP_Oh.ToString(), out soundEffect);
     int availableSoundIndex = this.GetAvailableSoundIndex();
     try
     {
@@ -385,17 +385,17 @@ public class AudioManager : GameComponent
       {
         ActiveSound activeSound = this._playingSounds[availableSoundIndex] = new ActiveSound(soundEffect.CreateInstance());
         if (activeSound.Instance == null)
-          return (SoundEffectInstance) null;
+          return null;
         if (activeSound.IsDisposed)
-          return (SoundEffectInstance) null;
+          return null;
         activeSound.Instance.IsLooped = Repeat;
         activeSound.IsSound3D = true;
         activeSound.Emitter = Emitter;
         activeSound.Volume = volume;
-        if ((double) PeldezaGame.GameSpeed != 1.0)
+        if (PeldezaGame.GameSpeed != 1.0)
         {
-          float num = (float) (((double) PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
-          double val = (double) pitch + (double) num;
+          float num = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
+          double val = (double) pitch + num;
           PeldezaMath.CapValue(ref val, -1.0, 1.0);
           activeSound.Pitch = (float) val;
         }
@@ -408,19 +408,19 @@ public class AudioManager : GameComponent
         }
         catch
         {
-          return (SoundEffectInstance) null;
+          return null;
         }
         if (activeSound.Instance == null)
-          return (SoundEffectInstance) null;
+          return null;
         if (activeSound.IsDisposed)
-          return (SoundEffectInstance) null;
+          return null;
         try
         {
           activeSound.Instance.Play();
         }
         catch (Exception)
         {
-          return (SoundEffectInstance) null;
+          return null;
         }
         if (!this.Enabled)
           activeSound.Pause();
@@ -429,9 +429,9 @@ public class AudioManager : GameComponent
     }
     catch
     {
-      return (SoundEffectInstance) null;
+      return null;
     }
-    return (SoundEffectInstance) null;
+    return null;
   }
 
   public void KillSoundEffectInstance(ref SoundEffectInstance in_Sound)
@@ -443,7 +443,7 @@ public class AudioManager : GameComponent
         in_Sound.Stop();
         in_Sound.Dispose();
       }
-      in_Sound = (SoundEffectInstance) null;
+      in_Sound = null;
     }
   }
 
@@ -455,7 +455,7 @@ public class AudioManager : GameComponent
       {
         this._playingSounds[index].Stop();
         this._playingSounds[index].Dispose();
-        this._playingSounds[index] = (ActiveSound) null;
+        this._playingSounds[index] = null;
       }
     }
   }
@@ -475,11 +475,11 @@ public class AudioManager : GameComponent
     {
       ActiveSound activeSound = this._playingSounds[index];
       if (activeSound != null && activeSound.IsDisposed)
-        this._playingSounds[index] = (ActiveSound) null;
+        this._playingSounds[index] = null;
       else if (activeSound != null && activeSound.State == SoundState.Stopped)
       {
         activeSound.Dispose();
-        this._playingSounds[index] = (ActiveSound) null;
+        this._playingSounds[index] = null;
       }
       else if (activeSound != null && activeSound.IsSound3D)
         this.Apply3D(activeSound);
@@ -625,7 +625,7 @@ public class AudioManager : GameComponent
       {
         if (this._instance != null && !this._instance.IsDisposed)
           return this._instance;
-        return (SoundEffectInstance) null;
+        return null;
       }
       private set
       {
@@ -665,7 +665,7 @@ public class AudioManager : GameComponent
     {
       if (this.Instance != null)
         this.Instance.Dispose();
-      this.Instance = (SoundEffectInstance) null;
+      this.Instance = null;
     }
   }
 }
