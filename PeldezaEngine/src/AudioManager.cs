@@ -23,7 +23,7 @@ public class AudioManager : GameComponent
   private Song currentSong;
   private bool gameHasControl;
   private float gameHasControlTimer;
-  private readonly ActiveSound[] _playingSounds = new ActiveSound[64];
+  private readonly ActiveSound[] _playingSounds = new ActiveSound[MaxSounds];
   private readonly Dictionary<string, SoundEffect> _sounds = new Dictionary<string, SoundEffect>();
   private double OldMusicVolume = -10.0;
   private double OldVolume = -10.0;
@@ -136,7 +136,7 @@ public class AudioManager : GameComponent
       return;
     this.gameHasControlTimer += (float) gameTime.ElapsedGameTime.TotalSeconds;
     this.SometimesModeSongTimer -= (float) gameTime.ElapsedGameTime.TotalSeconds;
-    if ((double) this.gameHasControlTimer >= 1.0)
+    if (this.gameHasControlTimer >= PollDelay)
     {
       this.gameHasControlTimer = 0.0f;
       this.gameHasControl = MediaPlayer.GameHasControl;
@@ -174,7 +174,7 @@ public class AudioManager : GameComponent
       return;
     if (g_EngineSettings.GET.MusicMode == MusicModeSettings.Off)
       return;
-    this.SometimesModeSongTimer = PeldezaMath.Rand.NextFloat(180f, 420f);
+    this.SometimesModeSongTimer = PeldezaMath.Rand.NextFloat(SometimesModeMinTimerSeconds, SometimesModeMaxTimerSeconds);
     try
     {
       if (this.currentSong != null)
