@@ -221,8 +221,7 @@ public class AudioManager : GameComponent
   {
     if (this._songs.ContainsKey(in_SongName))
       return;
-    string str = "Songs\\";
-    this._songs.Add(in_SongName, this._content.Load<Song>(str + in_SongPath));
+    this._songs.Add(in_SongName, this._content.Load<Song>("Songs\\" + in_SongPath));
   }
 
   public void PlaySong(string in_SongName)
@@ -232,17 +231,17 @@ public class AudioManager : GameComponent
 
   public void PlaySong()
   {
-    int num1 = 7;
-    int num2 = PeldezaMath.Rand.Next(0, num1);
-    if (num1 > 1)
+    int songCount = (int) Songs.MaxSongs;
+    int songIndex = PeldezaMath.Rand.Next(0, songCount);
+    if (songCount > 1)
     {
-      while (num2 == this.PreviousSong)
-        num2 = PeldezaMath.Rand.Next(0, num1);
+      while (songIndex == this.PreviousSong)
+        songIndex = PeldezaMath.Rand.Next(0, songCount);
     }
-    this.PreviousSong = num2;
-    if (this._songs == null || this._songs.Count <= num2 || this._songs[((Songs) num2).ToString()] == null)
+    this.PreviousSong = songIndex;
+    if (this._songs == null || this._songs.Count <= songIndex || this._songs[((Songs) songIndex).ToString()] == null)
       return;
-    this.Play(this._songs[((Songs) num2).ToString()]);
+    this.Play(this._songs[((Songs) songIndex).ToString()]);
   }
 
   public AudioManager(Game game, string contentFolder) : this(game)
@@ -332,26 +331,26 @@ public class AudioManager : GameComponent
         this._sounds.TryGetValue(Sounds.AMP_Oh.ToString(), out soundEffect);
       if (soundEffect == null)
         return null;
-      int availableSoundIndex1 = this.GetAvailableSoundIndex();
-      if (availableSoundIndex1 != -1)
+      int availableSoundIndex = this.GetAvailableSoundIndex();
+      if (availableSoundIndex != -1)
       {
-        this._playingSounds[availableSoundIndex1] = new ActiveSound(soundEffect.CreateInstance());
-        this._playingSounds[availableSoundIndex1].Volume = volume;
+        this._playingSounds[availableSoundIndex] = new ActiveSound(soundEffect.CreateInstance());
+        this._playingSounds[availableSoundIndex].Volume = volume;
         if (PeldezaGame.GameSpeed != 1.0)
         {
-          float num = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
-          double val = (double) pitch + num;
-          PeldezaMath.CapValue(ref val, -1.0, 1.0);
-          this._playingSounds[availableSoundIndex1].Pitch = (float) val;
+          float speedPitchShift = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
+          double shiftedPitch = (double) pitch + speedPitchShift;
+          PeldezaMath.CapValue(ref shiftedPitch, -1.0, 1.0);
+          this._playingSounds[availableSoundIndex].Pitch = (float) shiftedPitch;
         }
         else
-          this._playingSounds[availableSoundIndex1].Pitch = pitch;
-        this._playingSounds[availableSoundIndex1].Pan = pan;
-        this._playingSounds[availableSoundIndex1].Instance.IsLooped = Repeat;
-        this._playingSounds[availableSoundIndex1].Play();
+          this._playingSounds[availableSoundIndex].Pitch = pitch;
+        this._playingSounds[availableSoundIndex].Pan = pan;
+        this._playingSounds[availableSoundIndex].Instance.IsLooped = Repeat;
+        this._playingSounds[availableSoundIndex].Play();
         if (!this.Enabled)
-          this._playingSounds[availableSoundIndex1].Pause();
-        return this._playingSounds[availableSoundIndex1].Instance;
+          this._playingSounds[availableSoundIndex].Pause();
+        return this._playingSounds[availableSoundIndex].Instance;
       }
     }
     catch
@@ -394,10 +393,10 @@ public class AudioManager : GameComponent
         activeSound.Volume = volume;
         if (PeldezaGame.GameSpeed != 1.0)
         {
-          float num = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
-          double val = (double) pitch + num;
-          PeldezaMath.CapValue(ref val, -1.0, 1.0);
-          activeSound.Pitch = (float) val;
+          float speedPitchShift = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
+          double shiftedPitch = (double) pitch + speedPitchShift;
+          PeldezaMath.CapValue(ref shiftedPitch, -1.0, 1.0);
+          activeSound.Pitch = (float) shiftedPitch;
         }
         else
           activeSound.Pitch = pitch;
