@@ -78,7 +78,7 @@ namespace Peldeza.Engine
 
             // Builds 22 histories, each with 600 as its argument. SetFrameCount later replaces
             // this count.
-            for (var i = 0; i < 22; i++)
+            for (var i = 0; i < (int)MarkArea.MAX_TYPES; i++)
                 Data.Add((byte)i, new History<float>(600));
             // The stopwatch runs for the life of the component, and marks read its elapsed
             // milliseconds.
@@ -162,7 +162,7 @@ namespace Peldeza.Engine
             // Discards all recorded samples and rebuilds the 22 histories with the new count.
             var frameCount = int.Parse(arguments[0]);
             Data.Clear();
-            for (var i = 0; i < 22; i++)
+            for (var i = 0; i < (int)MarkArea.MAX_TYPES; i++)
                 Data.Add((byte)i, new History<float>(frameCount));
         }
 
