@@ -74,7 +74,7 @@ namespace Peldeza.Engine
         /// Set by Play so the next Update can treat a zero or negative step specially; cleared on
         /// every Update.
         /// </summary>
-        bool FirstFrameOfTranstition = false;
+        bool FirstFrameOfTransition = false;
 
         public AvatarBlendedAnimation(IAvatarAnimation startingAnimation)
         {
@@ -94,11 +94,11 @@ namespace Peldeza.Engine
         {
             // On the first frame after Play a negative step is turned positive, so the new clip
             // and the fade never start by moving backwards; a zero step stays zero.
-            if (FirstFrameOfTranstition && elapsedAnimationTime <= TimeSpan.Zero)
+            if (FirstFrameOfTransition && elapsedAnimationTime <= TimeSpan.Zero)
             {
                 elapsedAnimationTime = -elapsedAnimationTime;
             }
-            FirstFrameOfTranstition = false;
+            FirstFrameOfTransition = false;
 
             // The scaled tick count is truncated to a whole number of ticks.
             elapsedAnimationTime = new TimeSpan((long)(PlaySpeed * elapsedAnimationTime.Ticks));
@@ -107,7 +107,7 @@ namespace Peldeza.Engine
             // Tested before advancing: with Length 2 s, position 1.9 s and a 0.2 s step, 2.1 s
             // exceeds 2 s, so the callback is due. Only the current clip is tested, never the
             // target that is fading in.
-            if (ac != null && currentAnimation.Length < elapsedAnimationTime + currentAnimation.CurrentPosition)
+            if (onComplete != null && currentAnimation.Length < elapsedAnimationTime + currentAnimation.CurrentPosition)
                 callEvent = true;
             
             ((CustomAvatarAnimationPlayer)currentAnimation).LoopFrom = LoopFrom;
@@ -182,7 +182,7 @@ namespace Peldeza.Engine
             // Handlers run after avatarBones already holds this frame's pose.
             if (callEvent)
             {
-                ac();
+                onComplete();
             }
         }
 
@@ -200,7 +200,7 @@ namespace Peldeza.Engine
             // that is already fading in restarts its fade from zero.
             if (currentAnimation == nextAnimation) { targetAnimation = null; return; } //dont do unneccesary blending
 
-            FirstFrameOfTranstition = true;
+            FirstFrameOfTransition = true;
 
             targetAnimation = nextAnimation;
 
@@ -253,22 +253,22 @@ namespace Peldeza.Engine
         /// Backing delegate for OnComplete; it is null when nothing is subscribed, which is what
         /// Update tests.
         /// </summary>
-        Action ac;
+        Action onComplete;
 
         public event Action OnComplete
         {
             add
             {
-                // Lock-free add: the combined delegate is stored only if ac still holds the value
+                // Lock-free add: the combined delegate is stored only if onComplete still holds the value
                 // it was built from; otherwise CompareExchange returns the newer value and the
                 // loop retries with it.
-                Action c = ac;
+                Action c = onComplete;
                 Action comparand;
                 do
                 {
                     comparand = c;
                     Action value2 = (Action)Delegate.Combine(comparand, value);
-                    c = System.Threading.Interlocked.CompareExchange(ref ac, value2, comparand);
+                    c = System.Threading.Interlocked.CompareExchange(ref onComplete, value2, comparand);
                 }
                 while ((object)c != (object)comparand);
             }
@@ -276,13 +276,13 @@ namespace Peldeza.Engine
             {
                 // Same retry loop as add; Delegate.Remove returns the list unchanged when the
                 // handler is not in it.
-                Action c = ac;
+                Action c = onComplete;
                 Action comparand;
                 do
                 {
                     comparand = c;
-                    Action value2 = (Action)System.Delegate.Remove(comparand, value);
-                    c = System.Threading.Interlocked.CompareExchange(ref ac, value2, comparand);
+                    Action value2 = (Action)Delegate.Remove(comparand, value);
+                    c = System.Threading.Interlocked.CompareExchange(ref onComplete, value2, comparand);
                 }
                 while ((object)c != (object)comparand);
             }
@@ -291,7 +291,7 @@ namespace Peldeza.Engine
         public void ClearOnComplete()
         {
             // Drops every handler at once, without the retry loop that add and remove use.
-            ac = null;
+            onComplete = null;
         }
     }
 }
