@@ -1,19 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Peldeza;
 using Peldeza.Content;
 using Peldeza.Engine;
 using Peldeza.MathHelpers;
-using Peldeza.Parallels;
 
 public class AudioManager : GameComponent
 {
@@ -30,7 +23,7 @@ public class AudioManager : GameComponent
   private Song currentSong;
   private bool gameHasControl;
   private float gameHasControlTimer;
-  private readonly ActiveSound[] _playingSounds = new ActiveSound[64];
+  private readonly ActiveSound[] _playingSounds = new ActiveSound[MaxSounds];
   private readonly Dictionary<string, SoundEffect> _sounds = new Dictionary<string, SoundEffect>();
   private double OldMusicVolume = -10.0;
   private double OldVolume = -10.0;
@@ -60,7 +53,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PromptGameHasControlHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -72,7 +65,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PromptGameHasControlHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -88,7 +81,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Combine(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PlaybackFailedHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -100,7 +93,7 @@ public class AudioManager : GameComponent
       do
       {
         comparand = eventHandler;
-        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove((Delegate)comparand, (Delegate)value);
+        EventHandler<EventArgs> handler2 = (EventHandler<EventArgs>)Delegate.Remove(comparand, value);
         eventHandler = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.PlaybackFailedHandler, handler2, comparand);
       }
       while (eventHandler != comparand);
@@ -126,7 +119,7 @@ public class AudioManager : GameComponent
     {
       if (this.PromptGameHasControlHandler == null)
         return;
-      this.PromptGameHasControlHandler((object)this, EventArgs.Empty);
+      this.PromptGameHasControlHandler(this, EventArgs.Empty);
     }
   }
 
@@ -134,7 +127,7 @@ public class AudioManager : GameComponent
   {
     if (this.gameHasControl)
       MediaPlayer.Stop();
-    this.currentSong = (Song) null;
+    this.currentSong = null;
   }
 
   private void UpdateMusic(GameTime gameTime)
@@ -143,7 +136,7 @@ public class AudioManager : GameComponent
       return;
     this.gameHasControlTimer += (float) gameTime.ElapsedGameTime.TotalSeconds;
     this.SometimesModeSongTimer -= (float) gameTime.ElapsedGameTime.TotalSeconds;
-    if ((double) this.gameHasControlTimer >= 1.0)
+    if (this.gameHasControlTimer >= PollDelay)
     {
       this.gameHasControlTimer = 0.0f;
       this.gameHasControl = MediaPlayer.GameHasControl;
@@ -164,7 +157,7 @@ public class AudioManager : GameComponent
               this.PlaySong();
               break;
             case MusicModeSettings.Sometimes:
-              if (this.IsGameMusicPlaying || (double) this.SometimesModeSongTimer > 0.0)
+              if (this.IsGameMusicPlaying || this.SometimesModeSongTimer > 0.0)
                 break;
               this.PlaySong();
               break;
@@ -181,7 +174,7 @@ public class AudioManager : GameComponent
       return;
     if (g_EngineSettings.GET.MusicMode == MusicModeSettings.Off)
       return;
-    this.SometimesModeSongTimer = PeldezaMath.Rand.NextFloat(180f, 420f);
+    this.SometimesModeSongTimer = PeldezaMath.Rand.NextFloat(SometimesModeMinTimerSeconds, SometimesModeMaxTimerSeconds);
     try
     {
       if (this.currentSong != null)
@@ -193,10 +186,10 @@ public class AudioManager : GameComponent
     }
     catch
     {
-      this.currentSong = (Song) null;
+      this.currentSong = null;
       if (this.PlaybackFailedHandler == null)
         return;
-      this.PlaybackFailedHandler((object)this, EventArgs.Empty);
+      this.PlaybackFailedHandler(this, EventArgs.Empty);
     }
   }
 
@@ -208,10 +201,10 @@ public class AudioManager : GameComponent
     }
     catch (InvalidOperationException)
     {
-      this.currentSong = (Song) null;
+      this.currentSong = null;
       if (this.PlaybackFailedHandler == null)
         return;
-      this.PlaybackFailedHandler((object)this, EventArgs.Empty);
+      this.PlaybackFailedHandler(this, EventArgs.Empty);
     }
   }
 
@@ -228,8 +221,7 @@ public class AudioManager : GameComponent
   {
     if (this._songs.ContainsKey(in_SongName))
       return;
-    string str = "Songs\\";
-    this._songs.Add(in_SongName, this._content.Load<Song>(str + in_SongPath));
+    this._songs.Add(in_SongName, this._content.Load<Song>("Songs\\" + in_SongPath));
   }
 
   public void PlaySong(string in_SongName)
@@ -239,17 +231,17 @@ public class AudioManager : GameComponent
 
   public void PlaySong()
   {
-    int num1 = 7;
-    int num2 = PeldezaMath.Rand.Next(0, num1);
-    if (num1 > 1)
+    int songCount = (int) Songs.MaxSongs;
+    int songIndex = PeldezaMath.Rand.Next(0, songCount);
+    if (songCount > 1)
     {
-      while (num2 == this.PreviousSong)
-        num2 = PeldezaMath.Rand.Next(0, num1);
+      while (songIndex == this.PreviousSong)
+        songIndex = PeldezaMath.Rand.Next(0, songCount);
     }
-    this.PreviousSong = num2;
-    if (this._songs == null || this._songs.Count <= num2 || this._songs[((Songs) num2).ToString()] == null)
+    this.PreviousSong = songIndex;
+    if (this._songs == null || this._songs.Count <= songIndex || this._songs[((Songs) songIndex).ToString()] == null)
       return;
-    this.Play(this._songs[((Songs) num2).ToString()]);
+    this.Play(this._songs[((Songs) songIndex).ToString()]);
   }
 
   public AudioManager(Game game, string contentFolder) : this(game)
@@ -262,7 +254,7 @@ public class AudioManager : GameComponent
   {
     get
     {
-      return (double) SoundEffect.MasterVolume;
+      return SoundEffect.MasterVolume;
     }
     set
     {
@@ -282,7 +274,7 @@ public class AudioManager : GameComponent
   public void LoadSound(string in_SoundName, string in_SoundPath)
   {
     if (this._sounds.ContainsKey(in_SoundName))
-      throw new InvalidOperationException(string.Format("Sound '{0}' has already been loaded", (object) in_SoundName));
+      throw new InvalidOperationException(string.Format("Sound '{0}' has already been loaded", in_SoundName));
     this._sounds.Add(in_SoundName, this._content.Load<SoundEffect>(in_SoundPath + in_SoundName));
   }
 
@@ -293,7 +285,7 @@ public class AudioManager : GameComponent
 
   public SoundEffectInstance PlaySound(Sounds soundName, float volume, float pitch, float pan)
   {
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(soundName.ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySound(Sounds soundName)
@@ -302,11 +294,11 @@ public class AudioManager : GameComponent
     float volume = pitchAndVolume._VolumeMin;
     float pitch = pitchAndVolume._PitchMin;
     float pan = pitchAndVolume._Pan;
-    if ((double) pitchAndVolume._VolumeMax > (double) pitchAndVolume._VolumeMin)
+    if (pitchAndVolume._VolumeMax > pitchAndVolume._VolumeMin)
       volume = PeldezaMath.Rand.NextFloat(pitchAndVolume._VolumeMin, pitchAndVolume._VolumeMax);
-    if ((double) pitchAndVolume._PitchMax > (double) pitchAndVolume._PitchMin)
+    if (pitchAndVolume._PitchMax > pitchAndVolume._PitchMin)
       pitch = PeldezaMath.Rand.NextFloat(pitchAndVolume._PitchMin, pitchAndVolume._PitchMax);
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(soundName.ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySoundEffect(SoundBank soundName)
@@ -316,66 +308,66 @@ public class AudioManager : GameComponent
     float volume = audioVolumeAndPitch._VolumeMin;
     float pitch = audioVolumeAndPitch._PitchMin;
     float pan = audioVolumeAndPitch._Pan;
-    if ((double) audioVolumeAndPitch._VolumeMax > (double) audioVolumeAndPitch._VolumeMin)
+    if (audioVolumeAndPitch._VolumeMax > audioVolumeAndPitch._VolumeMin)
       volume = PeldezaMath.Rand.NextFloat(audioVolumeAndPitch._VolumeMin, audioVolumeAndPitch._VolumeMax);
-    if ((double) audioVolumeAndPitch._PitchMax > (double) audioVolumeAndPitch._PitchMin)
+    if (audioVolumeAndPitch._PitchMax > audioVolumeAndPitch._PitchMin)
       pitch = PeldezaMath.Rand.NextFloat(audioVolumeAndPitch._PitchMin, audioVolumeAndPitch._PitchMax);
-    return this.PlaySound(((object) audioVolumeAndPitch._Effect).ToString(), volume, pitch, pan, false);
+    return this.PlaySound(audioVolumeAndPitch._Effect.ToString(), volume, pitch, pan, false);
   }
 
   public SoundEffectInstance PlaySound(Sounds soundName, float volume, float pitch, float pan, bool Repeat)
   {
-    return this.PlaySound(((object) soundName).ToString(), volume, pitch, pan, Repeat);
+    return this.PlaySound(soundName.ToString(), volume, pitch, pan, Repeat);
   }
 
   private SoundEffectInstance PlaySound(string soundName, float volume, float pitch, float pan, bool Repeat)
   {
     if (this.FailCount > 100)
-      return (SoundEffectInstance) null;
+      return null;
     try
     {
       SoundEffect soundEffect;
       if (!this._sounds.TryGetValue(soundName, out soundEffect))
-        this._sounds.TryGetValue(((object) Sounds.AMP_Oh).ToString(), out soundEffect);
+        this._sounds.TryGetValue(Sounds.AMP_Oh.ToString(), out soundEffect);
       if (soundEffect == null)
-        return (SoundEffectInstance) null;
-      int availableSoundIndex1 = this.GetAvailableSoundIndex();
-      if (availableSoundIndex1 != -1)
+        return null;
+      int availableSoundIndex = this.GetAvailableSoundIndex();
+      if (availableSoundIndex != -1)
       {
-        this._playingSounds[availableSoundIndex1] = new ActiveSound(soundEffect.CreateInstance());
-        this._playingSounds[availableSoundIndex1].Volume = volume;
-        if ((double) PeldezaGame.GameSpeed != 1.0)
+        this._playingSounds[availableSoundIndex] = new ActiveSound(soundEffect.CreateInstance());
+        this._playingSounds[availableSoundIndex].Volume = volume;
+        if (PeldezaGame.GameSpeed != 1.0)
         {
-          float num = (float) (((double) PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
-          double val = (double) pitch + (double) num;
-          PeldezaMath.CapValue(ref val, -1.0, 1.0);
-          this._playingSounds[availableSoundIndex1].Pitch = (float) val;
+          float speedPitchShift = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
+          double shiftedPitch = (double) pitch + speedPitchShift;
+          PeldezaMath.CapValue(ref shiftedPitch, -1.0, 1.0);
+          this._playingSounds[availableSoundIndex].Pitch = (float) shiftedPitch;
         }
         else
-          this._playingSounds[availableSoundIndex1].Pitch = pitch;
-        this._playingSounds[availableSoundIndex1].Pan = pan;
-        this._playingSounds[availableSoundIndex1].Instance.IsLooped = Repeat;
-        this._playingSounds[availableSoundIndex1].Play();
+          this._playingSounds[availableSoundIndex].Pitch = pitch;
+        this._playingSounds[availableSoundIndex].Pan = pan;
+        this._playingSounds[availableSoundIndex].Instance.IsLooped = Repeat;
+        this._playingSounds[availableSoundIndex].Play();
         if (!this.Enabled)
-          this._playingSounds[availableSoundIndex1].Pause();
-        return this._playingSounds[availableSoundIndex1].Instance;
+          this._playingSounds[availableSoundIndex].Pause();
+        return this._playingSounds[availableSoundIndex].Instance;
       }
     }
     catch
     {
       ++this.FailCount;
     }
-    return (SoundEffectInstance) null;
+    return null;
   }
   public SoundEffectInstance PlaySound3D(Sounds soundName, float volume, float pitch, bool Repeat, IAudioEmitter Emitter)
   {
-    return this.PlaySound3D(((object) soundName).ToString(), volume, pitch, Repeat, Emitter);
+    return this.PlaySound3D(soundName.ToString(), volume, pitch, Repeat, Emitter);
   }
   public SoundEffectInstance PlaySound3D(Sounds soundName, float volume, float pitch, bool Repeat, Vector3 PositionInWorld)
   {
     StaticAudioEmitter staticAudioEmitter = this.StaticAudioEmitterPool.Get();
     staticAudioEmitter._position = PositionInWorld;
-    staticAudioEmitter.Sound = this.PlaySound3D(((object) soundName).ToString(), volume, pitch, Repeat, (IAudioEmitter) staticAudioEmitter);
+    staticAudioEmitter.Sound = this.PlaySound3D(soundName.ToString(), volume, pitch, Repeat, staticAudioEmitter);
     this.StaticAudioEmitters.Add(staticAudioEmitter);
     return staticAudioEmitter.Sound;
   }
@@ -384,7 +376,7 @@ public class AudioManager : GameComponent
   {
     SoundEffect soundEffect;
     if (!this._sounds.TryGetValue(soundName, out soundEffect))
-      this._sounds.TryGetValue(((object) Sounds.AMP_Oh).ToString(), out soundEffect);
+      this._sounds.TryGetValue(Sounds.AMP_Oh.ToString(), out soundEffect);
     int availableSoundIndex = this.GetAvailableSoundIndex();
     try
     {
@@ -392,19 +384,19 @@ public class AudioManager : GameComponent
       {
         ActiveSound activeSound = this._playingSounds[availableSoundIndex] = new ActiveSound(soundEffect.CreateInstance());
         if (activeSound.Instance == null)
-          return (SoundEffectInstance) null;
+          return null;
         if (activeSound.IsDisposed)
-          return (SoundEffectInstance) null;
+          return null;
         activeSound.Instance.IsLooped = Repeat;
         activeSound.IsSound3D = true;
         activeSound.Emitter = Emitter;
         activeSound.Volume = volume;
-        if ((double) PeldezaGame.GameSpeed != 1.0)
+        if (PeldezaGame.GameSpeed != 1.0)
         {
-          float num = (float) (((double) PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
-          double val = (double) pitch + (double) num;
-          PeldezaMath.CapValue(ref val, -1.0, 1.0);
-          activeSound.Pitch = (float) val;
+          float speedPitchShift = (float) ((PeldezaGame.GameSpeed + 1.0) / 2.0 - 1.0);
+          double shiftedPitch = (double) pitch + speedPitchShift;
+          PeldezaMath.CapValue(ref shiftedPitch, -1.0, 1.0);
+          activeSound.Pitch = (float) shiftedPitch;
         }
         else
           activeSound.Pitch = pitch;
@@ -415,19 +407,19 @@ public class AudioManager : GameComponent
         }
         catch
         {
-          return (SoundEffectInstance) null;
+          return null;
         }
         if (activeSound.Instance == null)
-          return (SoundEffectInstance) null;
+          return null;
         if (activeSound.IsDisposed)
-          return (SoundEffectInstance) null;
+          return null;
         try
         {
           activeSound.Instance.Play();
         }
         catch (Exception)
         {
-          return (SoundEffectInstance) null;
+          return null;
         }
         if (!this.Enabled)
           activeSound.Pause();
@@ -436,9 +428,9 @@ public class AudioManager : GameComponent
     }
     catch
     {
-      return (SoundEffectInstance) null;
+      return null;
     }
-    return (SoundEffectInstance) null;
+    return null;
   }
 
   public void KillSoundEffectInstance(ref SoundEffectInstance in_Sound)
@@ -450,7 +442,7 @@ public class AudioManager : GameComponent
         in_Sound.Stop();
         in_Sound.Dispose();
       }
-      in_Sound = (SoundEffectInstance) null;
+      in_Sound = null;
     }
   }
 
@@ -462,7 +454,7 @@ public class AudioManager : GameComponent
       {
         this._playingSounds[index].Stop();
         this._playingSounds[index].Dispose();
-        this._playingSounds[index] = (ActiveSound) null;
+        this._playingSounds[index] = null;
       }
     }
   }
@@ -482,11 +474,11 @@ public class AudioManager : GameComponent
     {
       ActiveSound activeSound = this._playingSounds[index];
       if (activeSound != null && activeSound.IsDisposed)
-        this._playingSounds[index] = (ActiveSound) null;
+        this._playingSounds[index] = null;
       else if (activeSound != null && activeSound.State == SoundState.Stopped)
       {
         activeSound.Dispose();
-        this._playingSounds[index] = (ActiveSound) null;
+        this._playingSounds[index] = null;
       }
       else if (activeSound != null && activeSound.IsSound3D)
         this.Apply3D(activeSound);
@@ -632,7 +624,7 @@ public class AudioManager : GameComponent
       {
         if (this._instance != null && !this._instance.IsDisposed)
           return this._instance;
-        return (SoundEffectInstance) null;
+        return null;
       }
       private set
       {
@@ -672,7 +664,7 @@ public class AudioManager : GameComponent
     {
       if (this.Instance != null)
         this.Instance.Dispose();
-      this.Instance = (SoundEffectInstance) null;
+      this.Instance = null;
     }
   }
 }
