@@ -1,7 +1,6 @@
 using Peldeza.Helpers;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace Peldeza.UI
 {

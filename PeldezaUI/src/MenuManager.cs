@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Peldeza;
-using Peldeza.MathHelpers;
 
 namespace Peldeza.UI
 {

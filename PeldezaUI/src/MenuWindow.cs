@@ -1,10 +1,8 @@
 namespace Peldeza.UI
 {
     using Microsoft.Xna.Framework;
-    using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Input;
 
-    using System;
     using System.Collections.Generic;
 
     using Peldeza.Engine;
