@@ -46,7 +46,7 @@ namespace Peldeza.UI
         public OnClick OnMouseLeftReleaseAnywhere;
         public OnClick OnMouseLeftHold;
         
-        public byte ButtonListIndex = (byte)0;
+        public byte ButtonListIndex = 0;
         const int HasHeldConsecutiveCountMax = 16;
 
         private static int CONTROLID = 0;
@@ -446,7 +446,7 @@ namespace Peldeza.UI
                     }
                 }
 
-                if (OnMiddleClickRelease != null && g_Controller.GET.IsButtonReleased(Peldeza.Engine.MouseButton.MIDDLEMOUSE))
+                if (OnMiddleClickRelease != null && g_Controller.GET.IsButtonReleased(MouseButton.MIDDLEMOUSE))
                 {
                     if (CanUseControl(this))
                     {

@@ -46,7 +46,7 @@ namespace Peldeza.UI
             if (Vertical)
             {
                 int BarVal = (int)(Percent * 23);
-                Vector2D ScaleTmp = new Vector2D(Peldeza.Engine.g_EngineSettings.GET.BB_Width / 800.0, Peldeza.Engine.g_EngineSettings.GET.BB_Height / 480.0);
+                Vector2D ScaleTmp = new Vector2D(Engine.g_EngineSettings.GET.BB_Width / 800.0, Engine.g_EngineSettings.GET.BB_Height / 480.0);
 
                 FrameDestRect = new Rectangle(4, 4,
                     (int)(16 * ScaleTmp.X * 4),
@@ -72,7 +72,7 @@ namespace Peldeza.UI
             {
                 float scl = Scale;
                 tCol = (.5 + (Percent / 2));
-                Vector2 ScaleTmp = Peldeza.Engine.g_EngineSettings.ScreenScale();
+                Vector2 ScaleTmp = Engine.g_EngineSettings.ScreenScale();
 
                 FrameDestRect.Width = (int)(HealthBarFrameSprite.Width * ScaleTmp.X * scl);
                 FrameDestRect.Height = (int)(HealthBarFrameSprite.Height * ScaleTmp.Y * scl);
@@ -87,7 +87,7 @@ namespace Peldeza.UI
                     HealthBarContentSprite.Width,
                     HealthBarContentSprite.Height);
                 float InversePercent = (float)((Percent - 1) * -1);
-                float ChopFactor = (float)(InversePercent / 2f);
+                float ChopFactor = InversePercent / 2f;
                 FillSourceRect_Chop.X += (int)(FillSourceRect_Chop.Width * ChopFactor);
                 FillSourceRect_Chop.Width = (int)(FillSourceRect_Chop.Width * Percent);
 
@@ -109,15 +109,15 @@ namespace Peldeza.UI
             Color FrameColor = Color.White; FrameColor.A = Alpha;
             if (Vertical)
             {
-                FillColor = new Color((byte)(tCol * (float)BarColorFull.R), (byte)(tCol * (float)BarColorFull.G), (byte)(tCol * (float)BarColorFull.B), Alpha);
-                EmptyColor = new Color((byte)(tCol * (float)BarColorEmpty.R / 2.0), (byte)(tCol * (float)BarColorEmpty.G / 2.0), (byte)(tCol * (float)BarColorEmpty.B / 2.0), Alpha);
+                FillColor = new Color((byte)(tCol * BarColorFull.R), (byte)(tCol * BarColorFull.G), (byte)(tCol * BarColorFull.B), Alpha);
+                EmptyColor = new Color((byte)(tCol * BarColorEmpty.R / 2.0), (byte)(tCol * BarColorEmpty.G / 2.0), (byte)(tCol * BarColorEmpty.B / 2.0), Alpha);
                 Color lFillColor = Color.Lerp(EmptyColor, FillColor, (float)Percent);
                 Engine.g_Camera2D.RenderSpriteRect(HealthBarContentSprite, FillDestRect_Stretch, lFillColor, 0);
             }
             else
             {
                 FillColor = new Color((int)BarColorFull.R, (int)BarColorFull.G, (int)BarColorFull.B, (int)Alpha);
-                EmptyColor = new Color((int)(BarColorEmpty.R / 2), (int)BarColorEmpty.G / 2, (int)(BarColorEmpty.B / 2), (int)Alpha);
+                EmptyColor = new Color(BarColorEmpty.R / 2, BarColorEmpty.G / 2, BarColorEmpty.B / 2, (int)Alpha);
                 Engine.g_Camera2D.RenderSpriteRect(HealthBarContentSprite, FrameDestRect, EmptyColor, 0);
                 Engine.g_Camera2D.RenderSpriteRect(HealthBarContentSprite, FillDestRect_Chop, FillSourceRect_Chop, FillColor, 0);
             }

@@ -66,7 +66,7 @@ public class MenuManager
         ButtonSize_Small.Y = ButtonSize_Small.X;
 
         CenterWindowSize = CurRes;
-        CenterWindowSize -= new Vector2((float)(ButtonSize_Large.X * 3.2f), (float)(ButtonSize_Large.Y * 1.3f));
+        CenterWindowSize -= new Vector2(ButtonSize_Large.X * 3.2f, ButtonSize_Large.Y * 1.3f);
         RightWindowSize = CenterWindowSize;
         RightWindowSize.X /= 2.0f;
         LeftWindowSize = CenterWindowSize;
@@ -79,8 +79,8 @@ public class MenuManager
             LeftSideWindowPosition = (new Vector2(0.25f, 0.5f)) * CurRes;
             RightSideWindowPosition = (new Vector2(0.75f, 0.5f)) * CurRes;
             CenterWindowPosition = (new Vector2(0.5f, 0.5f)) * CurRes;
-            LeftSideWindowPosition.X += (float)(ButtonSize_Large.X) / 2.0f;
-            RightSideWindowPosition.X -= (float)(ButtonSize_Large.X) / 2.0f;
+            LeftSideWindowPosition.X += ButtonSize_Large.X / 2.0f;
+            RightSideWindowPosition.X -= ButtonSize_Large.X / 2.0f;
         }
         int i;
         for (i = 0; i < GameControls.Count; i++)
@@ -123,7 +123,7 @@ public class MenuManager
                     GameWindows[i].ChildButtonSize = ButtonSize_Small;
                     NewPos = Engine.g_EngineSettings.ScreenCoord(GameWindows[i].PositionReleventToScreenCoordHackForBelt.X, GameWindows[i].PositionReleventToScreenCoordHackForBelt.Y);
                     NewPos.Y -= ButtonSize_Small.Y;
-                    NewSize = new Vector2((float)(GameWindows[i].GetArraySize.X * GameWindows[i].ChildButtonSize.X), (float)(GameWindows[i].GetArraySize.Y * GameWindows[i].ChildButtonSize.Y));
+                    NewSize = new Vector2(GameWindows[i].GetArraySize.X * GameWindows[i].ChildButtonSize.X, GameWindows[i].GetArraySize.Y * GameWindows[i].ChildButtonSize.Y);
                     GameWindows[i].Position = NewPos;
                     GameWindows[i].Size = NewSize;
                     GameWindows[i].ResetDestRect();
@@ -173,13 +173,13 @@ public class MenuManager
             }
             GameWindows[i].ResetMenuButtonPositions();
         }
-        WindowVerticalOffset = Peldeza.Engine.g_EngineSettings.ScreenCoord(0f, 0.05f).Y;
+        WindowVerticalOffset = Engine.g_EngineSettings.ScreenCoord(0f, 0.05f).Y;
         TweakWindowsUp(in_OffsetWindowsUp);
     }
 
     public void TweakWindowsUp(bool in_OffsetWindowsUp)
     {
-        Vector2 CurRes = new Vector2((float)(Peldeza.Engine.g_EngineSettings.Viewport_WidthDiv2 * 2), (float)Peldeza.Engine.g_EngineSettings.GET.BB_Height);
+        Vector2 CurRes = new Vector2((float)(Engine.g_EngineSettings.Viewport_WidthDiv2 * 2), (float)Engine.g_EngineSettings.GET.BB_Height);
         if (in_OffsetWindowsUp)
         {
             LeftSideWindowPosition.Y = (new Vector2(0.0f, 0.5f) * CurRes).Y - WindowVerticalOffset;

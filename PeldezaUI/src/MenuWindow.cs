@@ -512,7 +512,7 @@ namespace Peldeza.UI
                 {
                     Vector2 Position = ButtonArray[X, Y].PositionOffset;
                     float Distance = Vector2.Distance(ChildLerpPosition, Position);
-                    PeldezaMath.TweenTowards(ref Position, ChildLerpPosition, 2 + Distance * (float)in_GameTime.GetElapsedSeconds() * 6.0f);
+                    PeldezaMath.TweenTowards(ref Position, ChildLerpPosition, 2 + Distance * in_GameTime.GetElapsedSeconds() * 6.0f);
                     ButtonArray[X, Y].PositionOffset = Position;
                 }
             }
@@ -523,9 +523,9 @@ namespace Peldeza.UI
             }
 
 
-            for (int X = 0; (X < (int)this.ArrayBounds.X); X++)//x for column
+            for (int X = 0; (X < this.ArrayBounds.X); X++)//x for column
             {
-                for (int Y = 0; (Y < (int)this.ArrayBounds.Y); Y++)//y for row
+                for (int Y = 0; (Y < this.ArrayBounds.Y); Y++)//y for row
                 {
                     if (DestRectangle.Intersects(ButtonArray[X, Y].GetDestRect))
                     {
