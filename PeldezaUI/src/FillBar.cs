@@ -70,12 +70,11 @@ namespace Peldeza.UI
             }
             else
             {
-                float scl = Scale;
                 tCol = (.5 + (Percent / 2));
                 Vector2 ScaleTmp = Engine.g_EngineSettings.ScreenScale();
 
-                FrameDestRect.Width = (int)(HealthBarFrameSprite.Width * ScaleTmp.X * scl);
-                FrameDestRect.Height = (int)(HealthBarFrameSprite.Height * ScaleTmp.Y * scl);
+                FrameDestRect.Width = (int)(HealthBarFrameSprite.Width * ScaleTmp.X * Scale);
+                FrameDestRect.Height = (int)(HealthBarFrameSprite.Height * ScaleTmp.Y * Scale);
 
                 FrameDestRect.X = (int)Offset.X;
                 FrameDestRect.Y = (int)Offset.Y;
