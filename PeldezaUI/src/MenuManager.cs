@@ -85,8 +85,7 @@ public class MenuManager
         int i;
         for (i = 0; i < GameControls.Count; i++)
         {
-            ButtonSize Controltype = GameControls[i].SizeOfButton;
-            switch (Controltype)
+            switch (GameControls[i].SizeOfButton)
             {
                 case ButtonSize.Small:
                     GameControls[i].Size = ButtonSize_Small;
