@@ -50,8 +50,8 @@ namespace Peldeza.UI
                 }
                 HasMouse = true;
 
-                float v = (Dist / MagnetDistance - 1f) * -1f;
-                g_Controller.GET.MousePositionOnScreen -= (MousePos - Position) * (v / 3f);
+                float Pull = (Dist / MagnetDistance - 1f) * -1f;
+                g_Controller.GET.MousePositionOnScreen -= (MousePos - Position) * (Pull / 3f);
             }
         }
     }
