@@ -510,10 +510,10 @@ namespace Peldeza.UI
             {
                 for (int Y = 0; Y < ArrayBounds.Y; Y++)
                 {
-                    Vector2 Position = ButtonArray[X, Y].PositionOffset;
-                    float Distance = Vector2.Distance(ChildLerpPosition, Position);
-                    PeldezaMath.TweenTowards(ref Position, ChildLerpPosition, 2 + Distance * in_GameTime.GetElapsedSeconds() * 6.0f);
-                    ButtonArray[X, Y].PositionOffset = Position;
+                    Vector2 Offset = ButtonArray[X, Y].PositionOffset;
+                    float Distance = Vector2.Distance(ChildLerpPosition, Offset);
+                    PeldezaMath.TweenTowards(ref Offset, ChildLerpPosition, 2 + Distance * in_GameTime.GetElapsedSeconds() * 6.0f);
+                    ButtonArray[X, Y].PositionOffset = Offset;
                 }
             }
 
