@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 
 namespace Peldeza.UI
 {
-    public delegate void ControlRender(String in_WindowTitle, Rectangle in_Bounds, bool in_HasFocus, float in_FocusTime, GameTime in_GameTime);
+    public delegate void ControlRender(String in_WindowTitle, Rectangle in_Bounds, bool in_IsOpen, float in_OpenTime, GameTime in_GameTime);
 
     public delegate void ControlUpdate(GameTime in_GameTime);
 
