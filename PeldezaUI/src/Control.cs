@@ -666,12 +666,12 @@ namespace Peldeza.UI
                 }
             }
 
-            HasUseControl(control.id);
+            RecordControlUse(control.id);
 
             return true;
         }
 
-        private static void HasUseControl(int in_ID)
+        private static void RecordControlUse(int in_ID)
         {
             for (int i = 0; i < RecentlyInteractedIDs.Count; i++)
             {
@@ -713,7 +713,7 @@ namespace Peldeza.UI
 
         public bool ContainsPoint(Point in_Point)
         {
-            return DestRectangle.Contains(new Point(in_Point.X, in_Point.Y));
+            return DestRectangle.Contains(in_Point);
         }
 
         public virtual void AttatchRendering(ControlRender in_RenderCall, RenderingLayer in_Layer)
