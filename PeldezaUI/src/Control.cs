@@ -2,13 +2,11 @@
 
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 using Peldeza.Engine;
 using Peldeza.Helpers;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 #endregion
@@ -48,7 +46,7 @@ namespace Peldeza.UI
         public OnClick OnMouseLeftReleaseAnywhere;
         public OnClick OnMouseLeftHold;
         
-        public byte ButtonListIndex = (byte)0;
+        public byte ButtonListIndex = 0;
         const int HasHeldConsecutiveCountMax = 16;
 
         private static int CONTROLID = 0;
@@ -448,7 +446,7 @@ namespace Peldeza.UI
                     }
                 }
 
-                if (OnMiddleClickRelease != null && g_Controller.GET.IsButtonReleased(Peldeza.Engine.MouseButton.MIDDLEMOUSE))
+                if (OnMiddleClickRelease != null && g_Controller.GET.IsButtonReleased(MouseButton.MIDDLEMOUSE))
                 {
                     if (CanUseControl(this))
                     {
@@ -668,12 +666,12 @@ namespace Peldeza.UI
                 }
             }
 
-            HasUseControl(control.id);
+            RecordControlUse(control.id);
 
             return true;
         }
 
-        private static void HasUseControl(int in_ID)
+        private static void RecordControlUse(int in_ID)
         {
             for (int i = 0; i < RecentlyInteractedIDs.Count; i++)
             {
@@ -715,7 +713,7 @@ namespace Peldeza.UI
 
         public bool ContainsPoint(Point in_Point)
         {
-            return DestRectangle.Contains(new Point(in_Point.X, in_Point.Y));
+            return DestRectangle.Contains(in_Point);
         }
 
         public virtual void AttatchRendering(ControlRender in_RenderCall, RenderingLayer in_Layer)

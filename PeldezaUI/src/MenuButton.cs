@@ -1,10 +1,6 @@
 using Peldeza.Engine;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
 
 namespace Peldeza.UI
 {
@@ -54,8 +50,8 @@ namespace Peldeza.UI
                 }
                 HasMouse = true;
 
-                float v = (Dist / MagnetDistance - 1f) * -1f;
-                g_Controller.GET.MousePositionOnScreen -= (MousePos - Position) * (v / 3f);
+                float Pull = (Dist / MagnetDistance - 1f) * -1f;
+                g_Controller.GET.MousePositionOnScreen -= (MousePos - Position) * (Pull / 3f);
             }
         }
     }

@@ -1,10 +1,8 @@
 namespace Peldeza.UI
 {
     using Microsoft.Xna.Framework;
-    using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Input;
 
-    using System;
     using System.Collections.Generic;
 
     using Peldeza.Engine;
@@ -512,10 +510,10 @@ namespace Peldeza.UI
             {
                 for (int Y = 0; Y < ArrayBounds.Y; Y++)
                 {
-                    Vector2 Position = ButtonArray[X, Y].PositionOffset;
-                    float Distance = Vector2.Distance(ChildLerpPosition, Position);
-                    PeldezaMath.TweenTowards(ref Position, ChildLerpPosition, 2 + Distance * (float)in_GameTime.GetElapsedSeconds() * 6.0f);
-                    ButtonArray[X, Y].PositionOffset = Position;
+                    Vector2 Offset = ButtonArray[X, Y].PositionOffset;
+                    float Distance = Vector2.Distance(ChildLerpPosition, Offset);
+                    PeldezaMath.TweenTowards(ref Offset, ChildLerpPosition, 2 + Distance * in_GameTime.GetElapsedSeconds() * 6.0f);
+                    ButtonArray[X, Y].PositionOffset = Offset;
                 }
             }
 
@@ -525,9 +523,9 @@ namespace Peldeza.UI
             }
 
 
-            for (int X = 0; (X < (int)this.ArrayBounds.X); X++)//x for column
+            for (int X = 0; (X < this.ArrayBounds.X); X++)//x for column
             {
-                for (int Y = 0; (Y < (int)this.ArrayBounds.Y); Y++)//y for row
+                for (int Y = 0; (Y < this.ArrayBounds.Y); Y++)//y for row
                 {
                     if (DestRectangle.Intersects(ButtonArray[X, Y].GetDestRect))
                     {
