@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Graphics.PackedVector;
 
 using System;
 using System.IO;
@@ -87,9 +86,9 @@ namespace Peldeza.PowerPoint
 		{
             Vector2 ScreenSize = new Vector2(fullScreen.Width, fullScreen.Height);
         
-            float Scaley = ((float)ScreenSize.X / 1920);
+            float Scaley = ScreenSize.X / 1920;
             Vector2 ButtonSize = ScreenSize * (new Vector2(0.18f, 0.815f/ Titles.Count))/Scaley;
-            float BorderLarge = ScreenSize.Y * ((new Vector2(0.0f, 0.175f)).Y) / Scaley;
+            float BorderLarge = ScreenSize.Y * 0.175f / Scaley;
 
             ButtonRects.Clear();
             for (int i = 0; i < Titles.Count; i++)
@@ -100,15 +99,14 @@ namespace Peldeza.PowerPoint
             }
         
             effect.CurrentTechnique = effect.Techniques["TransparentMasked"];
-            DrawSlideWithEffect(batch, "TransparentMasked", new Vector2(Position.X*0.2f, 0.0f) +Position + new Vector2(ShadowDist,ShadowDist), Scale * new Vector2(1.0f, 1.0f) * (1.0f / 0.75f));
-            DrawSlideWithEffect(batch, "Transparent", new Vector2(Position.X * 0.2f, 0.0f)  +Position, Scale * new Vector2(1.0f, 1.0f) * (1.0f / 0.75f));
+            DrawSlideWithEffect(batch, "TransparentMasked", new Vector2(Position.X*0.2f, 0.0f) +Position + new Vector2(ShadowDist,ShadowDist), Scale * (1.0f / 0.75f));
+            DrawSlideWithEffect(batch, "Transparent", new Vector2(Position.X * 0.2f, 0.0f)  +Position, Scale * (1.0f / 0.75f));
 
             batch.Begin();
             for (int i = 0; i < Titles.Count; i++)
             {
                 Rectangle ButtonRect = ButtonRects[i];
 
-                ButtonRect = new Rectangle(ButtonRect.X, ButtonRect.Y, ButtonRect.Width, ButtonRect.Height);
                 batch.Draw(ButtonSprite, ButtonRect, Source, new Color(10, 10, 10, 100));
                 ButtonRect = new Rectangle(ButtonRect.X - 3, ButtonRect.Y - 3, ButtonRect.Width, ButtonRect.Height);
                 batch.Draw(ButtonSprite, ButtonRect, Source, new Color(10, 10, 10, 200));
@@ -171,7 +169,7 @@ namespace Peldeza.PowerPoint
 
             try
             {
-                using (var stream = PowerPoint.XNAPowerPointShow.GetContentStream(in_FileName + ".pptTitles.txt", in_GameContent))
+                using (var stream = GetContentStream(in_FileName + ".pptTitles.txt", in_GameContent))
                 {
                     using (var sr = new StreamReader(stream))
                     {
@@ -189,11 +187,11 @@ namespace Peldeza.PowerPoint
 
             ButtonSprite = in_ButtonSprite;
 
-            float Scaley = ((float)in_ScreenSize.X / 1920);
+            float Scaley = in_ScreenSize.X / 1920;
             Source = new Rectangle(0, 0, ButtonSprite.Width, ButtonSprite.Height);
 
             Vector2 ButtonSize = in_ScreenSize * (new Vector2(0.18f, 0.06f)) / Scaley;
-            float BorderLarge = in_ScreenSize.Y * ((new Vector2(0.0f, 0.175f)).Y) / Scaley;
+            float BorderLarge = in_ScreenSize.Y * 0.175f / Scaley;
 
             ButtonRects.Clear();
             for (int i = 0; i < Titles.Count; i++)
