@@ -86,9 +86,9 @@ namespace Peldeza.PowerPoint
 		{
             Vector2 ScreenSize = new Vector2(fullScreen.Width, fullScreen.Height);
         
-            float Scaley = ScreenSize.X / 1920;
-            Vector2 ButtonSize = ScreenSize * (new Vector2(0.18f, 0.815f/ Titles.Count))/Scaley;
-            float BorderLarge = ScreenSize.Y * 0.175f / Scaley;
+            float ScreenScale = ScreenSize.X / 1920;
+            Vector2 ButtonSize = ScreenSize * (new Vector2(0.18f, 0.815f/ Titles.Count))/ScreenScale;
+            float BorderLarge = ScreenSize.Y * 0.175f / ScreenScale;
 
             ButtonRects.Clear();
             for (int i = 0; i < Titles.Count; i++)
@@ -187,11 +187,11 @@ namespace Peldeza.PowerPoint
 
             ButtonSprite = in_ButtonSprite;
 
-            float Scaley = in_ScreenSize.X / 1920;
+            float ScreenScale = in_ScreenSize.X / 1920;
             Source = new Rectangle(0, 0, ButtonSprite.Width, ButtonSprite.Height);
 
-            Vector2 ButtonSize = in_ScreenSize * (new Vector2(0.18f, 0.06f)) / Scaley;
-            float BorderLarge = in_ScreenSize.Y * 0.175f / Scaley;
+            Vector2 ButtonSize = in_ScreenSize * (new Vector2(0.18f, 0.06f)) / ScreenScale;
+            float BorderLarge = in_ScreenSize.Y * 0.175f / ScreenScale;
 
             ButtonRects.Clear();
             for (int i = 0; i < Titles.Count; i++)
