@@ -1,7 +1,5 @@
 using System;
-using System.Linq;
 using System.Threading;
-using Peldeza;
 using Microsoft.Xna.Framework;
 
 namespace Peldeza.MathHelpers
@@ -1014,10 +1012,7 @@ namespace Peldeza.MathHelpers
 
             var Total = Math.Sqrt((xDiff*xDiff + yDiff*yDiff + zDiff*zDiff));
 
-            double Result;
-
-            Result = Total;
-            return Result;
+            return Total;
         }
 
         /// <summary>
