@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Peldeza.MathHelpers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -272,7 +271,7 @@ namespace Peldeza.Helpers {
              return frustum;
          }
         #endregion
-        public static T GetService<T>(this Microsoft.Xna.Framework.GameComponent component) {
+        public static T GetService<T>(this GameComponent component) {
             return (T)component.Game.Services.GetService(typeof(T));
         }
         public static T GetService<T>(this GameServiceContainer service) {
@@ -323,7 +322,7 @@ namespace Peldeza.Helpers {
             in_Vector3.Y.Write(bw);
             in_Vector3.Z.Write(bw); 
         }
-        public static void Write(this Peldeza.MathHelpers.Point3 in_Vector3, BinaryWriter bw) {
+        public static void Write(this Point3 in_Vector3, BinaryWriter bw) {
             in_Vector3.x.Write(bw);
             in_Vector3.y.Write(bw);
             in_Vector3.z.Write(bw); 
@@ -338,8 +337,7 @@ namespace Peldeza.Helpers {
             in_Vector2.Y.Write(bw);
         }
         public static void Write(this Color in_Color, BinaryWriter bw) {
-            Vector4 value = Vector4.Zero;
-            value = in_Color.ToVector4();
+            Vector4 value = in_Color.ToVector4();
             value.Write(bw);
         }
         public static void Write(this float in_Float, BinaryWriter bw) {
@@ -445,8 +443,7 @@ namespace Peldeza.Helpers {
             return br.ReadUInt32();
         }
         public static double Read(this double in_int, BinaryReader br) {
-            double l = br.ReadDouble();
-            return l;
+            return br.ReadDouble();
         }
         public static byte Read(this byte in_Byte, BinaryReader br) {
             return br.ReadByte();
@@ -493,8 +490,7 @@ namespace Peldeza.Helpers {
             in_Vector2.Y.WriteLine(sw);
         }
         public static void WriteLine(this Color in_Color, StreamWriter sw) {
-            Vector4 value = Vector4.Zero;
-            value = in_Color.ToVector4();
+            Vector4 value = in_Color.ToVector4();
             value.WriteLine(sw);
         }
         public static void WriteLine(this float in_Float, StreamWriter sw) {
