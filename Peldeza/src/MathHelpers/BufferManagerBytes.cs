@@ -94,7 +94,7 @@ namespace Peldeza.MathHelpers
             MemUsed = 0;
             if (RunGC)
             {
-                System.GC.Collect();
+                GC.Collect();
             }
         }
     }

@@ -2,8 +2,6 @@
  * Debug-only assertions. Conditional("DEBUG") removes each call, including the evaluation of its
  * arguments, from builds without DEBUG defined.
  */
-using System.Diagnostics;
-
 namespace System.Diagnostics
 {
     public static class PeldezaEngine
