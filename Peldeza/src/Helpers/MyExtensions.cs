@@ -152,11 +152,10 @@ namespace Peldeza.Helpers {
                 return v.Z;
         }
         public static float ToRadians(this float in_Float) {
-            return (float)(in_Float * 0.0174532925199432957692222222222222);
+            return (float)(in_Float * PeldezaMath.RadiansPerDegree);
         }
         public static float ToDegrees(this float in_Float) {
-            const double ratio = 0.0174532925199432957692222222222222;
-            return (float)(in_Float / ratio);
+            return (float)(in_Float / PeldezaMath.RadiansPerDegree);
         }
         public static float ToDecimalPlace(this float in_Float, int Places) {
             return (float)Math.Round(in_Float, Places);
