@@ -348,8 +348,8 @@ namespace Peldeza.Helpers {
         public static void Write(this byte in_Byte, BinaryWriter bw) {
             bw.Write(in_Byte);
         }
-        public static void Write(this uint in_Byte, BinaryWriter bw) {
-            bw.Write(in_Byte);
+        public static void Write(this uint in_uint, BinaryWriter bw) {
+            bw.Write(in_uint);
         }
         public static void Write(this sbyte in_Byte, BinaryWriter bw) {
             bw.Write(in_Byte);
@@ -360,8 +360,8 @@ namespace Peldeza.Helpers {
         public static void Write(this int in_int, BinaryWriter bw) {
             bw.Write(in_int);
         }
-        public static void Write(this short in_int, BinaryWriter bw) {
-            bw.Write(in_int);
+        public static void Write(this short in_Short, BinaryWriter bw) {
+            bw.Write(in_Short);
         }
         public static void Write(this bool in_bool, BinaryWriter bw) {
             bw.Write(in_bool);
@@ -441,7 +441,7 @@ namespace Peldeza.Helpers {
         public static uint Read(this uint in_uint, BinaryReader br) {
             return br.ReadUInt32();
         }
-        public static double Read(this double in_int, BinaryReader br) {
+        public static double Read(this double in_Double, BinaryReader br) {
             return br.ReadDouble();
         }
         public static byte Read(this byte in_Byte, BinaryReader br) {
@@ -450,7 +450,7 @@ namespace Peldeza.Helpers {
         public static sbyte Read(this sbyte in_Byte, BinaryReader br) {
             return br.ReadSByte();
         }
-        public static short Read(this short in_Byte, BinaryReader br) {
+        public static short Read(this short in_Short, BinaryReader br) {
             return br.ReadInt16();
         }
         public static char Read(this char in_Char, BinaryReader br) {
@@ -531,11 +531,11 @@ namespace Peldeza.Helpers {
         public static Vector3D ToVector3D(this Vector3 in_Vector3) {
             return new Vector3D(in_Vector3.X, in_Vector3.Y, in_Vector3.Z);
         }
-        public static Vector3D ToVector3D(this Point in_Vector3) {
-            return new Vector3D(in_Vector3.X, 0, in_Vector3.Y);
+        public static Vector3D ToVector3D(this Point in_Point) {
+            return new Vector3D(in_Point.X, 0, in_Point.Y);
         }
-        public static Vector3 ToVector3(this Point in_Vector3) {
-            return new Vector3(in_Vector3.X, 0, in_Vector3.Y);
+        public static Vector3 ToVector3(this Point in_Point) {
+            return new Vector3(in_Point.X, 0, in_Point.Y);
         }
         public static Point ToPoint2D(this Vector3D in_Vector3) {
             return new Point((int)in_Vector3.X, (int)in_Vector3.Z);
@@ -623,10 +623,10 @@ namespace Peldeza.Helpers {
         public static int ReadLine(this int in_int, StreamReader sr) {
             return Convert.ToInt32(sr.ReadLine(), CultureInfo.InvariantCulture);
         }
-        public static uint ReadLine(this uint in_int, StreamReader sr) {
+        public static uint ReadLine(this uint in_uint, StreamReader sr) {
             return Convert.ToUInt32(sr.ReadLine(), CultureInfo.InvariantCulture);
         }
-        public static double ReadLine(this double in_int, StreamReader sr) {
+        public static double ReadLine(this double in_Double, StreamReader sr) {
             string s = sr.ReadLine();
             s = s.Replace(',', '.');
             return double.Parse(s, CultureInfo.InvariantCulture);
