@@ -1,6 +1,6 @@
 /*
  * Peldeza's ConcurrentDictionary: the BCL's System.Collections.Concurrent.ConcurrentDictionary
- * under the name HashList and the engine use.
+ * under the name that HashList uses.
  */
 namespace Peldeza.Parallels
 {
