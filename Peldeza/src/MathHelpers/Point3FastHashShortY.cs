@@ -69,8 +69,8 @@ namespace Peldeza.MathHelpers
         {
             if (obj is Point3)
             {
-                Point3 newBox = (Point3)obj;
-                if (x == newBox.x && y == newBox.y && z == newBox.z)
+                Point3 other = (Point3)obj;
+                if (x == other.x && y == other.y && z == other.z)
                 {
                     return true;
                 }
