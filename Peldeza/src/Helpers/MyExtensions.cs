@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Peldeza.MathHelpers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -153,11 +152,10 @@ namespace Peldeza.Helpers {
                 return v.Z;
         }
         public static float ToRadians(this float in_Float) {
-            return (float)(in_Float * 0.0174532925199432957692222222222222);
+            return (float)(in_Float * PeldezaMath.RadiansPerDegree);
         }
         public static float ToDegrees(this float in_Float) {
-            const double ratio = 0.0174532925199432957692222222222222;
-            return (float)(in_Float / ratio);
+            return (float)(in_Float / PeldezaMath.RadiansPerDegree);
         }
         public static float ToDecimalPlace(this float in_Float, int Places) {
             return (float)Math.Round(in_Float, Places);
@@ -272,7 +270,7 @@ namespace Peldeza.Helpers {
              return frustum;
          }
         #endregion
-        public static T GetService<T>(this Microsoft.Xna.Framework.GameComponent component) {
+        public static T GetService<T>(this GameComponent component) {
             return (T)component.Game.Services.GetService(typeof(T));
         }
         public static T GetService<T>(this GameServiceContainer service) {
@@ -323,7 +321,7 @@ namespace Peldeza.Helpers {
             in_Vector3.Y.Write(bw);
             in_Vector3.Z.Write(bw); 
         }
-        public static void Write(this Peldeza.MathHelpers.Point3 in_Vector3, BinaryWriter bw) {
+        public static void Write(this Point3 in_Vector3, BinaryWriter bw) {
             in_Vector3.x.Write(bw);
             in_Vector3.y.Write(bw);
             in_Vector3.z.Write(bw); 
@@ -338,8 +336,7 @@ namespace Peldeza.Helpers {
             in_Vector2.Y.Write(bw);
         }
         public static void Write(this Color in_Color, BinaryWriter bw) {
-            Vector4 value = Vector4.Zero;
-            value = in_Color.ToVector4();
+            Vector4 value = in_Color.ToVector4();
             value.Write(bw);
         }
         public static void Write(this float in_Float, BinaryWriter bw) {
@@ -351,8 +348,8 @@ namespace Peldeza.Helpers {
         public static void Write(this byte in_Byte, BinaryWriter bw) {
             bw.Write(in_Byte);
         }
-        public static void Write(this uint in_Byte, BinaryWriter bw) {
-            bw.Write(in_Byte);
+        public static void Write(this uint in_uint, BinaryWriter bw) {
+            bw.Write(in_uint);
         }
         public static void Write(this sbyte in_Byte, BinaryWriter bw) {
             bw.Write(in_Byte);
@@ -363,8 +360,8 @@ namespace Peldeza.Helpers {
         public static void Write(this int in_int, BinaryWriter bw) {
             bw.Write(in_int);
         }
-        public static void Write(this short in_int, BinaryWriter bw) {
-            bw.Write(in_int);
+        public static void Write(this short in_Short, BinaryWriter bw) {
+            bw.Write(in_Short);
         }
         public static void Write(this bool in_bool, BinaryWriter bw) {
             bw.Write(in_bool);
@@ -444,9 +441,8 @@ namespace Peldeza.Helpers {
         public static uint Read(this uint in_uint, BinaryReader br) {
             return br.ReadUInt32();
         }
-        public static double Read(this double in_int, BinaryReader br) {
-            double l = br.ReadDouble();
-            return l;
+        public static double Read(this double in_Double, BinaryReader br) {
+            return br.ReadDouble();
         }
         public static byte Read(this byte in_Byte, BinaryReader br) {
             return br.ReadByte();
@@ -454,7 +450,7 @@ namespace Peldeza.Helpers {
         public static sbyte Read(this sbyte in_Byte, BinaryReader br) {
             return br.ReadSByte();
         }
-        public static short Read(this short in_Byte, BinaryReader br) {
+        public static short Read(this short in_Short, BinaryReader br) {
             return br.ReadInt16();
         }
         public static char Read(this char in_Char, BinaryReader br) {
@@ -493,8 +489,7 @@ namespace Peldeza.Helpers {
             in_Vector2.Y.WriteLine(sw);
         }
         public static void WriteLine(this Color in_Color, StreamWriter sw) {
-            Vector4 value = Vector4.Zero;
-            value = in_Color.ToVector4();
+            Vector4 value = in_Color.ToVector4();
             value.WriteLine(sw);
         }
         public static void WriteLine(this float in_Float, StreamWriter sw) {
@@ -536,11 +531,11 @@ namespace Peldeza.Helpers {
         public static Vector3D ToVector3D(this Vector3 in_Vector3) {
             return new Vector3D(in_Vector3.X, in_Vector3.Y, in_Vector3.Z);
         }
-        public static Vector3D ToVector3D(this Point in_Vector3) {
-            return new Vector3D(in_Vector3.X, 0, in_Vector3.Y);
+        public static Vector3D ToVector3D(this Point in_Point) {
+            return new Vector3D(in_Point.X, 0, in_Point.Y);
         }
-        public static Vector3 ToVector3(this Point in_Vector3) {
-            return new Vector3(in_Vector3.X, 0, in_Vector3.Y);
+        public static Vector3 ToVector3(this Point in_Point) {
+            return new Vector3(in_Point.X, 0, in_Point.Y);
         }
         public static Point ToPoint2D(this Vector3D in_Vector3) {
             return new Point((int)in_Vector3.X, (int)in_Vector3.Z);
@@ -628,10 +623,10 @@ namespace Peldeza.Helpers {
         public static int ReadLine(this int in_int, StreamReader sr) {
             return Convert.ToInt32(sr.ReadLine(), CultureInfo.InvariantCulture);
         }
-        public static uint ReadLine(this uint in_int, StreamReader sr) {
+        public static uint ReadLine(this uint in_uint, StreamReader sr) {
             return Convert.ToUInt32(sr.ReadLine(), CultureInfo.InvariantCulture);
         }
-        public static double ReadLine(this double in_int, StreamReader sr) {
+        public static double ReadLine(this double in_Double, StreamReader sr) {
             string s = sr.ReadLine();
             s = s.Replace(',', '.');
             return double.Parse(s, CultureInfo.InvariantCulture);
